@@ -747,10 +747,10 @@ namespace WelsaTix
         /// </summary>
         public void Execute()
         {
-            // Dir, MainName and SetParams must be set before this call. prEmpty hides the range
+            // Dir, MainName and SetParams must be set before this call. prNone hides the range
             // controls, and prDate disables only the time pickers.
             GetSpNames();
-            if (pr == TypeParams.prEmpty)
+            if (pr == TypeParams.prNone)
             {
                 toolBarParam.Visible = false;
                 dtTimeOt.Visible = false;
@@ -791,7 +791,7 @@ namespace WelsaTix
 
         #region Print
 
-        private void AddColumnToPrint(ref WelvoRa p)
+        private void AddColumnToPrint(ref WelvoRa.WelvoRa p)
         {
             for (int i = 0; i < _tableEx.Columns.Count; i++)
             {
@@ -889,7 +889,7 @@ namespace WelsaTix
             {
                 return;
             }
-            WelvoRa emgp = new WelvoRa();
+            WelvoRa.WelvoRa emgp = new WelvoRa.WelvoRa();
             emgp.SetPrinter();
             emgp.SetAutoSize = _printAutoSize;
             emgp.SetMargins(_printMarginLef, _printmarginTop);

@@ -55,7 +55,7 @@ namespace RenteTro
 		{
 		// Reads the page and the section layout from the file; section heights are parsed from
 		// text.
-		bridaRel _setings = new bridaRel();
+		bridaRel.bridaRel _setings = new bridaRel.bridaRel();
 		_PAGE = _setings.GetPageProperty(strFilePath);
 		_PAGE_STRUCT = _setings.GetDetaiPage();  
 		if (_PAGE_STRUCT.title.Height !=null) _TITLE_HEIGHT  =  int.Parse(_PAGE_STRUCT.title.Height.ToString());
