@@ -36,6 +36,10 @@ namespace CalteNo
         ///    5
         /// </summary>
         public const int msWinLogo = 5;
+        /// <summary>
+        /// Buttons of the message dialogs, passed as their int.
+        /// </summary>
+        public enum BRAVOVIOMsgButton { mbOK, mbYesNo };
 
         public static bool InputQuery(ref string strQuery, string strInfo, string strLabrl, int MaxLen)
         {

@@ -656,6 +656,8 @@ namespace WelsaTix
                     // result and does not merge it with the previous report's columns.
                     _tableEx.Columns.Clear();
                     adapter.Fill(_tableEx);
+                    // Unbound first, so that the grid takes the columns of this result.
+                    dataView.DataSource = null;
                     dataView.DataSource = _tableEx;
                     // Captions and the total row are applied after binding. ArangDataColumn runs
                     // last, so the header text comes from these captions.
