@@ -182,5 +182,64 @@ namespace Tests
                 Assert.Equal(3, Cells(f, 0).Count);
             });
         }
+
+        [Fact]
+        public void ExportCopiesReportOutImportMovesOneIn()
+        {
+            Report("Период", BRAVOVIO_FormInformation._TAG_SQL + "select NAME from VISIT");
+            string outDir = _dir + "-x";
+            Directory.CreateDirectory(outDir);
+            File.WriteAllText(outDir + "/Внесена", BRAVOVIO_FormInformation._TAG_SQL + "select ID from VISIT\n");
+            Queue<string> picks = new Queue<string>(new[] { outDir + "/Изнесена", outDir + "/Внесена" });
+            Run(TypeParams.prNone, f =>
+            {
+                Combo(f).SelectedItem = "Период";
+                Click(f, "btnExport");
+                Click(f, "btnImport");
+                Assert.Contains("Внесена", Combo(f).Items.Cast<string>());
+            }, d =>
+            {
+                // the file dialog: its name box, then Save / Open
+                d.Controls.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = picks.Dequeue();
+                d.AcceptButton.PerformClick();
+            });
+            Assert.Equal(File.ReadAllText(_dir + "/Период"), File.ReadAllText(outDir + "/Изнесена"));
+            Assert.True(File.Exists(_dir + "/Внесена"));
+            Assert.False(File.Exists(outDir + "/Внесена"));
+        }
+
+        [Fact]
+        public void PrintHandsResultToWelvoRaAndNothingWhenEmpty()
+        {
+            Report("Няма", BRAVOVIO_FormInformation._TAG_SQL + "select NAME from VISIT where ID < 0");
+            DateTime stamp = TestEnv.PdfStamp();
+            int dialogs = 0;
+            Run(TypeParams.prNone, f =>
+            {
+                Exec(f, "Няма");
+                Click(f, "btnPrint");
+                Assert.Equal(0, dialogs);
+                Exec(f, Main);
+                Click(f, "btnPrint");
+            }, d => { dialogs++; d.DialogResult = DialogResult.OK; });
+            Assert.Equal(1, dialogs);
+            string pdf = TestEnv.PdfsSince(stamp, 3).FirstOrDefault(t => t.Contains("Справка : " + Main)) ?? "";
+            Assert.Contains("Сума", pdf);
+            Assert.Contains("Иван", pdf);
+        }
+
+        [Fact]
+        public void QueryErrorShowsMessageAndNextReportRuns()
+        {
+            Report("Лоша", BRAVOVIO_FormInformation._TAG_SQL + "select NOPE from VISIT");
+            List<string> messages = new List<string>();
+            Run(TypeParams.prNone, f =>
+            {
+                Exec(f, Main);
+                Assert.Empty(Exec(f, "Лоша"));
+                Assert.Equal(new[] { "Грешка" }, messages);
+                Assert.Equal(3, Exec(f, Main).Count);
+            }, d => { messages.Add(d.Text); d.Close(); });
+        }
     }
 }
