@@ -223,7 +223,8 @@ namespace Tests
                 Click(f, "btnPrint");
             }, d => { dialogs++; d.DialogResult = DialogResult.OK; });
             Assert.Equal(1, dialogs);
-            string pdf = TestEnv.PdfsSince(stamp, 3).FirstOrDefault(t => t.Contains("Справка : " + Main)) ?? "";
+            string pdf = null;
+            for (int n = 1; n < 5 && pdf == null; n++) pdf = TestEnv.PdfsSince(stamp, n).FirstOrDefault(t => t.Contains("Справка : " + Main));
             Assert.Contains("Сума", pdf);
             Assert.Contains("Иван", pdf);
         }
