@@ -131,6 +131,8 @@ namespace RenteTro
 			paintHeadar(e);
 			paintDetail(e);
 			paintDetailFinal(e);
+			// A page that ends the report has not counted itself yet.
+			if (e.HasMorePages == false) _iNumberPage ++;
 			paintFooter(e);
 			}
  		private void paintTitle(PrintPageEventArgs e)
@@ -278,7 +280,7 @@ namespace RenteTro
 						}
 					else 
 						{
-						// A page-number field gets the zero-based page counter.
+						// A page-number field gets the number of the page being printed.
 						if(detal._component[i] as bravovio_DrawDateTime !=null 
 						&& (detal._component[i] as bravovio_DrawDateTime).TypText  ==bravovio_DrawDateTime.TypeText.bravovioNumberPage)
 							{
