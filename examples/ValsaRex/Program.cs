@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using GalleNia;
 using BelraDor;
@@ -19,7 +20,7 @@ namespace ValsaRexExample
 		[STAThread]
 		static void Main(string[] args)
 		{
-			string file = args.Length > 0 ? args[0] : "example.rep";
+			string file = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "example.rep");
 			Form f = new Form();
 			BRAVOVIO_Page page = new BRAVOVIO_Page();
 			page.Parent = f;
@@ -85,9 +86,6 @@ namespace ValsaRexExample
 			sum.TextAligment = StringAlignment.Far;
 			sum.Location = new Point(200, 10);
 			sum.Size = new Size(200, 20);
-
-			bravovio_DrawDateTime pageNo = new bravovio_DrawDateTime(footer);
-			pageNo.TypText = bravovio_DrawDateTime.TypeText.bravovioNumberPage;
 
 			new bridaRel.bridaRel().SavePageProperty(page, prop, file);
 

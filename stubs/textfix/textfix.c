@@ -3,7 +3,8 @@
  * On a printer page (a PostScript surface, page unit Display) libgdiplus converts the clip box
  * of DrawString from hundredths of an inch to points, but not the text's start point nor the
  * layout width, so printed text lands at 100/72 of its place and a bounded box clips it away.
- * Loaded with LD_PRELOAD, this converts both before the text is shown.
+ * Loaded with LD_PRELOAD, this converts both before the text is shown. Build:
+ *   gcc -shared -fPIC -O2 -o stubs/textfix/bin/libtextfix.so stubs/textfix/textfix.c -ldl
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
