@@ -150,23 +150,29 @@ namespace Tests
 			File.Delete(file);
 		}
 
-		[Fact]
-		public void PrintsAllSectionsOverTwoPagesWithSumAndFormat()
+		/// <summary>Prints the designed page on a table of the given number of rows; returns the PDF's pages.</summary>
+		static string[] Print(int rows, out DataTable table)
 		{
 			_PageProperty prop;
 			BRAVOVIO_Page page = Build(out prop);
 			string file = Path.GetTempFileName();
 			new bridaRel.bridaRel().SavePageProperty(page, prop, file);
-			DataTable table = new DataTable();
+			table = new DataTable();
 			table.Columns.Add("NAME", typeof(string));
 			table.Columns.Add("PRICE", typeof(decimal));
 			table.Columns.Add("PAID", typeof(bool));
-			for (int i = 1; i <= 14; i++) table.Rows.Add("Пациент " + i.ToString("00"), 1000m + i * 12.5m, i % 2 == 0);
-
+			for (int i = 1; i <= rows; i++) table.Rows.Add("Пациент " + i.ToString("00"), 1000m + i * 12.5m, i % 2 == 0);
 			DateTime stamp = TestEnv.PdfStamp();
 			DralaLor.GalleNiaViewr.GalleNiaExecute(file, false, "PDF", 1, false, table);
-			string[] pages = Pdf(stamp, "Отчет за прегледи").Split('\f').Where(x => x.Trim() != "").ToArray();
+			File.Delete(file);
+			return Pdf(stamp, "Отчет за прегледи").Split('\f').Where(x => x.Trim() != "").ToArray();
+		}
 
+		[Fact]
+		public void PrintsAllSectionsOverTwoPagesWithSumAndFormat()
+		{
+			DataTable table;
+			string[] pages = Print(14, out table);
 			Assert.Equal(2, pages.Length);
 			Assert.Contains("Отчет за прегледи", pages[0]);
 			Assert.DoesNotContain("Отчет за прегледи", pages[1]);
@@ -182,7 +188,20 @@ namespace Tests
 			Assert.Contains("Пациент 01", pages[0]);
 			Assert.Contains("Пациент 14", pages[1]);
 			Assert.Contains(string.Format("Общо: {0:N2}", table.Compute("SUM(PRICE)", "")), pages[1]);
-			File.Delete(file);
+		}
+
+		[Fact]
+		public void FinalSectionThatNoLongerFitsGoesToANewPage()
+		{
+			// Seven rows end just above the footer: room for an eighth row, none for the final section.
+			DataTable table;
+			string[] pages = Print(7, out table);
+			Assert.Equal(2, pages.Length);
+			Assert.Contains("Пациент 07", pages[0]);
+			Assert.DoesNotContain("Общо", pages[0]);
+			Assert.DoesNotContain("Пациент", pages[1]);
+			Assert.Contains(string.Format("Общо: {0:N2}", table.Compute("SUM(PRICE)", "")), pages[1]);
+			Assert.Matches("Стр\\.\\s+2\\b", pages[1]);
 		}
 
 		[Fact]

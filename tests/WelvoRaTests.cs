@@ -56,5 +56,24 @@ namespace Tests
 			Assert.Contains("Име Презиме Фамилия 100", all);
 			Assert.Contains("Име Презиме Фамилия 003", all);
 		}
+
+		[Fact]
+		public void CancelledPrinterDialogPrintsNothing()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("NAME", typeof(string));
+			t.Rows.Add("x");
+			WelvoRa.WelvoRa w = new WelvoRa.WelvoRa();
+			TestEnv.WithModal(w.SetPrinter, f => ((Button)f.CancelButton).PerformClick());
+			w.Data = t.DefaultView;
+			w.AddColumns("NAME", "Име", 100);
+			string title = "Отказана " + Guid.NewGuid().ToString("N");
+			w.Title = title;
+			DateTime stamp = TestEnv.PdfStamp();
+			int modals = 0;
+			TestEnv.WithModal(w.Print, f => { modals++; f.Close(); });
+			Assert.Equal(0, modals);
+			Assert.DoesNotContain(TestEnv.PdfsSince(stamp, 99, 8), x => x.Contains(title));
+		}
 	}
 }
