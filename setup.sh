@@ -6,13 +6,17 @@ set -e
 here=$(cd "$(dirname "$0")" && pwd)
 export DEBIAN_FRONTEND=noninteractive
 need=""
-for p in mono-devel xvfb firebird3.0-server firebird3.0-utils cups printer-driver-cups-pdf poppler-utils; do
+for p in gcc mono-devel xvfb firebird3.0-server firebird3.0-utils cups printer-driver-cups-pdf poppler-utils; do
   dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
   apt-get update
   apt-get install -y $need
 fi
+
+# Test-machine mend for Mono's text on printed pages (stubs/textfix/textfix.c), loaded with LD_PRELOAD
+mkdir -p "$here/stubs/textfix/bin"
+gcc -shared -fPIC -O2 -o "$here/stubs/textfix/bin/libtextfix.so" "$here/stubs/textfix/textfix.c" -ldl
 
 # Screen
 if ! pgrep -x Xvfb >/dev/null; then
