@@ -26,12 +26,12 @@ namespace Dentist
             MainForm.mainConn.Close();
             MainForm.mainConn.Open();
             System.IO.TextReader SQLScript = new System.IO.StringReader(strFile);
-            FbScript script = new FbScript(SQLScript);
+            FbScript script = new FbScript(SQLScript.ReadToEnd());
             script.Parse();
             FbBatchExecution fbe = new FbBatchExecution(MainForm.mainConn);
-            foreach (string strCommand in script.Results)
+            foreach (FbStatement strCommand in script.Results)
             {
-                fbe.SqlStatements.Add(strCommand);
+                fbe.Statements.Add(strCommand);
                 if (list != null)
                     list += list;
             }

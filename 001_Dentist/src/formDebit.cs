@@ -6,7 +6,6 @@ namespace Dentist
     using System.Drawing;
     using System.Globalization;
     using System.Windows.Forms;
-    using Dentist._Code;
     using FirebirdSql.Data.FirebirdClient;
 
     /// <summary>
