@@ -125,7 +125,7 @@ namespace Dentist
             }
 
             // The printer is chosen once, and every selected sheet prints to it.
-            DralaLor.GalleNiaViewr.EMG_PrintSet prSet = DralaLor.GalleNiaViewr.ReturnPrinter();
+            DralaLor.GalleNiaViewr.BRAVOVIO_PrintSet prSet = DralaLor.GalleNiaViewr.SetPrinter();
             blank_nzok.printSet = prSet;
             for (int i = 0; i < this.gridAmb.SelectedRows.Count; i++)
             {

@@ -43,7 +43,7 @@ namespace DralaLor
 			}
 			return true;
 		}
-		private struct BRAVOVIO_PrintSet
+		public struct BRAVOVIO_PrintSet
 		{
 			public bool isPrint;
 			public string PrinterName;
@@ -55,7 +55,7 @@ namespace DralaLor
 		/// Builds the printer dialog in code. isPrint stays false unless OK is pressed, so closing
 		/// or cancelling prints nothing.
 		/// </summary>
-		static BRAVOVIO_PrintSet SetPrinter()
+		public static BRAVOVIO_PrintSet SetPrinter()
 		{
 			BRAVOVIO_PrintSet s=new BRAVOVIO_PrintSet();
 			s.isPrint=false;
