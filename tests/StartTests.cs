@@ -1,0 +1,76 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Windows.Forms;
+using Dentist;
+using FirebirdSql.Data.FirebirdClient;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The start's database update (dentistUpdate) and the dentistLib rules it and the screens rest on.</summary>
+    public class StartTests
+    {
+        // What the screens read after the update, table by table.
+        static readonly string[] Reads =
+        {
+            "PAZIENT: ID,ID_LEKAR,NAME,PREZIME,FAMILY,EGN,POL,GRAJDAN,PHONE,GSM,MAIL,SITY,STREET,NOM,VHOD,ETAJ,APP,WORKS,AMB,SERNAME,SERFAMILY,IS_NZOK,IS_NEBLAG",
+            "USERS: ID,TITLE,LNAME,FAMILY,NEBLAG_OBLAST,NEBLAG_OBSHTINA,NEBLAG_SITY,NEBLAG_STREET,NEBLAG_NUMB,NEBLAG_JK,NEBLAG_BL,NEBLAG_VH,NEBLAG_ET,NEBLAG_APP,NEBLAG_REGNO",
+            "AMBLIST: ID_LEKAR,ID_PAZIENT,AMBLIST_NO,YEARS,DATES",
+            "AMBLIST_DEI: ID_LEKAR,ID_PAZIENT,ID_AMB,ID_UNI,YEARS,DATES,ZUB,DIAG,DEINOST,KOD_DEINOST,ID_MANIPUL",
+            "MANIPUL: ID,NAME,KOD,KOEF,ZENA,ZENA_NZOK,ZENA_FROM_NZOK,SPEZIAL",
+            "MANIPUL_PAZIENT: ID_LEKAR,NAPRAVIL_LEKAR,ID_PAZIENT,ID_MANIPUL,ZENA,DATES,AMB,YEARS",
+            "AMB_BL_119A: ID_LEKAR,ID_PAZIENT,ID_AMB,YEARS", "AMB_BL_3: ID_LEKAR,ID_PAZIENT,ID_AMB,YEARS",
+            "AMB_BL_3A: ID_LEKAR,ID_PAZIENT,ID_AMB,YEARS", "AMB_BL_4_MDD: ID_LEKAR,ID_PAZIENT,ID_AMB,YEARS",
+            "AMB_BL_6: ID_LEKAR,ID_PAZIENT,ID_AMB,YEARS,NOMER,DATES,KOD_SIMP1,KOD_SIMP2,KOD_SIMP3,KOD_SIMP4,KOD_SIMP5,MKB1,MKB2,MKB3,MKB4,TIP",
+            "DOCSBROI: ID_LEKAR,NUMBER,DOCS", "PRIHOD: ID_LEKAR,ID_UNI,DATES,NAME,SUMA", "DEBIT: ID_LEKAR,ID_PAZIENT,DEBIT",
+            "HOURS: ID,ID_PAZIENT,ID_LEKAR,DATES,HOURS,BEL,NAME,FAMILY,PHONE,TIME_PREGLED",
+            "DEL_HOURS: ID_PAZIENT,ID_LEKAR,HOUR_DATE,HOUR_HOUR,BEL",
+            "OTCHET: ID,ID_LEKAR,NAME,PRILAGANE", "OTCHET_TOCHKA: ID_UNI,ID_OTCHET,ID_LEKAR,KOD,NAME",
+            "OTCHET_DEINOST: ID_OTCHET,ID_TOCHKA,ID_LEKAR,ID_DEINOST,NZOK_PAY",
+            "MKB10: KOD,NAME", "KOD_TIPS_BL: KOD,NAME", "SRV_OPT: ID,OPT",
+        };
+
+        static object Scalar(string sql)
+        {
+            using (FbCommand c = new FbCommand(sql, MainForm.mainConn)) return c.ExecuteScalar();
+        }
+
+        static int Count(string table)
+        {
+            return System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + table));
+        }
+
+        [Fact]
+        public void Start_NewDatabaseAt101_IsBroughtTo156_WithWhatTheScreensRead()
+        {
+            Assert.Equal("101", new List<string> { DentistDb.New101() }.ConvertAll(cs => { DentistDb.Open(cs); return Scalar("SELECT VER FROM DBVER WHERE ID=1").ToString(); })[0]);
+            List<Form> modals = new List<Form>();
+            TestEnv.WithModal(() => DentistDb.New156(), f => { modals.Add(f); f.Close(); });
+            Assert.Empty(modals);
+            Assert.Equal("156", Scalar("SELECT VER FROM DBVER WHERE ID=1").ToString());
+            foreach (string r in Reads)
+            {
+                string[] t = r.Split(':');
+                Scalar("SELECT FIRST 1 " + t[1] + " FROM " + t[0]);
+            }
+            Assert.Equal(4, System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM KOD_TIPS_BL WHERE KOD IN ('61','62','63','64')")));
+            Assert.Equal(0, dentistLib.getSrvOptFromNumber(3));
+            Assert.Equal(1, Count("SRV_OPT WHERE ID=3"));
+        }
+
+        [Fact]
+        public void Start_DatabaseAt156_IsLeftAsItIs()
+        {
+            DentistDb.New156();
+            int mkb = Count("MKB10"), opt = Count("SRV_OPT");
+            List<Form> modals = new List<Form>();
+            int result = 0;
+            TestEnv.WithModal(() => result = dentistUpdate.updateDentist(156), f => { modals.Add(f); f.Close(); });
+            Assert.Empty(modals);
+            Assert.Equal(2, result);
+            Assert.Equal("156", Scalar("SELECT VER FROM DBVER WHERE ID=1").ToString());
+            Assert.Equal(mkb, Count("MKB10"));
+            Assert.Equal(opt, Count("SRV_OPT"));
+        }
+    }
+}
