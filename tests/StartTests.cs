@@ -43,11 +43,18 @@ namespace Tests
         [Fact]
         public void Start_NewDatabaseAt101_IsBroughtTo156_WithWhatTheScreensRead()
         {
-            Assert.Equal("101", new List<string> { DentistDb.New101() }.ConvertAll(cs => { DentistDb.Open(cs); return Scalar("SELECT VER FROM DBVER WHERE ID=1").ToString(); })[0]);
+            DentistDb.Open(DentistDb.New101());
+            Assert.Equal("101", Scalar("SELECT VER FROM DBVER WHERE ID=1").ToString());
+            // Step 132 turns the text AMB into a number; text that is no number is cleared.
+            Scalar("INSERT INTO PAZIENT (ID,ID_LEKAR,NAME,FAMILY,AMB) VALUES (1,1,'Ана','Иванова','12')");
+            Scalar("INSERT INTO PAZIENT (ID,ID_LEKAR,NAME,FAMILY,AMB) VALUES (2,1,'Боян','Петров','x')");
             List<Form> modals = new List<Form>();
-            TestEnv.WithModal(() => DentistDb.New156(), f => { modals.Add(f); f.Close(); });
+            TestEnv.WithModal(() => dentistUpdate.updateDentist(156), f => { modals.Add(f); f.Close(); });
             Assert.Empty(modals);
             Assert.Equal("156", Scalar("SELECT VER FROM DBVER WHERE ID=1").ToString());
+            Assert.Equal(12, Scalar("SELECT AMB FROM PAZIENT WHERE ID=1"));
+            Assert.Equal(System.DBNull.Value, Scalar("SELECT AMB FROM PAZIENT WHERE ID=2"));
+            Assert.Equal("ИВАНОВА", Scalar("SELECT SERFAMILY FROM PAZIENT WHERE ID=1"));
             foreach (string r in Reads)
             {
                 string[] t = r.Split(':');
@@ -71,6 +78,44 @@ namespace Tests
             Assert.Equal("156", Scalar("SELECT VER FROM DBVER WHERE ID=1").ToString());
             Assert.Equal(mkb, Count("MKB10"));
             Assert.Equal(opt, Count("SRV_OPT"));
+        }
+    }
+
+    /// <summary>The rules of dentistLib that the update and the screens rest on.</summary>
+    public class DentistLibTests
+    {
+        [Fact]
+        public void ExecSQLBig_RollsBackAllOnAFailure_AndSkipsEmptySlots()
+        {
+            DentistDb.New156();
+            int shown = 0;
+            int r = 1;
+            TestEnv.WithModal(() => r = dentistLib.execSQLBig(new[] { "INSERT INTO DOCSBROI (ID_LEKAR,NUMBER,DOCS) VALUES (1,5,9)", "INSERT INTO NO_SUCH_TABLE (ID) VALUES (1)" }, 160),
+                f => { shown++; f.Close(); });
+            Assert.Equal(0, r);
+            Assert.Equal(1, shown);
+            Assert.Equal("", dentistLib.getBroiach("1", "9", false));
+            // formAmbEditNumber leaves its last slot null when the counter stays.
+            Assert.Equal(1, dentistLib.execSQLBig1(new[] { "INSERT INTO DOCSBROI (ID_LEKAR,NUMBER,DOCS) VALUES (1,5,9)", null }, "x"));
+            Assert.Equal("5", dentistLib.getBroiach("1", "9", false));
+        }
+
+        [Fact]
+        public void GetBroiach_CreatesTheCounterAtZeroOnce()
+        {
+            DentistDb.New156();
+            Assert.Equal("", dentistLib.getBroiach("1", "1", false));
+            Assert.Equal("0", dentistLib.getBroiach("1", "1", true));
+            Assert.Equal("0", dentistLib.getBroiach("1", "1", true));
+            using (FbCommand c = new FbCommand("SELECT COUNT(*) FROM DOCSBROI WHERE ID_LEKAR=1 AND DOCS=1", MainForm.mainConn))
+                Assert.Equal(1, System.Convert.ToInt32(c.ExecuteScalar()));
+        }
+
+        [Fact]
+        public void IsINT_LetsOnlyDigitsAndBackspaceThrough()
+        {
+            foreach (char k in "07\b") Assert.False(dentistLib.isINT(null, new KeyPressEventArgs(k)).Handled);
+            foreach (char k in "a.-' ") Assert.True(dentistLib.isINT(null, new KeyPressEventArgs(k)).Handled);
         }
     }
 }
