@@ -15,6 +15,7 @@ namespace Calendar
 		public DateTime EndDate;
 		public Color Color = Color.White;
 		public Color BorderColor = Color.Blue;
+		/// <summary>Not to be moved with the mouse; this stand-in moves none.</summary>
 		public bool Locked;
 		public string Title = "";
 
