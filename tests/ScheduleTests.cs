@@ -22,30 +22,22 @@ namespace Tests
 		public void ScheduleShowsTheDoctorsVisitsOfTheChosenDaysAndReloadsOnEitherDate()
 		{
 			DateTime today = DateTime.Today;
-			string cs = TestEnv.NewDatabase();
-			using (FbConnection c = new FbConnection(cs))
+			DentistDb.New156();
+			new FbCommand("INSERT INTO PAZIENT (ID) VALUES (7)", MainForm.mainConn).ExecuteNonQuery();
+			object[][] visits = {
+				new object[] { 1, DentistDb.Lekar, today, "09:00", "кариес", "Иван", "Петров", 45 },
+				new object[] { 2, DentistDb.Lekar, today.AddDays(2), "10:30", "контрол", "Мария", "Иванова", DBNull.Value },
+				new object[] { 3, 2, today, "11:00", "чужд", "Петър", "Георгиев", 30 },
+				new object[] { 4, DentistDb.Lekar, today.AddDays(9), "16:15", "", "Георги", "Димитров", 20 },
+			};
+			foreach (object[] v in visits)
 			{
-				c.Open();
-				new FbCommand("CREATE TABLE PAZIENT (ID INTEGER)", c).ExecuteNonQuery();
-				new FbCommand("CREATE TABLE HOURS (ID INTEGER, ID_PAZIENT INTEGER, ID_LEKAR INTEGER, DATES DATE, HOURS VARCHAR(5), BEL VARCHAR(100), NAME VARCHAR(30), FAMILY VARCHAR(30), PHONE VARCHAR(20), TIME_PREGLED INTEGER)", c).ExecuteNonQuery();
-				new FbCommand("INSERT INTO PAZIENT (ID) VALUES (7)", c).ExecuteNonQuery();
-				object[][] visits = {
-					new object[] { 1, 1, today, "09:00", "кариес", "Иван", "Петров", 45 },
-					new object[] { 2, 1, today.AddDays(2), "10:30", "контрол", "Мария", "Иванова", DBNull.Value },
-					new object[] { 3, 2, today, "11:00", "чужд", "Петър", "Георгиев", 30 },
-					new object[] { 4, 1, today.AddDays(9), "16:15", "", "Георги", "Димитров", 20 },
-				};
-				foreach (object[] v in visits)
-				{
-					FbCommand ins = new FbCommand("INSERT INTO HOURS (ID, ID_PAZIENT, ID_LEKAR, DATES, HOURS, BEL, NAME, FAMILY, PHONE, TIME_PREGLED) VALUES (@id, 7, @lekar, @dates, @hours, @bel, @name, @family, '0888', @time)", c);
-					string[] names = { "@id", "@lekar", "@dates", "@hours", "@bel", "@name", "@family", "@time" };
-					for (int i = 0; i < names.Length; i++)
-						ins.Parameters.AddWithValue(names[i], v[i]);
-					ins.ExecuteNonQuery();
-				}
+				FbCommand ins = new FbCommand("INSERT INTO HOURS (ID, ID_PAZIENT, ID_LEKAR, DATES, HOURS, BEL, NAME, FAMILY, PHONE, TIME_PREGLED) VALUES (@id, 7, @lekar, @dates, @hours, @bel, @name, @family, '0888', @time)", MainForm.mainConn);
+				string[] names = { "@id", "@lekar", "@dates", "@hours", "@bel", "@name", "@family", "@time" };
+				for (int i = 0; i < names.Length; i++)
+					ins.Parameters.AddWithValue(names[i], v[i]);
+				ins.ExecuteNonQuery();
 			}
-			MainForm.mainConn = new FbConnection(cs);
-			splashForm.id_lekar = 1;
 
 			formMountGraphic f = new formMountGraphic();
 			DayView view = f.Controls.OfType<DayView>().Single();
