@@ -6,7 +6,7 @@ namespace EMGHtmlPrint
     using System.Data;
     using System.Drawing;
     using System.IO;
-    using System.Net;
+    using System.Security;
     using System.Windows.Forms;
 
     /// <summary>
@@ -58,7 +58,7 @@ namespace EMGHtmlPrint
             writer.WriteLine("<table style=\"width: 100%\"><tr>");
             foreach (PrintColumn c in this.columns)
             {
-                writer.WriteLine("<th" + (c.width > 0 ? " width=\"" + c.width + "\"" : "") + ">" + WebUtility.HtmlEncode(c.caption) + "</th>");
+                writer.WriteLine("<th" + (c.width > 0 ? " width=\"" + c.width + "\"" : "") + ">" + SecurityElement.Escape(c.caption) + "</th>");
             }
             writer.WriteLine("</tr>");
             for (int row = 0; row < this.Data.Rows.Count; row++)
@@ -68,7 +68,7 @@ namespace EMGHtmlPrint
                 {
                     object value = this.Data.Rows[row][c.index];
                     string text = (c.type == 1 && value != DBNull.Value) ? Convert.ToDateTime(value).ToString("dd.MM.yyyy") : value.ToString();
-                    writer.Write("<td>" + WebUtility.HtmlEncode(text) + "</td>");
+                    writer.Write("<td>" + SecurityElement.Escape(text) + "</td>");
                 }
                 writer.WriteLine("</tr>");
             }
