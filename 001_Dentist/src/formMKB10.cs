@@ -79,7 +79,6 @@ namespace Dentist
 			this.gridMKB.AllowUserToDeleteRows = false;
 			this.gridMKB.AllowUserToResizeRows = false;
 			this.gridMKB.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
-			this.gridMKB.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
 			this.gridMKB.BackgroundColor = Color.White;
 			this.gridMKB.Location = new Point(12, 38);
 			this.gridMKB.MultiSelect = false;
@@ -160,8 +159,9 @@ namespace Dentist
 			fbDataAdapter.Dispose();
 			gridMKB.DataSource = dataTable;
 			gridMKB.Columns[0].HeaderText = "Код";
-			gridMKB.Columns[0].FillWeight = 20;
+			gridMKB.Columns[0].Width = 80;
 			gridMKB.Columns[1].HeaderText = "Наименование";
+			gridMKB.Columns[1].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
 		}
 
 		private void textBox1_TextChanged(object sender, EventArgs e)
