@@ -401,6 +401,7 @@ namespace Dentist
 			f.Text = "Импорт";
 			f.button1.Text = "Избери файл";
 			f.button2.Text = "ИМПОРТ";
+			f.lblExport.Text = "Пациентите от файла се добавят като нови пациенти!";
 			f.txtId.Text = "0";
 			f.ShowDialog();
 			f.Dispose();
