@@ -23,7 +23,10 @@ namespace Tests
         {
             string cs = New101();
             Open(cs);
-            dentistUpdate.updateDentist(156);
+            // A failing step shows a message: it is closed and the database is refused.
+            bool failed = false;
+            TestEnv.WithModal(() => dentistUpdate.updateDentist(156), f => { failed = true; f.Close(); });
+            if (failed) throw new System.InvalidOperationException("The update to 156 failed on " + cs);
             splashForm.id_lekar = Lekar;
             return cs;
         }
