@@ -17,8 +17,8 @@ namespace Dentist
         private static string text = "Моля, изчакайте ...";
 
         /// <summary>
-        /// The text of the window. Setting it while the window is shown repaints it at once, since
-        /// the update keeps the message loop busy.
+        /// The text of the window. Setting it while the window is shown lets it repaint at once,
+        /// since the update keeps the message loop from running.
         /// </summary>
         public static string message
         {
@@ -29,7 +29,7 @@ namespace Dentist
                 if (shown != null)
                 {
                     shown.lblMessage.Text = value;
-                    shown.Refresh();
+                    Application.DoEvents();
                 }
             }
         }
