@@ -44,6 +44,23 @@ namespace Tests
             f.BeginInvoke(new Action(f.Close));
         }
 
+        /// <summary>
+        /// TestEnv.WithModal, where a window the handler cannot answer closes every open dialog, so a
+        /// broken job fails its asserts instead of hanging.
+        /// </summary>
+        static void Modal(Action action, Action<Form> handler)
+        {
+            TestEnv.WithModal(action, f =>
+            {
+                try { handler(f); }
+                catch (Exception)
+                {
+                    f.Close();
+                    foreach (Form o in Application.OpenForms.Cast<Form>().Where(o => o.Modal && o != f).ToList()) CloseLater(o);
+                }
+            });
+        }
+
         /// <summary>The main window of the signed-in doctor with the patient selected.</summary>
         static MainForm Open(int paz)
         {
@@ -57,7 +74,7 @@ namespace Tests
 
         static void Menu(MainForm m, string item, Action<Form> handler)
         {
-            TestEnv.WithModal(() => m.MainMenuStrip.Items[item].PerformClick(), handler);
+            Modal(() => m.MainMenuStrip.Items[item].PerformClick(), handler);
         }
 
         [Fact]
@@ -68,7 +85,7 @@ namespace Tests
             List<string> names = new List<string>();
             DialogResult r = DialogResult.None;
             using (splashForm s = new splashForm())
-                TestEnv.WithModal(() => r = s.ShowDialog(), f =>
+                Modal(() => r = s.ShowDialog(), f =>
                 {
                     ComboBox c = C<ComboBox>(f, "comboLekar");
                     names.AddRange(c.Items.Cast<object>().Select(o => o.ToString()));
@@ -90,7 +107,7 @@ namespace Tests
             using (MainForm m = Open(paz))
             {
                 for (int i = 0; i < 2; i++)
-                    TestEnv.WithModal(() => C<Button>(m, "btnNewAmb").PerformClick(), f =>
+                    Modal(() => C<Button>(m, "btnNewAmb").PerformClick(), f =>
                     {
                         offered.Add(C<TextBox>(f, "txtAmbNo").Text + " " + C<DateTimePicker>(f, "dateAmb").Value.Date.ToString("dd.MM.yyyy"));
                         Click(f, "button1");
@@ -109,7 +126,7 @@ namespace Tests
                 DateTime day = DateTime.Today.Day == 1 ? DateTime.Today.AddDays(1) : DateTime.Today.AddDays(-1);
                 DataGridView ga = C<DataGridView>(m, "gridAmb");
                 ga.CurrentCell = ga.Rows[0].Cells[0];
-                TestEnv.WithModal(() => C<Button>(m, "btnEditAmb").PerformClick(), f =>
+                Modal(() => C<Button>(m, "btnEditAmb").PerformClick(), f =>
                 {
                     C<TextBox>(f, "txtAmbNo").Text = "9";
                     C<DateTimePicker>(f, "dateAmb").Value = day;
@@ -124,7 +141,7 @@ namespace Tests
                 // Sheet 2 may not take the 9 of this year.
                 int refused = 0;
                 ga.CurrentCell = ga.Rows.Cast<DataGridViewRow>().First(r => r.Cells[0].Value.ToString() == "2").Cells[0];
-                TestEnv.WithModal(() => C<Button>(m, "btnEditAmb").PerformClick(), f =>
+                Modal(() => C<Button>(m, "btnEditAmb").PerformClick(), f =>
                 {
                     if (f.Name == "formAmbEditNumber")
                     {
@@ -150,7 +167,7 @@ namespace Tests
             List<string> seen = new List<string>();
             int refused = 0;
             using (MainForm m = Open(paz))
-                TestEnv.WithModal(() => C<Button>(m, "btnDebit").PerformClick(), f =>
+                Modal(() => C<Button>(m, "btnDebit").PerformClick(), f =>
                 {
                     if (f is formDebit)
                     {
@@ -258,7 +275,7 @@ namespace Tests
                 Q("INSERT INTO DEL_HOURS (ID_PAZIENT,ID_LEKAR,HOUR_DATE,HOUR_HOUR,BEL) VALUES (" + paz + "," + lekar + ",'10.03.2026','10:30','болен')");
             int rows = -1;
             using (MainForm m = Open(paz))
-                TestEnv.WithModal(() => C<Button>(m, "btnDelHours").PerformClick(), f =>
+                Modal(() => C<Button>(m, "btnDelHours").PerformClick(), f =>
                 {
                     rows = C<DataGridView>(f, "gridHourPaz").Rows.Count;
                     Click(f, "button7");
