@@ -31,6 +31,16 @@ namespace Tests
             return cs;
         }
 
+        public static object Scalar(string sql)
+        {
+            using (FbCommand c = new FbCommand(sql, MainForm.mainConn)) return c.ExecuteScalar();
+        }
+
+        public static int Count(string from)
+        {
+            return System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + from));
+        }
+
         /// <summary>Points MainForm.mainConn at the database, open.</summary>
         public static void Open(string cs)
         {

@@ -8,24 +8,16 @@ using Dentist;
 using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 
+using static Tests.DentistDb;
+
 namespace Tests
 {
     /// <summary>The sign-in, the main window and the screens it opens, clicked through as a user does.</summary>
     public class DentistScreenTests
     {
-        static object Q(string sql)
-        {
-            using (FbCommand c = new FbCommand(sql, MainForm.mainConn)) return c.ExecuteScalar();
-        }
-
-        static int Count(string from)
-        {
-            return Convert.ToInt32(Q("SELECT COUNT(*) FROM " + from));
-        }
-
         static int NewPaz(int lekar, string name, string family)
         {
-            return Convert.ToInt32(Q("INSERT INTO PAZIENT (ID,ID_LEKAR,NAME,FAMILY,EGN) VALUES (NEXT VALUE FOR ID_PAZIENT," + lekar + ",'" + name + "','" + family + "','8001011234') RETURNING ID"));
+            return Convert.ToInt32(Scalar("INSERT INTO PAZIENT (ID,ID_LEKAR,NAME,FAMILY,EGN) VALUES (NEXT VALUE FOR ID_PAZIENT," + lekar + ",'" + name + "','" + family + "','8001011234') RETURNING ID"));
         }
 
         static T C<T>(Control f, string name) where T : Control
@@ -81,7 +73,7 @@ namespace Tests
         public void SignIn_ListsTheDoctorsOfUsers_AndSignsInTheChosenOne()
         {
             DentistDb.New156();
-            Q("INSERT INTO USERS (ID,TITLE,LNAME,FAMILY) VALUES (7,'д-р','Мария','Георгиева')");
+            Scalar("INSERT INTO USERS (ID,TITLE,LNAME,FAMILY) VALUES (7,'д-р','Мария','Георгиева')");
             List<string> names = new List<string>();
             DialogResult r = DialogResult.None;
             using (splashForm s = new splashForm())
@@ -119,8 +111,8 @@ namespace Tests
 
                 string[] tables = { "AMBLIST_DEI", "AMB_BL_119A", "AMB_BL_3", "AMB_BL_3A", "AMB_BL_4_MDD", "AMB_BL_6" };
                 foreach (string t in tables)
-                    Q("INSERT INTO " + t + " (ID_LEKAR,ID_PAZIENT,ID_AMB,YEARS) VALUES (1," + paz + ",1," + y + ")");
-                Q("INSERT INTO MANIPUL_PAZIENT (ID_LEKAR,ID_PAZIENT,AMB,YEARS) VALUES (1," + paz + ",1," + y + ")");
+                    Scalar("INSERT INTO " + t + " (ID_LEKAR,ID_PAZIENT,ID_AMB,YEARS) VALUES (1," + paz + ",1," + y + ")");
+                Scalar("INSERT INTO MANIPUL_PAZIENT (ID_LEKAR,ID_PAZIENT,AMB,YEARS) VALUES (1," + paz + ",1," + y + ")");
 
                 // Sheet 1 becomes 9 on another day of the same month.
                 DateTime day = DateTime.Today.Day == 1 ? DateTime.Today.AddDays(1) : DateTime.Today.AddDays(-1);
@@ -198,8 +190,8 @@ namespace Tests
                 });
             Assert.Equal(new[] { "0.00", "-30.00", "-20.00" }, seen.Select(s => s.Replace(',', '.')));
             Assert.Equal(2, refused);
-            Assert.Equal(-20.0, Convert.ToDouble(Q("SELECT DEBIT FROM DEBIT WHERE ID_LEKAR=1 AND ID_PAZIENT=" + paz)));
-            Assert.Equal(10.0, Convert.ToDouble(Q("SELECT SUMA FROM PRIHOD WHERE ID_LEKAR=1 AND ID_UNI=1")));
+            Assert.Equal(-20.0, Convert.ToDouble(Scalar("SELECT DEBIT FROM DEBIT WHERE ID_LEKAR=1 AND ID_PAZIENT=" + paz)));
+            Assert.Equal(10.0, Convert.ToDouble(Scalar("SELECT SUMA FROM PRIHOD WHERE ID_LEKAR=1 AND ID_UNI=1")));
             Assert.Equal(1, Count("PRIHOD"));
         }
 
@@ -272,7 +264,7 @@ namespace Tests
             DentistDb.New156();
             int paz = NewPaz(1, "Ана", "Иванова");
             foreach (int lekar in new[] { 1, 1, 2 })
-                Q("INSERT INTO DEL_HOURS (ID_PAZIENT,ID_LEKAR,HOUR_DATE,HOUR_HOUR,BEL) VALUES (" + paz + "," + lekar + ",'10.03.2026','10:30','болен')");
+                Scalar("INSERT INTO DEL_HOURS (ID_PAZIENT,ID_LEKAR,HOUR_DATE,HOUR_HOUR,BEL) VALUES (" + paz + "," + lekar + ",'10.03.2026','10:30','болен')");
             int rows = -1;
             using (MainForm m = Open(paz))
                 Modal(() => C<Button>(m, "btnDelHours").PerformClick(), f =>

@@ -6,16 +6,13 @@ using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 using static Tests.AmbListaTests;
 
+using static Tests.DentistDb;
+
 namespace Tests
 {
     /// <summary>Талон за МЕ (formBlank6 with formMKB10) and Моите отчети (formUseOtchet).</summary>
     public class ReportsTests
     {
-        static object Scalar(string sql)
-        {
-            using (FbCommand c = new FbCommand(sql, MainForm.mainConn)) return c.ExecuteScalar();
-        }
-
         static formBlank6 Slip(string mode)
         {
             formBlank6 f = new formBlank6();

@@ -5,6 +5,8 @@ using Dentist;
 using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 
+using static Tests.DentistDb;
+
 namespace Tests
 {
     /// <summary>The start's database update (dentistUpdate) and the dentistLib rules it and the screens rest on.</summary>
@@ -29,16 +31,6 @@ namespace Tests
             "OTCHET_DEINOST: ID_OTCHET,ID_TOCHKA,ID_LEKAR,ID_DEINOST,NZOK_PAY",
             "MKB10: KOD,NAME", "KOD_TIPS_BL: KOD,NAME", "SRV_OPT: ID,OPT",
         };
-
-        static object Scalar(string sql)
-        {
-            using (FbCommand c = new FbCommand(sql, MainForm.mainConn)) return c.ExecuteScalar();
-        }
-
-        static int Count(string table)
-        {
-            return System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM " + table));
-        }
 
         [Fact]
         public void Start_NewDatabaseAt101_IsBroughtTo156_WithWhatTheScreensRead()
