@@ -153,15 +153,21 @@ namespace Tests
             formAmbLista f = Open();
             try
             {
-                Search(f, "Всички");
                 DataTable data = null;
                 string page = null;
-                TestEnv.WithModal(() => ((Button)F(f, "button2")).PerformClick(), d =>
+                Action print = () => TestEnv.WithModal(() => ((Button)F(f, "button2")).PerformClick(), d =>
                 {
                     data = ((EMGHtmlPrint.EMGPrintDialog)d).Data;
                     page = (string)d.GetType().GetMethod("getHtml", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(d, null);
                     d.Close();
                 });
+                // Before any search: the title and the column heads, no rows.
+                print();
+                Assert.Contains("<th>Амб.No</th>", page);
+                Assert.DoesNotContain("<td>", page);
+
+                Search(f, "Всички");
+                print();
                 Assert.Same(((DataGridView)F(f, "gridAmb")).DataSource, data);
                 Assert.Contains("Списък на амбулаторните листа за период от 01.03.2026 до 31.03.2026<p>Всички</p>", page);
                 foreach (string s in new[] { "Амб.No", "ЕГН", "<td>05.03.2026</td><td>1001</td><td>Стоян</td><td>Пациентов</td><td>8001010001</td>", "<td>10.03.2026</td><td>1002</td>" })

@@ -15,18 +15,18 @@ namespace Tests
     /// <summary>The sign-in, the main window and the screens it opens, clicked through as a user does.</summary>
     public class DentistScreenTests
     {
-        static int NewPaz(int lekar, string name, string family)
+        internal static int NewPaz(int lekar, string name, string family)
         {
             return Convert.ToInt32(Scalar("INSERT INTO PAZIENT (ID,ID_LEKAR,NAME,FAMILY,EGN) VALUES (NEXT VALUE FOR ID_PAZIENT," + lekar + ",'" + name + "','" + family + "','8001011234') RETURNING ID"));
         }
 
-        static T C<T>(Control f, string name) where T : Control
+        internal static T C<T>(Control f, string name) where T : Control
         {
             return (T)f.Controls.Find(name, true)[0];
         }
 
         /// <summary>Clicks once the handler has returned, so a window the click opens is handed over in turn.</summary>
-        static void Click(Control f, string name)
+        internal static void Click(Control f, string name)
         {
             f.BeginInvoke(new Action(() => C<Button>(f, name).PerformClick()));
         }
@@ -40,7 +40,7 @@ namespace Tests
         /// TestEnv.WithModal, where a window the handler cannot answer closes every open dialog, so a
         /// broken job fails its asserts instead of hanging.
         /// </summary>
-        static void Modal(Action action, Action<Form> handler)
+        internal static void Modal(Action action, Action<Form> handler)
         {
             TestEnv.WithModal(action, f =>
             {
@@ -54,7 +54,7 @@ namespace Tests
         }
 
         /// <summary>The main window of the signed-in doctor with the patient selected.</summary>
-        static MainForm Open(int paz)
+        internal static MainForm Open(int paz)
         {
             MainForm m = new MainForm();
             m.Show();

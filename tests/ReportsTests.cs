@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Dentist;
 using FirebirdSql.Data.FirebirdClient;
 using Xunit;
 using static Tests.AmbListaTests;
+using static Tests.DentistScreenTests;
 
 using static Tests.DentistDb;
 
@@ -13,23 +15,6 @@ namespace Tests
     /// <summary>Талон за МЕ (formBlank6 with formMKB10) and Моите отчети (formUseOtchet).</summary>
     public class ReportsTests
     {
-        static formBlank6 Slip(string mode)
-        {
-            formBlank6 f = new formBlank6();
-            f.is_update = mode;
-            f.id_lekar = "1";
-            f.id_pazient = "101";
-            f.id_amb = "1001";
-            f.years = "2026";
-            if (mode == "update")
-            {
-                f.blank_n.Text = "8";
-                f.txtTip.Text = "62";
-            }
-            f.Show();
-            return f;
-        }
-
         /// <summary>Presses ЗАПИС and returns the number of messages it showed.</summary>
         static int Save(formBlank6 f)
         {
@@ -39,7 +24,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SlipGetsTheNextNumberIsSavedWithMkb10DiagnosesAndEdited()
+        public void SlipGetsTheNextNumberIsSavedWithMkb10DiagnosesAndTheLastOneReopensFromTheMainWindow()
         {
             // The slip passes its date as the picker's text (dd.MM.yyyy), which the client reads in
             // the user's culture: the program's users work in Bulgarian.
@@ -52,47 +37,61 @@ namespace Tests
         static void Slip()
         {
             DentistDb.New156();
-            Exec("INSERT INTO DOCSBROI (ID_LEKAR, NUMBER, DOCS) VALUES (1, 7, 5)");
-            formBlank6 f = Slip("insert");
-            Assert.Equal("8", f.blank_n.Text);
-
-            // Specialist, type and main diagnosis are each required in turn.
-            Assert.Equal(1, Save(f));
-            f.simp1.Text = "1001";
-            f.simp2.Text = "2002";
-            Assert.Equal(1, Save(f));
-            f.comboBox2.SelectedIndex = 1;
-            Assert.Equal("62", f.txtTip.Text);
-            Assert.Equal(1, Save(f));
-            Assert.False(f.IsDisposed);
-            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM AMB_BL_6")));
-
-            // The diagnosis is searched and chosen in formMKB10; cancelling there changes nothing.
-            int found = 0;
-            TestEnv.WithModal(() => ((Button)F(f, "button22")).PerformClick(), d =>
+            int paz = NewPaz(1, "Ана", "Иванова");
+            Exec("INSERT INTO AMBLIST (ID_LEKAR,ID_PAZIENT,AMBLIST_NO,YEARS,DATES) VALUES (1," + paz + ",1001,2026,'05.03.2026')",
+                "INSERT INTO DOCSBROI (ID_LEKAR, NUMBER, DOCS) VALUES (1, 7, 5)");
+            List<string> seen = new List<string>();
+            using (MainForm m = Open(paz))
             {
-                ((TextBox)F(d, "textBox1")).Text = "пулпит";
-                found = ((DataGridView)F(d, "gridMKB")).Rows.Count;
-                ((formMKB10)d).button2.PerformClick();
-            });
-            Assert.Equal(1, found);
-            Assert.Equal("K04.0", f.mkb1.Text);
-            TestEnv.WithModal(() => ((Button)F(f, "button6")).PerformClick(), d => ((formMKB10)d).button3.PerformClick());
-            Assert.Equal("", f.mkb2.Text);
-            Assert.Equal("", formMKB10.retMKB);
+                // No slip on the sheet yet: the button opens a new one with the next number.
+                Modal(() => C<Button>(m, "btnBlank6").PerformClick(), d =>
+                {
+                    formBlank6 f = (formBlank6)d;
+                    seen.Add(f.blank_n.Text);
+                    // Specialist, type and main diagnosis are each required in turn.
+                    seen.Add(Save(f).ToString());
+                    f.simp1.Text = "123456789";
+                    f.simp2.Text = "2002";
+                    seen.Add(Save(f).ToString());
+                    f.comboBox2.SelectedIndex = 1;
+                    seen.Add(f.txtTip.Text);
+                    seen.Add(Save(f) + " " + Count("AMB_BL_6"));
 
-            Assert.Equal(0, Save(f));
-            Assert.True(f.IsDisposed);
-            Assert.Equal("8|1001|2002|K04.0||62", Scalar("SELECT NOMER||'|'||KOD_SIMP1||'|'||KOD_SIMP2||'|'||MKB1||'|'||MKB2||'|'||TIP FROM AMB_BL_6 WHERE ID_LEKAR=1 AND ID_PAZIENT=101 AND ID_AMB=1001 AND YEARS=2026"));
-            Assert.Equal(8, Scalar("SELECT NUMBER FROM DOCSBROI WHERE ID_LEKAR=1 AND DOCS=5"));
+                    // The diagnosis is searched and chosen in formMKB10; cancelling there changes nothing.
+                    TestEnv.WithModal(() => ((Button)F(f, "button22")).PerformClick(), q =>
+                    {
+                        ((TextBox)F(q, "textBox1")).Text = "пулпит";
+                        seen.Add(((DataGridView)F(q, "gridMKB")).Rows.Count.ToString());
+                        ((formMKB10)q).button2.PerformClick();
+                    });
+                    TestEnv.WithModal(() => ((Button)F(f, "button6")).PerformClick(), q => ((formMKB10)q).button3.PerformClick());
+                    seen.Add(f.mkb1.Text + "|" + f.mkb2.Text + "|" + formMKB10.retMKB);
+                    f.dateTimePicker1.Value = new DateTime(2026, 3, 5);
+                    seen.Add(Save(f).ToString());
+                });
+                Assert.Equal(new[] { "8", "1", "1", "62", "1 0", "1", "K04.0||", "0" }, seen);
+                Assert.Equal("8|2026-03-05|123456789|2002|K04.0||62", Scalar("SELECT NOMER||'|'||DATES||'|'||KOD_SIMP1||'|'||KOD_SIMP2||'|'||MKB1||'|'||MKB2||'|'||TIP FROM AMB_BL_6 WHERE ID_LEKAR=1 AND ID_PAZIENT=" + paz + " AND ID_AMB=1001 AND YEARS=2026"));
+                Assert.Equal(8, Scalar("SELECT NUMBER FROM DOCSBROI WHERE ID_LEKAR=1 AND DOCS=5"));
 
-            // The saved slip opened again, with its fields as the caller fills them, is edited in
-            // place; the counter stays.
-            f = Slip("update");
-            Assert.Equal("[62] Рентгенография", f.comboBox2.Text);
-            f.simp1.Text = "1001";
-            f.mkb1.Text = "K02.1";
-            Assert.Equal(0, Save(f));
+                // Now the user is asked: the last saved slip opens with its fields and is edited in
+                // place, the counter stays; a new one takes the next number.
+                seen.Clear();
+                Modal(() => C<Button>(m, "btnBlank6").PerformClick(), d =>
+                {
+                    if (d is diagQuestion) { Click(d, "button0"); return; }
+                    formBlank6 f = (formBlank6)d;
+                    seen.Add(string.Join("|", f.blank_n.Text, f.dateTimePicker1.Text, f.comboBox2.Text, f.simp1.Text, f.simp2.Text, f.mkb1.Text));
+                    f.mkb1.Text = "K02.1";
+                    Click(f, "button44");
+                });
+                Modal(() => C<Button>(m, "btnBlank6").PerformClick(), d =>
+                {
+                    if (d is diagQuestion) { Click(d, "button1"); return; }
+                    seen.Add(((formBlank6)d).blank_n.Text);
+                    d.Close();
+                });
+            }
+            Assert.Equal(new[] { "8|05.03.2026|[62] Рентгенография|123456789|2002|K04.0", "9" }, seen);
             Assert.Equal("K02.1|1", Scalar("SELECT MAX(MKB1)||'|'||COUNT(*) FROM AMB_BL_6"));
             Assert.Equal(8, Scalar("SELECT NUMBER FROM DOCSBROI WHERE ID_LEKAR=1 AND DOCS=5"));
         }

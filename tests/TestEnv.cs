@@ -90,12 +90,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs the action; each modal window that opens meanwhile (MessageBox, ShowDialog) is handed once
-        /// to the handler, which answers it (sets a value, clicks a button or closes it).
+        /// Runs the action; each modal window that opens meanwhile (MessageBox, ShowDialog; not one already
+        /// open) is handed once to the handler, which answers it (sets a value, clicks a button or closes it).
         /// </summary>
         public static void WithModal(Action action, Action<Form> handler)
         {
-            HashSet<Form> seen = new HashSet<Form>();
+            HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>().Where(f => f.Modal));
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
             t.Interval = 100;
             t.Tick += delegate

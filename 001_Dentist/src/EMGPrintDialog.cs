@@ -61,7 +61,7 @@ namespace EMGHtmlPrint
                 writer.WriteLine("<th" + (c.width > 0 ? " width=\"" + c.width + "\"" : "") + ">" + SecurityElement.Escape(c.caption) + "</th>");
             }
             writer.WriteLine("</tr>");
-            for (int row = 0; row < this.Data.Rows.Count; row++)
+            for (int row = 0; this.Data != null && row < this.Data.Rows.Count; row++)
             {
                 writer.Write("<tr>");
                 foreach (PrintColumn c in this.columns)

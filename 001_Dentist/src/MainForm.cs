@@ -498,6 +498,10 @@ namespace Dentist
 				loadAmb();
 		}
 
+		/// <summary>
+		/// With saved slips on the selected sheet, diagQuestion asks for a new slip or the last
+		/// saved one (highest NOMER), which formBlank6 opens for editing with its stored fields.
+		/// </summary>
 		private void btnBlank6_Click(object sender, EventArgs e)
 		{
 			if (gridAmb.CurrentRow == null)
@@ -508,6 +512,39 @@ namespace Dentist
 			f.id_pazient = idPaz();
 			f.id_amb = gridAmb.CurrentRow.Cells[0].Value.ToString();
 			f.years = gridAmb.CurrentRow.Cells[2].Value.ToString();
+			FbDataAdapter da = new FbDataAdapter("SELECT FIRST 1 NOMER,DATES,TIP,KOD_SIMP1,KOD_SIMP2,KOD_SIMP3,KOD_SIMP4,KOD_SIMP5,MKB1,MKB2,MKB3,MKB4 FROM AMB_BL_6 WHERE ID_LEKAR=@p0 AND ID_PAZIENT=@p1 AND ID_AMB=@p2 AND YEARS=@p3 ORDER BY NOMER DESC", mainConn);
+			da.SelectCommand.Parameters.AddWithValue("@p0", f.id_lekar);
+			da.SelectCommand.Parameters.AddWithValue("@p1", f.id_pazient);
+			da.SelectCommand.Parameters.AddWithValue("@p2", f.id_amb);
+			da.SelectCommand.Parameters.AddWithValue("@p3", f.years);
+			DataTable dt = new DataTable();
+			da.Fill(dt);
+			da.Dispose();
+			if (dt.Rows.Count > 0)
+			{
+				diagQuestion q = new diagQuestion();
+				q.lblQuest.Text = "Да се попълни ли нов талон или да се отвори последният записан?";
+				q.button1.Text = "Нов талон";
+				q.button0.Text = "Последния записан";
+				q.ShowDialog();
+				q.Dispose();
+				if (diagQuestion.diag_res == 2)
+				{
+					f.Dispose();
+					return;
+				}
+				if (diagQuestion.diag_res == 0)
+				{
+					DataRow r = dt.Rows[0];
+					f.is_update = "update";
+					f.blank_n.Text = r["NOMER"].ToString();
+					f.dateTimePicker1.Value = Convert.ToDateTime(r["DATES"]);
+					f.txtTip.Text = r["TIP"].ToString();
+					TextBox[] boxes = { f.simp1, f.simp2, f.simp3, f.simp4, f.simp5, f.mkb1, f.mkb2, f.mkb3, f.mkb4 };
+					for (int i = 0; i < boxes.Length; i++)
+						boxes[i].Text = r[i + 3].ToString();
+				}
+			}
 			f.ShowDialog();
 			f.Dispose();
 		}

@@ -616,6 +616,8 @@ namespace WelsaTix
                 comand.CommandText = strSql;
 
                 comand.Parameters.Clear();
+                // Unbound first: the grid must not be bound while the table's columns are cleared.
+                dataView.DataSource = null;
                 _tableEx.Columns.Clear();
 
                 // The custom SQL must use the parameter names @d and @d1 for the range bounds. For
@@ -656,8 +658,6 @@ namespace WelsaTix
                     // result and does not merge it with the previous report's columns.
                     _tableEx.Columns.Clear();
                     adapter.Fill(_tableEx);
-                    // Unbound first, so that the grid takes the columns of this result.
-                    dataView.DataSource = null;
                     dataView.DataSource = _tableEx;
                     // Captions and the total row are applied after binding. ArangDataColumn runs
                     // last, so the header text comes from these captions.
