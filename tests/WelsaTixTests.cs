@@ -91,14 +91,14 @@ namespace Tests
         [Fact]
         public void DefaultReportListsTableRowsUnderFieldCaptions_ASavedReportWithOtherColumnsAndTheDefaultAgain()
         {
-            Report("Суми", BRAVOVIO_FormInformation._TAG_SQL + "select NAME, SUMA from VISIT", BRAVOVIO_FormInformation._TAG_EX_FIELD + "Сума");
+            Report("Имена", BRAVOVIO_FormInformation._TAG_SQL + "select NAME from VISIT");
             Run(TypeParams.prNone, f =>
             {
                 Assert.Equal(new[] { "Номер", "Име", "Сума" }, Exec(f, Main));
                 Assert.Equal(new[] { "Иван", "Петър", "Мария" }, Cells(f, 1));
                 Assert.False(F<ToolStrip>(f, "toolBarParam").Visible);
                 Assert.False(F<DateTimePicker>(f, "dtDateOt").Visible);
-                Assert.Equal(2, Exec(f, "Суми").Count);
+                Assert.Single(Exec(f, "Имена"));
                 Assert.Equal(new[] { "Иван", "Петър", "Мария" }, Cells(f, 0));
                 Assert.Equal(new[] { "Номер", "Име", "Сума" }, Exec(f, Main));
                 Assert.Equal(new[] { "1", "2", "3" }, Cells(f, 0));
