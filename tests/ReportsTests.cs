@@ -100,7 +100,8 @@ namespace Tests
         public void MyReportIsGeneratedForAPeriodAndAllDatesUnderEachPriceRule()
         {
             DentistDb.New156();
-            Exec("UPDATE MANIPUL SET ZENA=30, ZENA_NZOK=4, ZENA_FROM_NZOK=17, KOEF=2 WHERE ID IN (6, 11)",
+            // Procedure 11 has no NZOK price, which none of its rules reads.
+            Exec("UPDATE MANIPUL SET ZENA=30, ZENA_NZOK=4, ZENA_FROM_NZOK=17, KOEF=2 WHERE ID IN (6, 11)", "UPDATE MANIPUL SET ZENA_NZOK=NULL WHERE ID=11",
                 "INSERT INTO PAZIENT (ID, ID_LEKAR, NAME, IS_NZOK) VALUES (101, 1, 'НЗОК', 1)",
                 "INSERT INTO PAZIENT (ID, ID_LEKAR, NAME, IS_NZOK) VALUES (102, 1, 'Частен', 0)",
                 "INSERT INTO MANIPUL_PAZIENT (ID_LEKAR, ID_PAZIENT, ID_MANIPUL, DATES, ZENA, NAPRAVIL_LEKAR) VALUES (1, 101, 6, '05.03.2026', 25, 1)",

@@ -61,6 +61,9 @@ namespace Tests
 				Assert.Equal(d0 + "10: " + d0 + "09:00-09:45 Иван Петров /кариес/, " + d2 + "10:30-11:00 Мария Иванова /контрол/, " + d9 + "16:15-16:35 Георги Димитров //", schedule());
 				((DateTimePicker)f.Controls["dateOt"]).Value = today.AddDays(1);
 				Assert.Equal(d1 + "9: " + d2 + "10:30-11:00 Мария Иванова /контрол/, " + d9 + "16:15-16:35 Георги Димитров //", schedule());
+				// An end before the start: the start day alone, with no visits.
+				((DateTimePicker)f.Controls["dateTo"]).Value = today;
+				Assert.Equal(d1 + "1: ", schedule());
 			}
 			finally
 			{

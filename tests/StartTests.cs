@@ -27,7 +27,7 @@ namespace Tests
             "DOCSBROI: ID_LEKAR,NUMBER,DOCS", "PRIHOD: ID_LEKAR,ID_UNI,DATES,NAME,SUMA", "DEBIT: ID_LEKAR,ID_PAZIENT,DEBIT",
             "HOURS: ID,ID_PAZIENT,ID_LEKAR,DATES,HOURS,BEL,NAME,FAMILY,PHONE,TIME_PREGLED",
             "DEL_HOURS: ID_PAZIENT,ID_LEKAR,HOUR_DATE,HOUR_HOUR,BEL",
-            "OTCHET: ID,ID_LEKAR,NAPRAVIL_LEKAR,NAME,PRILAGANE", "OTCHET_TOCHKA: ID_UNI,ID_OTCHET,ID_LEKAR,KOD,NAME",
+            "OTCHET: ID,ID_LEKAR,NAME,PRILAGANE", "OTCHET_TOCHKA: ID_UNI,ID_OTCHET,ID_LEKAR,KOD,NAME",
             "OTCHET_DEINOST: ID_OTCHET,ID_TOCHKA,ID_LEKAR,ID_DEINOST,NZOK_PAY",
             "MKB10: KOD,NAME", "KOD_TIPS_BL: KOD,NAME", "SRV_OPT: ID,OPT",
         };
@@ -55,6 +55,31 @@ namespace Tests
             Assert.Equal(4, System.Convert.ToInt32(Scalar("SELECT COUNT(*) FROM KOD_TIPS_BL WHERE KOD IN ('61','62','63','64')")));
             Assert.Equal(0, dentistLib.getSrvOptFromNumber(3));
             Assert.Equal(1, Count("SRV_OPT WHERE ID=3"));
+        }
+
+        [Fact]
+        public void Start_FailingStepStopsTheUpdateAtTheVersionBeforeIt_AndTheNextStartRetriesIt()
+        {
+            DentistDb.Open(DentistDb.New101());
+            int result = 1, modals = 0;
+            // A column that step 133 adds is already there: 133 fails and nothing after it runs.
+            Scalar("ALTER TABLE PAZIENT ADD IDNOMER VARCHAR(20)");
+            TestEnv.WithModal(() => result = dentistUpdate.updateDentist(156), f => { modals++; f.Close(); });
+            // The step asked the application to exit: the quit it posted is taken here, as the program's end would.
+            Application.DoEvents();
+            Assert.Equal("0 132", result + " " + Scalar("SELECT VER FROM DBVER WHERE ID=1"));
+            Assert.NotEqual(0, modals);
+            // The next start runs 133 again; now the column of step 143 is in the way.
+            Scalar("ALTER TABLE PAZIENT DROP IDNOMER");
+            Scalar("ALTER TABLE AMBLIST_DEI ADD ID_MANIPUL INT");
+            TestEnv.WithModal(() => result = dentistUpdate.updateDentist(156), f => f.Close());
+            Application.DoEvents();
+            Assert.Equal("0 141", result + " " + Scalar("SELECT VER FROM DBVER WHERE ID=1"));
+            Scalar("ALTER TABLE AMBLIST_DEI DROP ID_MANIPUL");
+            modals = 0;
+            TestEnv.WithModal(() => result = dentistUpdate.updateDentist(156), f => { modals++; f.Close(); });
+            Assert.Equal("156", Scalar("SELECT VER FROM DBVER WHERE ID=1").ToString());
+            Assert.Equal(0, modals);
         }
 
         [Fact]

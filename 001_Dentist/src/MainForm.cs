@@ -52,8 +52,14 @@ namespace Dentist
 			formWait wait = new formWait();
 			wait.Show();
 			Application.DoEvents();
-			dentistUpdate.updateDentist(156);
+			int updated = dentistUpdate.updateDentist(156);
 			wait.Close();
+			// A failed step has shown its message and asked to exit: the program stops here.
+			if (updated == 0)
+			{
+				mainConn.Close();
+				return;
+			}
 
 			srv_rejim = dentistLib.getSrvOptFromNumber(3);
 

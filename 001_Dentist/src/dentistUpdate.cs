@@ -45,14 +45,15 @@ namespace Dentist
 		/// <summary>
 		/// Walks the database upward from the version in DBVER.VER, row ID 1, with one block per
 		/// version. Each block runs its statements through dentistLib and, on a zero return, asks
-		/// the application to exit. The version is written as a quoted string and read back with
+		/// the application to exit and returns 0 at once, so no later step writes a higher version
+		/// over the failed one. The version is written as a quoted string and read back with
 		/// Convert.ToInt32.
 		/// </summary>
 		public static int updateDentist(int dbVer)
 		{
             // Returned unchanged when no step assigns it. Only steps 102, 140, 141, 143, 145 and
             // 147 overwrite it, so the caller sees the code of the last of those that ran, or 2
-            // when none did.
+            // when none did; 0 only when a step failed.
             int result = 2;
             // get current db ver
             FbDataAdapter dve = new FbDataAdapter("SELECT VER as VER FROM DBVER WHERE ID=1",MainForm.mainConn);
@@ -111,7 +112,7 @@ namespace Dentist
                     if (result==1)
 			            dentistLib.execSQL("update DBVER set VER='102' WHERE ID=1",  "Грешка при обновяване 102,при обновяване на номер DB Version");
                     if (result==0)
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                 }
                 //103
                 if (dtdbverver<103) 
@@ -127,6 +128,7 @@ namespace Dentist
                         {
                             MessageBox.Show("Грешка при обновяване 103.1");
                             Application.Exit();
+                            return 0;
                         }
                     }
                     string[]  SBuf= new string[FormSql.sql103_2.Lines.Length];
@@ -139,7 +141,7 @@ namespace Dentist
                     FormSql.Dispose();
                     int retVal=dentistLib.execSQLBig( SBuf,103);
                     if (retVal==0) 
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='103' WHERE ID=1",  "Грешка при обновяване 103, при обновяване на номер DB Version");
                 }
@@ -160,7 +162,7 @@ namespace Dentist
                     rbdents104[7]="UPDATE MANIPUL SET ZENA_NZOK=12.30,ZENA_FROM_NZOK=55.49 WHERE ID=11";
                     int retVal=dentistLib.execSQLBig(rbdents104,104);
                     if (retVal==0) 
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='104' WHERE ID=1",  "Грешка при обновяване 104, при обновяване на номер DB Version");
                 }
@@ -182,7 +184,7 @@ namespace Dentist
                     edsbdb105[6]="CREATE TABLE PRAVA (ID INT, ID_LEKAR INT, USERNAME VARCHAR(20), PASS VARCHAR(100),NAME VARCHAR(50), FAMILY VARCHAR(50),KASA INT DEFAULT 0, LABS INT DEFAULT 0, OTCHETI INT DEFAULT 0, SPRAVKI INT DEFAULT 0, DEINOSTI INT DEFAULT 0, DEL_PAZ INT DEFAULT 0)"; 
                     int retVal=dentistLib.insertToDB(edsbdb105,105);
                     if (retVal==0) 
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='105' WHERE ID=1",  "Грешка при обновяване 105, при обновяване на номер DB Version");
                 }
@@ -196,7 +198,7 @@ namespace Dentist
                     rdx106[3]="ALTER TABLE MANIPUL ADD IND_SRV INT";
                     int retVal=dentistLib.insertToDB(rdx106, 106);
                     if (retVal==0) 
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='106' WHERE ID=1",  "Грешка при обновяване 106, при обновяване на номер DB Version");
                 }
@@ -223,7 +225,7 @@ namespace Dentist
                     rdx107[12]="ALTER TABLE LABS_PORACHKI ADD GOTOVA_ZA DATE";
                     int retVal=dentistLib.execSQLBig(rdx107,107);
                     if (retVal==0) 
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='107' WHERE ID=1",  "Грешка при обновяване 107, при обновяване на номер DB Version");
                 }
@@ -249,7 +251,7 @@ namespace Dentist
                     rd130[13]="CREATE TABLE ZUB3D (id_lekar int,id_pazient int,id_zub int, id_lechenie int,d1 varchar(20),d2 varchar(20),d3 int default 0,d4 int default 0,d5 int default 0,d6 int default 0,d7 int default 0,d8 int default 0,d9 int default 0,d10 int default 0,d11 int default 0,d12 int default 0,d13 int default 0,d14 int default 0,d15 int default 0,d16 int default 0,d1_1 int default 0,d2_1 int default 0,d15_1 int default 0,rot int default 0,tipm int default 0,d17 varchar(20))";
                     int retVal=dentistLib.execSQLBig(rd130,130);
                     if (retVal==0) 
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='130' WHERE ID=1",  "Грешка при обновяване 130, при обновяване на номер DB Version");
                 }
@@ -285,7 +287,7 @@ namespace Dentist
                     jr131[19]="UPDATE MANIPUL SET NAME='Лечение на пулпит или периодонтит на постоянен зъб - до 18 г.' WHERE IND_VGRADENA=347";
                     int retVal=dentistLib.insertToDB(jr131,131);
                     if (retVal==0) 
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='131' WHERE ID=1",  "Грешка при обновяване 131, при обновяване на номер DB Version");
                 }
@@ -314,7 +316,7 @@ namespace Dentist
                             // A failure to clear a single patient's AMB is treated like a failed
                             // step.
                             if (e42==0) 
-                                Application.Exit();
+                                { Application.Exit(); return 0; }
                         }
                     }
                     da42.Dispose();
@@ -328,6 +330,7 @@ namespace Dentist
                         {
                             MessageBox.Show("Грешка при обновяване 132");
                             Application.Exit();
+                            return 0;
                         }
                     }
                     FormSql.Dispose();
@@ -355,12 +358,13 @@ namespace Dentist
                     rbdents133[7] = "ALTER TABLE MANIPUL ADD SPEZIAL INT";
                     rbdents133[8] = "ALTER TABLE MANIPUL ADD TOCHKA VARCHAR(5)";
                     int sez133 = dentistLib.insertToDB(rbdents133,133);
-                    // If the first batch fails, the program is told to exit. The version is
-                    // written only after the second batch returns a nonzero value.
+                    // If the first batch fails, the program is told to exit and the update stops.
+                    // The version is written only after the second batch returns a nonzero value.
                     if (sez133 == 0)
                     {
                         MessageBox.Show("Грешка при обновяване 133.1");
                         Application.Exit();
+                        return 0;
                     }
 
                     formSqlUpdate FormSql = new formSqlUpdate();
@@ -377,6 +381,7 @@ namespace Dentist
                     {
                         MessageBox.Show("Грешка при обновяване 133.2");
                         Application.Exit();
+                        return 0;
                     }
                     else
                         dentistLib.execSQL("update DBVER set VER='133' WHERE ID=1", "Грешка при обновяване 133, при обновяване на номер DB Version");
@@ -396,6 +401,7 @@ namespace Dentist
                     {
                         MessageBox.Show("Грешка при обновяване 135");
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -421,7 +427,7 @@ namespace Dentist
                     // only after the version is recorded. If the backfill fails, the version stays
                     // 136 and this block does not run again on a later start.
                     if (retVal136 == 0)
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                     else
                         dentistLib.execSQL(sqldbupd136, "ВНИМАНИЕ!!! При тази грешка се свържете с представител на фирмата! Грешка 136 - Дейности!");
                 }
@@ -437,6 +443,7 @@ namespace Dentist
                     {
                         MessageBox.Show("Грешка при обновяване 137.1! Свържете се с представител на фирмата!");
                         Application.Exit();
+                        return 0;
                     }
 
                     formSqlUpdate FormSql = new formSqlUpdate();
@@ -451,6 +458,7 @@ namespace Dentist
                     {
                         MessageBox.Show("Грешка при обновяване 137.2! Свържете се с представител на фирмата!");
                         Application.Exit();
+                        return 0;
                     }
                     else
                         dentistLib.execSQL("update DBVER set VER='137' WHERE ID=1", "Грешка при обновяване 137, при обновяване на номер DB Version");
@@ -472,6 +480,7 @@ namespace Dentist
                     {
                         MessageBox.Show("Грешка при обновяване 138! Опитайте отново да стартирате програмата!");
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -488,6 +497,7 @@ namespace Dentist
                     {
                         MessageBox.Show("Грешка при обновяване 139");
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -525,7 +535,7 @@ namespace Dentist
                     if (result == 1)
                         dentistLib.execSQL("update DBVER set VER='140' WHERE ID=1", "Грешка при обновяване 140,при обновяване на номер DB Version");
                     if (result == 0)
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                 }
 
                 if (dtdbverver < 141)
@@ -547,6 +557,7 @@ namespace Dentist
                     {
                         MessageBox.Show("Грешка при обновяването на версията към 141! Опитайте отново да стартирате програмата!");
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -654,11 +665,13 @@ namespace Dentist
                             // block would exit without ever retrying the batch.
                             dentistLib.execSQL("ALTER TABLE AMBLIST_DEI DROP ID_MANIPUL", "Грешка DROP ID_MANIPUL");
                             Application.Exit();
+                            return 0;
                         }
                     }
                     else
                     {
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -673,6 +686,7 @@ namespace Dentist
                     if (e144 == 0)
                     {
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -699,6 +713,7 @@ namespace Dentist
                     {
                         MessageBox.Show("Грешка при обновяването на версията към 145! Опитайте отново да стартирате програмата!");
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -711,6 +726,7 @@ namespace Dentist
                     if (e146 == 0)
                     {
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -737,10 +753,10 @@ namespace Dentist
                         FormSql.Dispose();
                         result = dentistLib.execSQLBig(q147_sql, 147);
                         if (result == 0)
-                            Application.Exit();
+                            { Application.Exit(); return 0; }
                     }
                     else
-                        Application.Exit();
+                        { Application.Exit(); return 0; }
                 }
 
                 // 148
@@ -767,6 +783,7 @@ namespace Dentist
                     if (r150_1 == 0)
                     {
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -778,6 +795,7 @@ namespace Dentist
                     if (r151_1 == 0)
                     {
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -796,6 +814,7 @@ namespace Dentist
                     if (r153_1 == 0)
                     {
                         Application.Exit();
+                        return 0;
                     }
                 }
 
@@ -814,6 +833,7 @@ namespace Dentist
                     if (r155_1 == 0)
                     {
                         Application.Exit();
+                        return 0;
                     }
                 }
 

@@ -265,6 +265,8 @@ namespace Dentist
             if (lekds0.Rows.Count > 0)
             {
                 MessageBox.Show("Вече съществува този номер за Амбулаторен лист за тази година!");
+                lekqry0.Dispose();
+                lekds0.Dispose();
                 return;
             }
             lekqry0.Dispose();
@@ -354,6 +356,8 @@ namespace Dentist
                 if (lekds0.Rows.Count > 0)
                 {
                     MessageBox.Show("Вече съществува този номер за Амбулаторен лист за тази година!");
+                    lekqry0.Dispose();
+                    lekds0.Dispose();
                     return;
                 }
             lekqry0.Dispose();

@@ -251,9 +251,6 @@ namespace Dentist
 
 				FbCommand myCommand = new FbCommand();
 				myCommand.Connection = MainForm.mainConn;
-				// Each patient gets its own transaction. A failed insert is rolled back and
-				// reported, and the loop goes on, so rows already imported stay committed.
-				FbTransaction myTransaction = MainForm.mainConn.BeginTransaction();
 				myCommand.Parameters.Add("@id_lekar", FbDbType.Integer).Value = splashForm.id_lekar;
 				// Every patients element must hold each of these child elements, because node[...]
 				// is null for a missing one.
@@ -303,6 +300,10 @@ namespace Dentist
 				
 				
 				
+				// Each patient gets its own transaction, begun once its values are read. A failed
+				// insert is rolled back and reported, and the loop goes on, so rows already
+				// imported stay committed.
+				FbTransaction myTransaction = MainForm.mainConn.BeginTransaction();
 				myCommand.Transaction = myTransaction;
 				
 				try

@@ -80,7 +80,6 @@ namespace Dentist
             sql133.Size = new Size(760, 80);
             sql133.WordWrap = false;
             sql133.Lines = new string[] {
-                "ALTER TABLE OTCHET ADD NAPRAVIL_LEKAR INT DEFAULT 0",
                 "UPDATE PAZIENT SET IS_LN4=0",
                 "UPDATE PAZIENT SET KOD_DARJABA='BG'",
                 "UPDATE MANIPUL SET DO18=0,SPEZIAL=0"

@@ -300,7 +300,8 @@ namespace Dentist
             DataTable dataTable = new DataTable();
             try
             {
-                // If this read fails, the lists keep whatever rows were added so far.
+                // If this read fails, the error is shown and the lists keep whatever rows were
+                // added so far.
                 adapter.Fill(dataTable);
                 int row;
                 for (row = 0; row < dataTable.Rows.Count; row++)
@@ -311,8 +312,9 @@ namespace Dentist
                     this.comboOtc1.Items.Add(dataTable.Rows[row]["ID"].ToString());
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -360,16 +362,17 @@ namespace Dentist
             int prilagane = 3;
             string nzokFilter = "";
             string lekarColumn;
-            // With srv_rejim 1 the doctor is matched by who performed the work (NAPRAVIL_LEKAR);
-            // otherwise by ID_LEKAR. The same switch is repeated for the procedure records below.
-            // Sections and their procedures are always matched by ID_LEKAR.
+            // A template belongs to the doctor who made it (ID_LEKAR) in either mode, as readOtchet
+            // lists it. With srv_rejim 1 only the procedure records below are matched by who
+            // performed the work (NAPRAVIL_LEKAR). Sections and their procedures are always
+            // matched by ID_LEKAR.
             if (MainForm.srv_rejim != 1)
             {
                 lekarColumn = " AND ID_LEKAR=";
             }
             else
             {
-                lekarColumn = " AND NAPRAVIL_LEKAR=";
+                lekarColumn = " AND ID_LEKAR=";
             }
             FbDataAdapter otchetAdapter = new FbDataAdapter("SELECT PRILAGANE FROM OTCHET WHERE ID=@otchet" + lekarColumn + "@lekar", MainForm.mainConn);
             otchetAdapter.SelectCommand.Parameters.AddWithValue("@otchet", otchetId);
@@ -436,10 +439,10 @@ namespace Dentist
                     string name = table.Rows[deinostRow]["NAME"].ToString();
                     string nzokPay = table.Rows[deinostRow]["NZOK_PAY"].ToString();
                     // Prices go through string conversion in the current culture. An empty value
-                    // from a NULL column cannot be converted.
-                    double zena = Convert.ToDouble(table.Rows[deinostRow]["ZENA"].ToString());
-                    double zenaNzok = Convert.ToDouble(table.Rows[deinostRow]["ZENA_NZOK"].ToString());
-                    double zenaFromNzok = Convert.ToDouble(table.Rows[deinostRow]["ZENA_FROM_NZOK"].ToString());
+                    // from a NULL column counts as 0.
+                    double.TryParse(table.Rows[deinostRow]["ZENA"].ToString(), out double zena);
+                    double.TryParse(table.Rows[deinostRow]["ZENA_NZOK"].ToString(), out double zenaNzok);
+                    double.TryParse(table.Rows[deinostRow]["ZENA_FROM_NZOK"].ToString(), out double zenaFromNzok);
                     double suma = 0.0;
                     string selectString = "";
                     if (MainForm.srv_rejim != 1)
