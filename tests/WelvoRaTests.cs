@@ -58,6 +58,28 @@ namespace Tests
 		}
 
 		[Fact]
+		public void TwoCopiesInThePrinterDialogPrintTheTableTwice()
+		{
+			DataTable t = new DataTable();
+			t.Columns.Add("NAME", typeof(string));
+			t.Rows.Add("Иван");
+			WelvoRa.WelvoRa w = new WelvoRa.WelvoRa();
+			TestEnv.WithModal(w.SetPrinter, f =>
+			{
+				f.Controls.OfType<NumericUpDown>().Single().UpButton();
+				((Button)f.AcceptButton).PerformClick();
+			});
+			w.Data = t.DefaultView;
+			w.AddColumns("NAME", "Име", 100);
+			string title = "Копия " + Guid.NewGuid().ToString("N");
+			w.Title = title;
+			DateTime stamp = TestEnv.PdfStamp();
+			w.Print();
+			string all = string.Join("\f", TestEnv.PdfsSince(stamp, 2).Where(x => x.Contains(title)));
+			Assert.Equal(2, Regex.Matches(all, title).Count);
+		}
+
+		[Fact]
 		public void CancelledPrinterDialogPrintsNothing()
 		{
 			DataTable t = new DataTable();

@@ -124,15 +124,18 @@ namespace WelvoRa
             {
                 try
                 {
-                    // Each iteration runs a whole job, which fires BeginPrint and restarts from
-                    // the first row.
+                    // Each iteration runs a whole job of one copy, which fires BeginPrint and
+                    // restarts from the first row. SetPrinter's count in Copies is for a print from the preview.
+                    _doc.PrinterSettings.Copies = 1;
                     for (int i = 0; i < _intCopyCount; i++)
                     {
                         _doc.Print();
                     }
                 }
-                catch
-                { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                }
             }
         }
 
@@ -242,7 +245,7 @@ namespace WelvoRa
                        this._rec,
                        _f);
             }
-            System.Drawing.Pen _pen = new Pen(Brushes.Black);
+            System.Drawing.Pen _pen = Pens.Black;
             //Print Gride
             _Y = _Y + PrinterUnitConvert.
                      Convert(1, PrinterUnit.Display, PrinterUnit.HundredthsOfAMillimeter);
@@ -291,10 +294,10 @@ namespace WelvoRa
                          PrinterUnit.HundredthsOfAMillimeter).ToString()));
 
                 // The page ends once the next row would reach the footer band, which is two
-                // header-font line heights above the bottom margin. HasMorePages asks for another
-                // PrintPage call, and the early return leaves _intCurentRow pointing at the first
-                // row not yet drawn, so the next page resumes there.
-                if (_Y >= _intPageHeigth - (_dblMarginTop + (_sizeHeadarStr.Height * 2)))
+                // header-font line heights above the bottom margin, and rows are left. HasMorePages
+                // asks for another PrintPage call, and the early return leaves _intCurentRow
+                // pointing at the first row not yet drawn, so the next page resumes there.
+                if (_Y >= _intPageHeigth - (_dblMarginTop + (_sizeHeadarStr.Height * 2)) && _intCurentRow < _data.Count)
                 {
                     _Y = _dblMarginTop;
                     e.HasMorePages = true;
