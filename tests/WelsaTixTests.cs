@@ -169,9 +169,18 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData(TypeParams.prDate, "Иван")]
-        [InlineData(TypeParams.prDateTime, "Петър")]
-        public void DateBoundsReachTheQuery(TypeParams pr, string found)
+        [InlineData(TypeParams.prDate, "Иван", "bg-BG")]
+        // a time shown with AM/PM
+        [InlineData(TypeParams.prDateTime, "Петър", "en-US")]
+        public void DateBoundsReachTheQuery(TypeParams pr, string found, string culture)
+        {
+            System.Globalization.CultureInfo old = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(culture);
+            try { DateBounds(pr, found); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = old; }
+        }
+
+        void DateBounds(TypeParams pr, string found)
         {
             Report("Период", BRAVOVIO_FormInformation._TAG_SQL + "select NAME from VISIT where DATES between @d and @d1", BRAVOVIO_FormInformation._TAG_EX_FIELD + "Име");
             Run(pr, f =>
@@ -238,12 +247,17 @@ namespace Tests
         public void QueryErrorShowsMessageAndNextReportRuns()
         {
             Report("Лоша", BRAVOVIO_FormInformation._TAG_SQL + "select NOPE from VISIT");
+            // More caption lines than the query has columns.
+            Report("Дълга", BRAVOVIO_FormInformation._TAG_SQL + "select NAME from VISIT", BRAVOVIO_FormInformation._TAG_EX_FIELD + "Име", BRAVOVIO_FormInformation._TAG_EX_FIELD + "Сума");
             List<string> messages = new List<string>();
             Run(TypeParams.prNone, f =>
             {
                 Exec(f, Main);
                 Assert.Empty(Exec(f, "Лоша"));
                 Assert.Equal(new[] { "Грешка" }, messages);
+                Assert.Equal(3, Exec(f, Main).Count);
+                Assert.Empty(Exec(f, "Дълга"));
+                Assert.Equal(new[] { "Грешка", "Грешка" }, messages);
                 Assert.Equal(3, Exec(f, Main).Count);
             }, d => { messages.Add(d.Text); d.Close(); });
         }

@@ -81,6 +81,7 @@ namespace CalteNo
             // Cancel, which falls through to false.
             fr.ShowDialog();
             fr.Close();
+            fr.Dispose();
             if (fr.DialogResult == DialogResult.OK)
             {
                 // strQuery is changed only on OK, so a cancelled dialog leaves the caller's text
@@ -250,7 +251,8 @@ namespace CalteNo
             }
             else
             {
-                lb.Left = (fr.Width - lb.Width + 10) / 2;
+                // Centred in the space right of the icon, as in ShowMessage.
+                lb.Left = (fr.Width - lb.Width + Start_X) / 2;
             }
 
             Button bty = new Button();
@@ -271,6 +273,7 @@ namespace CalteNo
 
             fr.ShowDialog();
             fr.Close();
+            fr.Dispose();
             if (fr.DialogResult == DialogResult.OK)
                 return true;
             else if (fr.DialogResult == DialogResult.No)

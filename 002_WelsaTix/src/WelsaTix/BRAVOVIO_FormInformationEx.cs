@@ -633,15 +633,16 @@ namespace WelsaTix
                 if (pr == TypeParams.prDateTime)
                 {
                     // The date and the time come from separate pickers and are added together. A
-                    // "to" day plus 23:59:59 gives the last second of that day. Text is parsed in
-                    // the current culture, the same culture the pickers display in.
+                    // "to" day plus 23:59:59 gives the last second of that day. The date text is
+                    // parsed in the current culture, the same culture the pickers display in; the
+                    // time is the picker's own time of day, whatever its display.
                     DateTime dtM = DateTime.Parse(dtDateOt.Text);
-                    TimeSpan ts = TimeSpan.Parse(dtTimeOt.Text);
+                    TimeSpan ts = dtTimeOt.Value.TimeOfDay;
                     dtM = dtM + ts;
                     comand.Parameters.Add("@d", FbDbType.TimeStamp).Value =dtM;
 
                     dtM = DateTime.Parse(dtDateDo.Text);
-                    ts = TimeSpan.Parse(dtTimeDo.Text);
+                    ts = dtTimeDo.Value.TimeOfDay;
                     dtM = dtM + ts;
                     comand.Parameters.Add("@d1", FbDbType.TimeStamp).Value = dtM;
                 }
@@ -675,10 +676,10 @@ namespace WelsaTix
                     ArangDataColumn(dataView, _tableEx);
                     adapter.Dispose();
                 }
-                catch (FbException ex)
+                catch (Exception ex)
                 {
-                    // On a database error the grid is left without columns and the transaction is
-                    // rolled back. Only FbException is caught here.
+                    // On a database error, or a report file that does not match its result, the
+                    // grid is left without columns and the transaction is rolled back.
                     dataView.Columns.Clear();
                     BRAVOVIO_Utils.ShowMessage(ex.Message, "Грешка", (int)BRAVOVIO_Utils.BRAVOVIOMsgButton.mbOK);
                     comand.Transaction.Rollback();
