@@ -118,6 +118,10 @@ namespace Tests
 		{
 			_PageProperty prop;
 			BRAVOVIO_Page page = Build(out prop);
+			// A text between tildes, in a colour of its own.
+			bravovio_DrawText note = new bravovio_DrawText(page.Controls[4]);
+			note.Text = "~ бележка ~";
+			note.ColorText = Color.FromArgb(18, 52, 86);
 			string file = Path.GetTempFileName();
 			bridaRel.bridaRel b = new bridaRel.bridaRel();
 			b.SavePageProperty(page, prop, file);
@@ -148,6 +152,23 @@ namespace Tests
 				}
 			}
 			File.Delete(file);
+
+			// A copied box shows its tick: the middle of the box's lower half is black.
+			bravovio_drawCheckBox copy = new bravovio_drawCheckBox(page.Controls[2].Controls.OfType<bravovio_drawCheckBox>().Single());
+			Bitmap shown = new Bitmap(copy.Width, copy.Height);
+			copy.DrawToBitmap(shown, copy.ClientRectangle);
+			Assert.Equal(Color.Black.ToArgb(), shown.GetPixel(copy.Width / 2, copy.Height - 6).ToArgb());
+		}
+
+		[Fact]
+		public void EmptyTablePrintsTheSectionsWithAZeroSum()
+		{
+			DataTable table;
+			string[] pages = Print(0, out table);
+			Assert.Single(pages);
+			Assert.Matches("Име\\s+" + DateTime.Now.ToString("yyyy"), pages[0]);
+			Assert.Contains(string.Format("Общо: {0:N2}", 0m), pages[0]);
+			Assert.Matches("Стр\\.\\s+1\\b", pages[0]);
 		}
 
 		/// <summary>Prints the designed page on a table of the given number of rows; returns the PDF's pages.</summary>
@@ -193,11 +214,11 @@ namespace Tests
 		[Fact]
 		public void FinalSectionThatNoLongerFitsGoesToANewPage()
 		{
-			// Seven rows end just above the footer: room for an eighth row, none for the final section.
+			// Nine rows end just above the footer: room for a tenth row, none for the final section.
 			DataTable table;
-			string[] pages = Print(7, out table);
+			string[] pages = Print(9, out table);
 			Assert.Equal(2, pages.Length);
-			Assert.Contains("Пациент 07", pages[0]);
+			Assert.Contains("Пациент 09", pages[0]);
 			Assert.DoesNotContain("Общо", pages[0]);
 			Assert.DoesNotContain("Пациент", pages[1]);
 			Assert.Contains(string.Format("Общо: {0:N2}", table.Compute("SUM(PRICE)", "")), pages[1]);

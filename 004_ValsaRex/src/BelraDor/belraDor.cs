@@ -112,6 +112,7 @@ namespace BelraDor
 			SolidBrush s = new SolidBrush(this.BackColor);
 
 			if(this._bolFillRegion){p.Graphics.FillRectangle(s,c);}
+			s.Dispose();
 			if(!this._bolSeparatedText)
 			{
 				_strFormat.Alignment = this._strAligment;
@@ -156,6 +157,7 @@ namespace BelraDor
 				s.Inflate(-3,-3);
 				// A new brush is created on each focused paint so that the focus fill follows the
 				// current BackColor.
+				_focusBruch.Dispose();
 				_focusBruch = new HatchBrush(HatchStyle.Percent90,this.BackColor);
 				e.Graphics.FillRectangle(_focusBruch,s);
 			}
@@ -429,7 +431,7 @@ namespace BelraDor
 		/// re-render this same moment, not the current time.
 		/// </summary>
 		private DateTime dt = DateTime.Now;
-		protected string _strFormatDateTime="dd.MM.yyyy hh:mm";
+		protected string _strFormatDateTime="dd.MM.yyyy HH:mm";
 		public bravovio_DrawDateTime(Control p)
 			:base(p)
 		{

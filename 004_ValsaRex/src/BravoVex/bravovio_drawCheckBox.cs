@@ -30,6 +30,7 @@ namespace BravoVex
 		{
 		Checked	 = _s.Checked;
 		FieldName = _s.FieldName;
+		Paint += new PaintEventHandler(_basePaint);
 		}
 	/*     ============= Methods ==================     */	
 
@@ -39,7 +40,7 @@ namespace BravoVex
 		if (bolCheked)
 			{
 			// The tick is drawn with a 5-pixel pen and round joins; it starts pen width plus 4 in
-			// from the top-left and bottoms out at the middle.
+			// from the top-left, bottoms out at the middle and ends as far in from the top-right.
 			Pen newPen = new Pen(Brushes.Black, 5);
 			newPen.LineJoin = System.Drawing.Drawing2D.LineJoin.Round;
 			p.Graphics.DrawLine(newPen,     Location.X + X + _pen.Width + 4, 
@@ -48,8 +49,9 @@ namespace BravoVex
 											Location.Y + Y + (Height - (_pen.Width + 4)));
 			p.Graphics.DrawLine(newPen,     Location.X + X + Width/2, 
 											Location.Y + Y + (Height - (_pen.Width + 4)),
-											Location.X + X + (_pen.Width + Width), 
+											Location.X + X + Width - (_pen.Width + 4), 
 											Location.Y + Y + (_pen.Width + 4));
+			newPen.Dispose();
 			}
 		}
 	public void _basePaint(object sender, PaintEventArgs e)
@@ -61,7 +63,8 @@ namespace BravoVex
 			Pen newPen = new Pen(Brushes.Black, 5);
 			newPen.LineJoin = System.Drawing.Drawing2D.LineJoin.Round;
 			e.Graphics.DrawLine(newPen, _pen.Width + 4, _pen.Width + 4, Width/2, Height - (_pen.Width + 4));
-			e.Graphics.DrawLine(newPen, Width/2, Height - (_pen.Width + 4), _pen.Width + Width, _pen.Width + 4);
+			e.Graphics.DrawLine(newPen, Width/2, Height - (_pen.Width + 4), Width - (_pen.Width + 4), _pen.Width + 4);
+			newPen.Dispose();
 			}
 		}
 	/*     ============= Properties ==================     */	
@@ -75,6 +78,7 @@ namespace BravoVex
 		set
 			{
 			bol_Cheked = value;
+			Invalidate();
 			}
 		}	
 	public string FieldName

@@ -111,9 +111,9 @@ namespace DralaLor
 			nud11.Location= new Point(192,40);
 			nud11.Width=40;
 			nud11.Value=1;
-			// ReadOnly blocks typing, but the arrows still change the value within the default
-			// range of 0 to 100.
+			// ReadOnly blocks typing, but the arrows still change the value within 1 to 100.
 			nud11.ReadOnly=true;
+			nud11.Minimum=1;
 
 			RadioButton rb=new RadioButton();
 			rb.Parent=f;

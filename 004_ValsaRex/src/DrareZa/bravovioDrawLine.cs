@@ -109,6 +109,7 @@ namespace DrareZa
 			Rectangle rr = ClientRectangle;
 			System.Drawing.Drawing2D.HatchBrush hb = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Percent90,this.BackColor);
 			e.Graphics.FillRectangle(hb, rr);
+			hb.Dispose();
 			}
 		if (_lineOrientation == LineOrientation.Horizontal)
 			{

@@ -94,6 +94,7 @@ namespace LorviLor
 			if (_bolFillRegion == true) p.Graphics.FillRectangle(solBrush, rr);
 			p.Graphics.DrawRectangle(_pen, rr);
 			}
+		solBrush.Dispose();
 		rr.Inflate(1,1);
 		}
 
@@ -114,6 +115,7 @@ namespace LorviLor
 		_path.AddRectangle(rr);
 		// The window region is set to the full client rectangle on every paint.
 		Region = new Region(_path);
+		_path.Dispose();
 		if (Focused == true)
 			{
 			Rectangle r1 = rr;
@@ -128,6 +130,7 @@ namespace LorviLor
 				{ 
 				e.Graphics.FillRectangle(hb, r1);
 				}
+			hb.Dispose();
 			}
 		}
 

@@ -94,6 +94,8 @@ namespace RenteTro
 			}	
 		
 		d.Dispose();
+		_preview.Dispose();
+		_doc.Dispose();
 	 	}
 	  	private void _doc_BeginPrint(object o, PrintEventArgs e)
 			{
@@ -122,12 +124,14 @@ namespace RenteTro
 			_MARGIN_BOTTOM = System.Convert.ToInt32(_PAGE.margin.Bottom *e.Graphics.DpiY /25.4F /(e.Graphics.DpiY *0.01F));
 			_MARGIN_LEFT   = System.Convert.ToInt32(_PAGE.margin.Left*e.Graphics.DpiX /25.4F /(e.Graphics.DpiX *0.01F));
 			_MARGIN_RIGHT  = System.Convert.ToInt32(_PAGE.margin.Right * e.Graphics.DpiX /25.4F /(e.Graphics.DpiX *0.01F));		
-			// Usable height between the top and bottom margins; sections and the footer are placed
-			// against it.
-			_MYPage = _PAGE_HEIGHT - (_MARGIN_BOTTOM + _MARGIN_TOP);
+			// Bottom of the usable area, above the bottom margin; sections and the footer are
+			// placed against it.
+			_MYPage = _PAGE_HEIGHT - _MARGIN_BOTTOM;
 			_X = _MARGIN_LEFT;  _Y = _MARGIN_TOP;
 			//------------------------------------
 			paintTitle(e);
+			// A title that leaves no room for the header ends its page.
+			if (e.HasMorePages) { paintFooter(e); return; }
 			paintHeadar(e);
 			paintDetail(e);
 			paintDetailFinal(e);
@@ -144,7 +148,7 @@ namespace RenteTro
 				return;
 				}	
 			if (_PAGE_STRUCT.title.Height==null)  return;
-			_R = _table.Rows[0];
+			_R = _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow();
 			paintComponent(_PAGE_STRUCT.title, _R, e);
 			_Y = _Y + int.Parse(_PAGE_STRUCT.title.Height.ToString());
 			// If the title leaves no room for the header, the rest moves to the next page.
@@ -160,7 +164,7 @@ namespace RenteTro
 		private void paintHeadar(PrintPageEventArgs e)
 			{
 			 if (_PAGE_STRUCT.hedar.Height ==null)return;
-			 _R = _table.Rows[0];
+			 _R = _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow();
 			 paintComponent(_PAGE_STRUCT.hedar, _R, e);
 			 _Y = _Y + int.Parse(_PAGE_STRUCT.hedar.Height.ToString());
 			} 		
@@ -200,8 +204,9 @@ namespace RenteTro
 			e.Graphics.DrawString(strBRAVOVIO_Logo, f, Brushes.Black,
 			(_PAGE_WIDTH - _MARGIN_RIGHT - e.Graphics.MeasureString(strBRAVOVIO_Logo,f).Width) , _MYPage)
 		   ;
+			f.Dispose();
 			if (_PAGE_STRUCT.footer.Height ==null) return;
-			_R = _table.Rows[0];	
+			_R = _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow();	
 			// The footer is pinned at the bottom of the usable area, not placed after the content.
 			_Y = System.Convert.ToInt16((_MYPage - _FOOTR_HEIGHT) );
 			paintComponent(_PAGE_STRUCT.footer, _R, e);
@@ -219,8 +224,9 @@ namespace RenteTro
 				_iNumberPage ++;
 				return;
 				}
-			// Closing, header, title and footer sections read their fields from the first row.
-			_R = _table.Rows[0]; // current row write data form FIRST RECORD 
+			// Closing, header, title and footer sections read their fields from the first row, or
+			// from an empty one when the table has no rows.
+			_R = _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow(); // current row write data form FIRST RECORD 
 			paintComponent(_PAGE_STRUCT.final, _R, e);
 			_Y = _Y + int.Parse(_PAGE_STRUCT.final.Height.ToString());
 			e.HasMorePages = false;

@@ -30,7 +30,7 @@ public class _PageProperty
 			_PageHeight = value;
 			// Page size is kept in millimetres and set on the design page in pixels; for example
 			// 297 mm at 96 dpi gives about 1123 pixels.
-			_page.Height = System.Convert.ToInt16(value*_G.DpiX/25.4f);
+			_page.Height = System.Convert.ToInt16(value*_G.DpiY/25.4f);
 			}
 		}
 	public int PageWidth
@@ -42,9 +42,8 @@ public class _PageProperty
 		set
 			{
 			_PageWidth = value;
-			// Width is scaled with DpiY, not DpiX, so the result matches only when both
-			// resolutions are equal.
-			_page.Width = System.Convert.ToInt16(value*_G.DpiY/25.4f);
+			// Width is scaled with DpiX, as the left and right margins are.
+			_page.Width = System.Convert.ToInt16(value*_G.DpiX/25.4f);
 			}
 		}
 	

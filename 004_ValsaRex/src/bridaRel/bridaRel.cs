@@ -278,9 +278,8 @@ namespace bridaRel
             nod.AppendChild(_comp_Width);
 
             XmlNode _comp_Color = doc.CreateElement("Color");
-            // Color.Name is written and later read back with Color.FromName. This round-trips for
-            // known colours, but a custom ARGB colour's Name is a hex string that FromName does
-            // not map back to the same colour.
+            // Color.Name is written and later read back with GetColor: a known colour by its
+            // name, a custom ARGB colour by the hex string of its value.
             _comp_Color.AppendChild(doc.CreateTextNode(s.BackColor.Name));
             nod.AppendChild(_comp_Color);
 
@@ -290,8 +289,8 @@ namespace bridaRel
 
             XmlNode _comp_LineWidth = doc.CreateElement("LineWidth");
             // Numbers and booleans are written with ToString in the current culture and read with
-            // Parse in the current culture. A file written under a comma-decimal culture, such as
-            // FontSize "8,25", fails to parse under a dot-decimal one.
+            // Parse in the current culture; the font size is read with either decimal mark, so
+            // FontSize "8,25" from a comma-decimal culture loads under a dot-decimal one.
             _comp_LineWidth.AppendChild(doc.CreateTextNode(s.LineWidth.ToString()));
             nod.AppendChild(_comp_LineWidth);
 
@@ -604,8 +603,8 @@ namespace bridaRel
 
             Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newShape.Size = _Size;
-            _newShape.BackColor = Color.FromName(x["Color"].InnerText);
-            _newShape.LineColor = Color.FromName(x["LineColor"].InnerText);
+            _newShape.BackColor = GetColor(x["Color"].InnerText);
+            _newShape.LineColor = GetColor(x["LineColor"].InnerText);
             _newShape.LineWidth = int.Parse(x["LineWidth"].InnerText);
             // The shape type is parsed by the control's own FromString from the text that its
             // ToString wrote.
@@ -623,9 +622,9 @@ namespace bridaRel
 
             Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newText.Size = _Size;
-            _newText.BackColor = Color.FromName(x["Color"].InnerText);
+            _newText.BackColor = GetColor(x["Color"].InnerText);
 
-            _newText.LineColor = Color.FromName(x["LineColor"].InnerText);
+            _newText.LineColor = GetColor(x["LineColor"].InnerText);
             _newText.LineWidth = int.Parse(x["LineWidth"].InnerText);
 
 
@@ -634,14 +633,14 @@ namespace bridaRel
             System.Drawing.Font _f = GetFont
                 (
                     x["FontName"].InnerText
-                    , float.Parse(x["FontSize"].InnerText)
+                    , float.Parse(x["FontSize"].InnerText.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture)
                     , Boolean.Parse(x["Bold"].InnerText)
                     , Boolean.Parse(x["Italic"].InnerText)
                     , Boolean.Parse(x["UnderLine"].InnerText)
                 );
             _newText.Font = _f;
 
-            _newText.ColorText = Color.FromName(x["ColorText"].InnerText);
+            _newText.ColorText = GetColor(x["ColorText"].InnerText);
             // Reverses the "~N~" encoding that PerformEmtyStrign applied on save.
             _newText.Text = GetPreformString(x["Text"].InnerText);
             _newText.SeparatedText = Boolean.Parse(x["Separated"].InnerText);
@@ -672,23 +671,23 @@ namespace bridaRel
 
             Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newText.Size = _Size;
-            _newText.BackColor = Color.FromName(x["Color"].InnerText);
+            _newText.BackColor = GetColor(x["Color"].InnerText);
 
-            _newText.LineColor = Color.FromName(x["LineColor"].InnerText);
+            _newText.LineColor = GetColor(x["LineColor"].InnerText);
             _newText.LineWidth = int.Parse(x["LineWidth"].InnerText);
 
 
             System.Drawing.Font _f = GetFont
                 (
                     x["FontName"].InnerText
-                    , float.Parse(x["FontSize"].InnerText)
+                    , float.Parse(x["FontSize"].InnerText.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture)
                     , Boolean.Parse(x["Bold"].InnerText)
                     , Boolean.Parse(x["Italic"].InnerText)
                     , Boolean.Parse(x["UnderLine"].InnerText)
                 );
             _newText.Font = _f;
 
-            _newText.ColorText = Color.FromName(x["ColorText"].InnerText);
+            _newText.ColorText = GetColor(x["ColorText"].InnerText);
             _newText.FormatDataTime = x["Format"].InnerText;
 
             _newText.TextAligment = _newText.FromString(x["TextAligment"].InnerText);
@@ -718,9 +717,9 @@ namespace bridaRel
 
             Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newCheck.Size = _Size;
-            _newCheck.BackColor = Color.FromName(x["Color"].InnerText);
+            _newCheck.BackColor = GetColor(x["Color"].InnerText);
 
-            _newCheck.LineColor = Color.FromName(x["LineColor"].InnerText);
+            _newCheck.LineColor = GetColor(x["LineColor"].InnerText);
             _newCheck.LineWidth = int.Parse(x["LineWidth"].InnerText);
 
             _newCheck.Checked = Boolean.Parse(x["Cheked"].InnerText);
@@ -738,7 +737,7 @@ namespace bridaRel
             Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newLine.Size = _Size;
 
-            _newLine.LineColor = Color.FromName(x["LineColor"].InnerText);
+            _newLine.LineColor = GetColor(x["LineColor"].InnerText);
             _newLine.Orientation = _newLine.FromString(x["Orientation"].InnerText);
             _newLine.LineWidth = int.Parse(x["LineWidth"].InnerText);
             return _newLine;
@@ -770,6 +769,17 @@ namespace bridaRel
         }
 
         /// <summary>
+        /// Reverses Color.Name as the save writes it: a known colour by its name, a custom one by
+        /// its ARGB value in hex, such as "ff123456".
+        /// </summary>
+        private Color GetColor(string s)
+        {
+            int argb;
+            if (int.TryParse(s, System.Globalization.NumberStyles.HexNumber, null, out argb)) return Color.FromArgb(argb);
+            return Color.FromName(s);
+        }
+
+        /// <summary>
         /// Encodes a text made only of spaces as "~N~" so the spaces survive the XML round trip.
         /// Empty and other texts are returned unchanged, and a null text throws on Length.
         /// </summary>
@@ -798,8 +808,9 @@ namespace bridaRel
         }
 
         /// <summary>
-        /// Reverses PerformEmtyStrign. Any text that both starts and ends with "~" is taken as an
-        /// encoded space count, so a genuine text such as "~x~" is parsed as a number and throws.
+        /// Reverses PerformEmtyStrign. A text that both starts and ends with "~" and holds a
+        /// number between them is taken as an encoded space count; a genuine text such as "~x~"
+        /// is returned as it is.
         /// </summary>
         private String GetPreformString(String s)
         {
@@ -808,13 +819,11 @@ namespace bridaRel
                 return s;
             }
 
-            // A single "~" has length 1 and satisfies both checks, then fails in int.Parse.
-            if (s.StartsWith("~") && s.EndsWith("~"))
+            // A single "~" has length 1 and satisfies both checks, then holds no number.
+            // Turns "~3~" into " 3 " and parses it as 3; the parse accepts the surrounding spaces.
+            int x;
+            if (s.StartsWith("~") && s.EndsWith("~") && int.TryParse(s.Replace('~', ' '), out x))
             {
-                // Turns "~3~" into " 3 " and parses it as 3; int.Parse accepts the surrounding
-                // spaces. A value like "~abc~" throws here, since nothing in this method catches
-                // it.
-                int x = int.Parse(s.Replace('~', ' '));
                 s = "";
                 for (int i = 0; i < x; i++)
                 {
