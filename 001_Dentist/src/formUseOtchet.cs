@@ -361,20 +361,11 @@ namespace Dentist
             // or PRILAGANE is not an integer, because Rows[0] or the conversion throws.
             int prilagane = 3;
             string nzokFilter = "";
-            string lekarColumn;
             // A template belongs to the doctor who made it (ID_LEKAR) in either mode, as readOtchet
             // lists it. With srv_rejim 1 only the procedure records below are matched by who
             // performed the work (NAPRAVIL_LEKAR). Sections and their procedures are always
             // matched by ID_LEKAR.
-            if (MainForm.srv_rejim != 1)
-            {
-                lekarColumn = " AND ID_LEKAR=";
-            }
-            else
-            {
-                lekarColumn = " AND ID_LEKAR=";
-            }
-            FbDataAdapter otchetAdapter = new FbDataAdapter("SELECT PRILAGANE FROM OTCHET WHERE ID=@otchet" + lekarColumn + "@lekar", MainForm.mainConn);
+            FbDataAdapter otchetAdapter = new FbDataAdapter("SELECT PRILAGANE FROM OTCHET WHERE ID=@otchet AND ID_LEKAR=@lekar", MainForm.mainConn);
             otchetAdapter.SelectCommand.Parameters.AddWithValue("@otchet", otchetId);
             otchetAdapter.SelectCommand.Parameters.AddWithValue("@lekar", splashForm.id_lekar);
             DataTable otchetTable = new DataTable();

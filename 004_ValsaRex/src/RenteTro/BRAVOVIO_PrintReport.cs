@@ -148,7 +148,7 @@ namespace RenteTro
 				return;
 				}	
 			if (_PAGE_STRUCT.title.Height==null)  return;
-			_R = _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow();
+			_R = FirstRow();
 			paintComponent(_PAGE_STRUCT.title, _R, e);
 			_Y = _Y + int.Parse(_PAGE_STRUCT.title.Height.ToString());
 			// If the title leaves no room for the header, the rest moves to the next page.
@@ -164,7 +164,7 @@ namespace RenteTro
 		private void paintHeadar(PrintPageEventArgs e)
 			{
 			 if (_PAGE_STRUCT.hedar.Height ==null)return;
-			 _R = _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow();
+			 _R = FirstRow();
 			 paintComponent(_PAGE_STRUCT.hedar, _R, e);
 			 _Y = _Y + int.Parse(_PAGE_STRUCT.hedar.Height.ToString());
 			} 		
@@ -206,7 +206,7 @@ namespace RenteTro
 		   ;
 			f.Dispose();
 			if (_PAGE_STRUCT.footer.Height ==null) return;
-			_R = _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow();	
+			_R = FirstRow();	
 			// The footer is pinned at the bottom of the usable area, not placed after the content.
 			_Y = System.Convert.ToInt16((_MYPage - _FOOTR_HEIGHT) );
 			paintComponent(_PAGE_STRUCT.footer, _R, e);
@@ -224,9 +224,8 @@ namespace RenteTro
 				_iNumberPage ++;
 				return;
 				}
-			// Closing, header, title and footer sections read their fields from the first row, or
-			// from an empty one when the table has no rows.
-			_R = _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow(); // current row write data form FIRST RECORD 
+			// Closing, header, title and footer sections read their fields from the first row.
+			_R = FirstRow(); // current row write data form FIRST RECORD 
 			paintComponent(_PAGE_STRUCT.final, _R, e);
 			_Y = _Y + int.Parse(_PAGE_STRUCT.final.Height.ToString());
 			e.HasMorePages = false;
@@ -300,6 +299,14 @@ namespace RenteTro
 					(detal._component[i] as bravovio_DrawLine)._paintCurrent(e, _X, _Y);
 					} 				
 				}
+			}
+		/// <summary>
+		/// The row the title, header, closing and footer sections read: the first one, or an empty
+		/// one when the table has no rows.
+		/// </summary>
+		private DataRow FirstRow()
+			{
+			return _table.Rows.Count > 0 ? _table.Rows[0] : _table.NewRow();
 			}
 		/// <summary>
 		/// Adds the field over every table row; a value that does not parse counts as 0.
