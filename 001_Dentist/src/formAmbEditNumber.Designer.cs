@@ -214,12 +214,12 @@ namespace Dentist
         {
             int no = 0;
             int no2 = 0;
-            int no3 = 0;
+            int amb_no = 0;
             try
             {
                 no = Convert.ToInt32(txtAmbNo.Text);
                 no2 = dateAmb.Value.Date.Year;
-                no3 = no;
+                amb_no = no;
             }
             catch
             {
@@ -228,7 +228,7 @@ namespace Dentist
             }
 
             int no12 = dateAmb.Value.Month;
-            int no22 = dateAmb.Value.Year;
+            int years = dateAmb.Value.Year;
             
             if (((dateAmb.Value.Date.Month!= _OLD_AMB_DATE.Date.Month)||(dateAmb.Value.Date.Year != _OLD_AMB_DATE.Date.Year ))&&
 
@@ -238,70 +238,70 @@ namespace Dentist
                 return;
             }
             
-            string qQ = "0";
-            string qq = "";
+            string id_lekar = "0";
+            string sql = "";
             bool by_lekar = false;
             if (dentistLib.getSrvOptFromNumber(5) == 1)
             {
-                qQ = "0";
-                qq = "select AMBLIST_NO from AMBLIST where YEARS=@years and AMBLIST_NO=@amb_no AND AMBLIST_NO!=@old_amb_no";
+                id_lekar = "0";
+                sql = "select AMBLIST_NO from AMBLIST where YEARS=@years and AMBLIST_NO=@amb_no AND AMBLIST_NO!=@old_amb_no";
             }
             else
             {
-                qQ = _ID_LEKAR;
+                id_lekar = _ID_LEKAR;
                 by_lekar = true;
-                qq = "select AMBLIST_NO from AMBLIST where id_lekar=@id_lekar and YEARS=@years and AMBLIST_NO=@amb_no AND AMBLIST_NO!=@old_amb_no";
+                sql = "select AMBLIST_NO from AMBLIST where id_lekar=@id_lekar and YEARS=@years and AMBLIST_NO=@amb_no AND AMBLIST_NO!=@old_amb_no";
             }
 
-            FirebirdSql.Data.FirebirdClient.FbDataAdapter lekqry0 = new FirebirdSql.Data.FirebirdClient.FbDataAdapter(qq, MainForm.mainConn);
+            FirebirdSql.Data.FirebirdClient.FbDataAdapter da = new FirebirdSql.Data.FirebirdClient.FbDataAdapter(sql, MainForm.mainConn);
             if (by_lekar)
-                lekqry0.SelectCommand.Parameters.AddWithValue("@id_lekar", qQ);
-            lekqry0.SelectCommand.Parameters.AddWithValue("@years", no22);
-            lekqry0.SelectCommand.Parameters.AddWithValue("@amb_no", txtAmbNo.Text);
-            lekqry0.SelectCommand.Parameters.AddWithValue("@old_amb_no", _OLD_AMB_NOMER);
-            DataTable lekds0 = new DataTable();
-            lekqry0.Fill(lekds0);
+                da.SelectCommand.Parameters.AddWithValue("@id_lekar", id_lekar);
+            da.SelectCommand.Parameters.AddWithValue("@years", years);
+            da.SelectCommand.Parameters.AddWithValue("@amb_no", txtAmbNo.Text);
+            da.SelectCommand.Parameters.AddWithValue("@old_amb_no", _OLD_AMB_NOMER);
+            DataTable dt = new DataTable();
+            da.Fill(dt);
             
-            if (lekds0.Rows.Count > 0)
+            if (dt.Rows.Count > 0)
             {
                 MessageBox.Show("Вече съществува този номер за Амбулаторен лист за тази година!");
-                lekqry0.Dispose();
-                lekds0.Dispose();
+                da.Dispose();
+                dt.Dispose();
                 return;
             }
-            lekqry0.Dispose();
-            lekds0.Dispose();
+            da.Dispose();
+            dt.Dispose();
 
              //Прави se промяна на номера в таблици AMBLIST, AMBLIST_DEI, MANIPUL_PAZIENT, AMB_BL_119A, AMB_BL_3, AMB_BL_3A, AMB_BL_4_MDD, AMB_BL_6
              string[] query_amb1 = new string[9];
              string[] query_amb3 = new string[9];
 
-            query_amb3[0] = "UPDATE AMBLIST SET AMBLIST_NO=" + no3 + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + ",DATES='" + dateAmb.Value.Date.ToString(MainForm.formatDate) + "' WHERE AMBLIST_NO=" + _OLD_AMB_NOMER + " AND DATES='" + _OLD_AMB_DATE.Date.ToString(MainForm.formatDate) + "' AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
-            query_amb3[1] = "UPDATE AMBLIST_DEI SET ID_AMB=" + no3 + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
-            query_amb3[2] = "UPDATE MANIPUL_PAZIENT SET AMB=" + no3 + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
-            query_amb3[3] = "UPDATE AMB_BL_119A SET ID_AMB=" + no3 + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
-            query_amb3[4] = "UPDATE AMB_BL_3 SET ID_AMB=" + no3 + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
-            query_amb3[5] = "UPDATE AMB_BL_3A SET ID_AMB=" + no3 + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
-            query_amb3[6] = "UPDATE AMB_BL_4_MDD SET ID_AMB=" + no3 + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
-            query_amb3[7] = "UPDATE AMB_BL_6 SET ID_AMB=" + no3 + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
+            query_amb3[0] = "UPDATE AMBLIST SET AMBLIST_NO=" + amb_no + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + ",DATES='" + dateAmb.Value.Date.ToString(MainForm.formatDate) + "' WHERE AMBLIST_NO=" + _OLD_AMB_NOMER + " AND DATES='" + _OLD_AMB_DATE.Date.ToString(MainForm.formatDate) + "' AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
+            query_amb3[1] = "UPDATE AMBLIST_DEI SET ID_AMB=" + amb_no + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
+            query_amb3[2] = "UPDATE MANIPUL_PAZIENT SET AMB=" + amb_no + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
+            query_amb3[3] = "UPDATE AMB_BL_119A SET ID_AMB=" + amb_no + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
+            query_amb3[4] = "UPDATE AMB_BL_3 SET ID_AMB=" + amb_no + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
+            query_amb3[5] = "UPDATE AMB_BL_3A SET ID_AMB=" + amb_no + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
+            query_amb3[6] = "UPDATE AMB_BL_4_MDD SET ID_AMB=" + amb_no + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
+            query_amb3[7] = "UPDATE AMB_BL_6 SET ID_AMB=" + amb_no + ",YEARS=" + (dateAmb.Value.Date.Year).ToString() + " WHERE ID_AMB=" + _OLD_AMB_NOMER + " AND YEARS=" + _OLD_AMB_DATE.Date.Year.ToString() + " AND ID_LEKAR=" + _ID_LEKAR + " AND ID_PAZIENT=" + _ID_PAZIENT;
 
             int brojach_amb = 0;
             try
             {
-                brojach_amb = int.Parse(dentistLib.getBroiach(qQ.ToString(), "1", true));
+                brojach_amb = int.Parse(dentistLib.getBroiach(id_lekar.ToString(), "1", true));
             }
             catch
             {
                 brojach_amb = 0;
             }
-            if (no3 > brojach_amb)
+            if (amb_no > brojach_amb)
             {
-                query_amb3[8] = "update DOCSBROI set NUMBER=" + no3 + " where DOCS=1 and id_lekar=" + qQ.ToString();
+                query_amb3[8] = "update DOCSBROI set NUMBER=" + amb_no + " where DOCS=1 and id_lekar=" + id_lekar.ToString();
             }
 
-            for (int tmpK = 0; tmpK < query_amb1.Length; tmpK++)
+            for (int i = 0; i < query_amb1.Length; i++)
             {
-                query_amb1[tmpK] = query_amb3[tmpK];
+                query_amb1[i] = query_amb3[i];
             }
             int returnValue = dentistLib.execSQLBig1(query_amb1, "Грешка при актуализацията!");
             if (returnValue == 1)
@@ -316,13 +316,13 @@ namespace Dentist
         private void is_from_amb_List_true()
         {
             int no = 0;
-            int no2 = 0;
-            int no3 = 0;
+            int years = 0;
+            int amb_no = 0;
             try
             {
                 no = Convert.ToInt32(txtAmbNo.Text);
-                no2 = dateAmb.Value.Date.Year;
-                no3 = no;
+                years = dateAmb.Value.Date.Year;
+                amb_no = no;
             }
             catch
             {
@@ -331,51 +331,51 @@ namespace Dentist
             }
             
 
-            string qQ = "0";
-            string qq = "";
+            string id_lekar = "0";
+            string sql = "";
             bool by_lekar = false;
             if (dentistLib.getSrvOptFromNumber(5) == 1)
             {
-                qQ = "0";
-                qq = "select AMBLIST_NO from AMBLIST where YEARS=@years and AMBLIST_NO=@amb_no";
+                id_lekar = "0";
+                sql = "select AMBLIST_NO from AMBLIST where YEARS=@years and AMBLIST_NO=@amb_no";
             }
             else
             {
-                qQ = _ID_LEKAR;
+                id_lekar = _ID_LEKAR;
                 by_lekar = true;
-                qq = "select AMBLIST_NO from AMBLIST where id_lekar=@id_lekar and YEARS=@years and AMBLIST_NO=@amb_no";
+                sql = "select AMBLIST_NO from AMBLIST where id_lekar=@id_lekar and YEARS=@years and AMBLIST_NO=@amb_no";
             }
 
-            FirebirdSql.Data.FirebirdClient.FbDataAdapter lekqry0 = new FirebirdSql.Data.FirebirdClient.FbDataAdapter(qq, MainForm.mainConn);
+            FirebirdSql.Data.FirebirdClient.FbDataAdapter da = new FirebirdSql.Data.FirebirdClient.FbDataAdapter(sql, MainForm.mainConn);
             if (by_lekar)
-                lekqry0.SelectCommand.Parameters.AddWithValue("@id_lekar", qQ);
-            lekqry0.SelectCommand.Parameters.AddWithValue("@years", no2);
-            lekqry0.SelectCommand.Parameters.AddWithValue("@amb_no", txtAmbNo.Text);
-            DataTable lekds0 = new DataTable();
-            lekqry0.Fill(lekds0);
-                if (lekds0.Rows.Count > 0)
+                da.SelectCommand.Parameters.AddWithValue("@id_lekar", id_lekar);
+            da.SelectCommand.Parameters.AddWithValue("@years", years);
+            da.SelectCommand.Parameters.AddWithValue("@amb_no", txtAmbNo.Text);
+            DataTable dt = new DataTable();
+            da.Fill(dt);
+                if (dt.Rows.Count > 0)
                 {
                     MessageBox.Show("Вече съществува този номер за Амбулаторен лист за тази година!");
-                    lekqry0.Dispose();
-                    lekds0.Dispose();
+                    da.Dispose();
+                    dt.Dispose();
                     return;
                 }
-            lekqry0.Dispose();
-            lekds0.Dispose();
+            da.Dispose();
+            dt.Dispose();
             string txt_query="";
             int brojach_amb = 0;
             try
             {
-                brojach_amb = int.Parse(dentistLib.getBroiach(qQ.ToString(), "1", true));
+                brojach_amb = int.Parse(dentistLib.getBroiach(id_lekar.ToString(), "1", true));
             }
             catch
             {
                 brojach_amb = 0;
             }
-            if (no3 > brojach_amb)
+            if (amb_no > brojach_amb)
             {
-                    txt_query = "update DOCSBROI set NUMBER=" + no3 + " where DOCS=1 and id_lekar=" + qQ.ToString();
-                dentistLib.execSQL(txt_query, "Грешка при актуализирането на брояча към номер " + (no3).ToString() + ". Може да го направите ръчно от Броячи на документите!");
+                    txt_query = "update DOCSBROI set NUMBER=" + amb_no + " where DOCS=1 and id_lekar=" + id_lekar.ToString();
+                dentistLib.execSQL(txt_query, "Грешка при актуализирането на брояча към номер " + (amb_no).ToString() + ". Може да го направите ръчно от Броячи на документите!");
                 
             }
              _RES_AMB_NO = txtAmbNo.Text;
