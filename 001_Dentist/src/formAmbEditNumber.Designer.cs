@@ -213,12 +213,10 @@ namespace Dentist
         private void is_from_amb_List_false()
         {
             int no = 0;
-            int no2 = 0;
             int amb_no = 0;
             try
             {
                 no = Convert.ToInt32(txtAmbNo.Text);
-                no2 = dateAmb.Value.Date.Year;
                 amb_no = no;
             }
             catch
@@ -227,7 +225,6 @@ namespace Dentist
                 return;
             }
 
-            int no12 = dateAmb.Value.Month;
             int years = dateAmb.Value.Year;
             
             if (((dateAmb.Value.Date.Month!= _OLD_AMB_DATE.Date.Month)||(dateAmb.Value.Date.Year != _OLD_AMB_DATE.Date.Year ))&&
