@@ -125,8 +125,7 @@ namespace Dentist
             }
 
             // The printer is chosen once, and every selected sheet prints to it.
-            DralaLor.GalleNiaViewr.BRAVOVIO_PrintSet prSet = DralaLor.GalleNiaViewr.SetPrinter();
-            blank_nzok.printSet = prSet;
+            blank_nzok.printSet = DralaLor.GalleNiaViewr.SetPrinter();
             for (int i = 0; i < this.gridAmb.SelectedRows.Count; i++)
             {
                 blank_nzok.getAmbList(this.gridAmb[0, this.gridAmb.SelectedRows[i].Index].Value.ToString(), 
