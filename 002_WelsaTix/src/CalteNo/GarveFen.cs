@@ -65,17 +65,17 @@ namespace CalteNo
             tx.Width = 165;
             tx.Text = strQuery;
 
-            Button bty = new Button();
-            bty.Parent = fr;
-            bty.Text = "Да";
-            bty.Location = new Point(10, 50);
-            bty.DialogResult = DialogResult.OK;
+            Button btnYes = new Button();
+            btnYes.Parent = fr;
+            btnYes.Text = "Да";
+            btnYes.Location = new Point(10, 50);
+            btnYes.DialogResult = DialogResult.OK;
 
-            Button btn = new Button();
-            btn.Parent = fr;
-            btn.Text = "Не";
-            btn.Location = new Point(100, 50);
-            btn.DialogResult = DialogResult.No;
+            Button btnNo = new Button();
+            btnNo.Parent = fr;
+            btnNo.Text = "Не";
+            btnNo.Location = new Point(100, 50);
+            btnNo.DialogResult = DialogResult.No;
             
             // ShowDialog blocks until a button sets DialogResult; closing with the title bar gives
             // Cancel, which falls through to false.
@@ -97,7 +97,7 @@ namespace CalteNo
         public static void ShowMessage(string strMessage, string strInfo, int im)
         {
             int Start_X = 0;
-            int Start_Y = 10;
+            int Label_X = 10;
             Form fr = new Form();
             fr.Size = new Size(200, 110);
             fr.MinimizeBox = false;
@@ -141,14 +141,14 @@ namespace CalteNo
             }
             Pic.Image = i.ToBitmap();
             Pic.Width = Start_X;
-            Start_Y = 40;
+            Label_X = 40;
 
             Label lb = new Label();
             lb.Text = strMessage;
             lb.AutoSize = true;
             lb.Parent = fr;
             lb.Top = 10;
-            lb.Left = Start_Y;
+            lb.Left = Label_X;
             
             // The label is autosized before this check, so its Height and Width already reflect
             // the message text; the form grows only when the label would overlap the button row.
@@ -167,16 +167,16 @@ namespace CalteNo
                 lb.Left = (fr.Width - lb.Width + Start_X) / 2;
             }
             
-            Button bty = new Button();
-            bty.Parent = fr;
-            bty.Text = "Да";
-            bty.Left = (fr.Width - bty.Width) / 2;
+            Button btnYes = new Button();
+            btnYes.Parent = fr;
+            btnYes.Text = "Да";
+            btnYes.Left = (fr.Width - btnYes.Width) / 2;
             // The button is placed after the form has been resized, so it follows any growth from
             // a long message.
-            bty.Top = fr.Height - bty.Height - 40;
+            btnYes.Top = fr.Height - btnYes.Height - 40;
             // Setting the only button as CancelButton lets Esc close the dialog as well as a
             // click.
-            fr.CancelButton = bty;
+            fr.CancelButton = btnYes;
            
             fr.ShowDialog();
             fr.Close();
@@ -186,7 +186,7 @@ namespace CalteNo
         public static bool MessageBoxReturn(string strMessage, string strInfo, int ms)
         {
             int Start_X = 0;
-            int Start_Y = 10;
+            int Label_X = 10;
             Form fr = new Form();
             fr.Size = new Size(220, 110);
             fr.MinimizeBox = false;
@@ -231,7 +231,7 @@ namespace CalteNo
                 }
                 Pic.Image = i.ToBitmap();
                 Pic.Width = Start_X;
-                Start_Y = 40;
+                Label_X = 40;
             }
 
             Label lb = new Label();
@@ -239,7 +239,7 @@ namespace CalteNo
             lb.AutoSize = true;
             lb.Parent = fr;
             lb.Top = 10;
-            lb.Left = Start_Y;
+            lb.Left = Label_X;
 
             if (lb.Height + 80 >= fr.Height)
             {
@@ -255,21 +255,21 @@ namespace CalteNo
                 lb.Left = (fr.Width - lb.Width + Start_X) / 2;
             }
 
-            Button bty = new Button();
-            bty.Parent = fr;
-            bty.Text = "Да";
+            Button btnYes = new Button();
+            btnYes.Parent = fr;
+            btnYes.Text = "Да";
             // Two buttons are centred as a pair: with width 220 and the default button width 75,
             // Yes starts at (220 - 150 - 40) / 2 = 15.
-            bty.Left = (fr.Width - bty.Width * 2 - 40) / 2;
-            bty.Top = fr.Height - bty.Height - 40;
-            bty.DialogResult = DialogResult.OK;
+            btnYes.Left = (fr.Width - btnYes.Width * 2 - 40) / 2;
+            btnYes.Top = fr.Height - btnYes.Height - 40;
+            btnYes.DialogResult = DialogResult.OK;
 
-            Button btn = new Button();
-            btn.Parent = fr;
-            btn.Text = "Не";
-            btn.Left = (fr.Width + bty.Width - (bty.Width / 2) - 10) / 2;
-            btn.Top = fr.Height - bty.Height - 40;
-            btn.DialogResult = DialogResult.No;
+            Button btnNo = new Button();
+            btnNo.Parent = fr;
+            btnNo.Text = "Не";
+            btnNo.Left = (fr.Width + btnYes.Width - (btnYes.Width / 2) - 10) / 2;
+            btnNo.Top = fr.Height - btnYes.Height - 40;
+            btnNo.DialogResult = DialogResult.No;
 
             fr.ShowDialog();
             fr.Close();
@@ -373,15 +373,15 @@ namespace CalteNo
         public static string  GetTextFieldValue(string strText, char Raz, int intField)
         {
             string str = "";
-            int _int = 0;
+            int intCurrentField = 0;
 
             for (int i = 0; i < strText.Length; i++)
             {
-                if (strText[i] == Raz) _int++;
+                if (strText[i] == Raz) intCurrentField++;
                 // The separator is counted only when it sits exactly on field number intField; the
                 // first field is 0, and for "a;b;c" with ';' and 1 the result is "b". A field
                 // index past the last separator gives an empty string.
-                if (_int == intField && strText[i] != Raz)
+                if (intCurrentField == intField && strText[i] != Raz)
                     str = str + strText[i];
             }
             return str;
