@@ -553,7 +553,6 @@ namespace WelsaTix
                 }  
                 SumField(qList);
                 sr.Close();
-                qList = null;
             }
         }
 
@@ -740,7 +739,6 @@ namespace WelsaTix
                 cmbNameSp.Items.Add(files[i].Name.ToString());
             }
             cmbNameSp.SelectedIndex = 0;
-            dir = null;
         }
 
         #endregion
@@ -900,7 +898,6 @@ namespace WelsaTix
             AddColumnToPrint(ref emgp);
             emgp.Title = "Справка : " + cmbNameSp.Text;
             emgp.Print();
-            emgp = null;
         }
 
         /// <summary>
