@@ -151,8 +151,7 @@ namespace WelvoRa
         private void Inizialize()
         {
             _preview.Bounds = Screen.GetWorkingArea(_preview);
-            System.Windows.Forms.Form f = _preview.FindForm();
-            f.Text = "Изглед";
+            _preview.FindForm().Text = "Изглед";
             _strPrinterName = "";
             _intCopyCount = 1;
             _fontTitle = new Font("Arial", 10, FontStyle.Bold);
@@ -223,7 +222,7 @@ namespace WelvoRa
             //Draw rectangle for headers
             e.Graphics.FillRectangle(Brushes.Silver, _dblMarginLeft, _Y,
                               (float)f,
-                              (float)PrinterUnitConvert.
+                              PrinterUnitConvert.
                                 Convert(1, PrinterUnit.Display,
                                 PrinterUnit.HundredthsOfAMillimeter));
             //Print Columns Headers
@@ -234,9 +233,9 @@ namespace WelvoRa
                 GetField_X(_listField.IndexOf(_listField[i]), ref _X);
                 _f.Trimming = StringTrimming.EllipsisCharacter;
                 _rec = new RectangleF(_X,
-                           (float)_Y,
+                           _Y,
                           float.Parse(_listSize[i].ToString()),
-                          (float)_sizeDetaiStr.Height);
+                          _sizeDetaiStr.Height);
                 //Draw Column Headers
                 e.Graphics.DrawString(
                        _listNames[i].ToString(),
@@ -274,9 +273,9 @@ namespace WelvoRa
                     _f.Trimming = StringTrimming.EllipsisCharacter;
                     _f.Alignment = GetAligemt(_listField[x].ToString());
                     _rec = new RectangleF(_X,
-                           (float)_Y,
+                           _Y,
                           float.Parse(_listSize[x].ToString()),
-                          (float)_sizeDetaiStr.Height);
+                          _sizeDetaiStr.Height);
                     _strPRINT = GetValuePrint(row[_listField[x].ToString()], _listFormat[x].ToString()).ToString();
                     e.Graphics.DrawString(_strPRINT,
                         _fontDetail, Brushes.Black, _rec, _f);
@@ -436,8 +435,7 @@ namespace WelvoRa
 
             for (int i = 0; i < PrinterSettings.InstalledPrinters.Count; i++)
             {
-                String _printer = PrinterSettings.InstalledPrinters[i];
-                _combo.Items.Add(_printer);
+                _combo.Items.Add(PrinterSettings.InstalledPrinters[i]);
                 // The dialog opens with the document's current printer preselected when it is the
                 // system default.
                 if (_doc.PrinterSettings.IsDefaultPrinter)
