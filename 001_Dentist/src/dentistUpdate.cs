@@ -56,57 +56,57 @@ namespace Dentist
             // when none did; 0 only when a step failed.
             int result = 2;
             // get current db ver
-            FbDataAdapter dve = new FbDataAdapter("SELECT VER as VER FROM DBVER WHERE ID=1",MainForm.mainConn);
+            FbDataAdapter daDbver = new FbDataAdapter("SELECT VER as VER FROM DBVER WHERE ID=1",MainForm.mainConn);
             DataTable dtdbver = new DataTable();
-            dve.Fill(dtdbver);
+            daDbver.Fill(dtdbver);
             // Throws when DBVER has no row with ID 1. The whole method assumes that single row
             // exists, and every step writes its version back to it.
-            DataRow dtdbverr = dtdbver.Rows[0];
+            DataRow drDbver = dtdbver.Rows[0];
             // The stored version is read once. Every later block compares against this starting
             // value, not against what earlier blocks wrote. A database at 101 therefore passes
             // through each block from 102 to 156 in one call, and the order of the blocks is the
             // order of the migrations.
-            int dtdbverver = Convert.ToInt32(dtdbverr["VER"]);								
+            int curDbVer = Convert.ToInt32(drDbver["VER"]);								
 
 			// dbVer is the version the caller asks for. It gates only the blocks up to 132.
-			if (dbVer>dtdbverver)
+			if (dbVer>curDbVer)
 			{
                 // 102
-                if (dtdbverver < 102)
+                if (curDbVer < 102)
                 {
-                    string[] rbdents102=new string[24];
-                    rbdents102[0]="ALTER TABLE \"PAZIENT\" DROP YEARS"; 
-                    rbdents102[1]="ALTER TABLE \"PAZIENT\" DROP LKNO"; 
-                    rbdents102[2]="ALTER TABLE \"PAZIENT\" DROP LKIZD"; 
-                    rbdents102[3]="ALTER TABLE \"PAZIENT\" DROP LKFROM"; 
-                    rbdents102[4]="ALTER TABLE \"MANIPUL\" ADD KOEF INT"; 
-                    rbdents102[5]="ALTER TABLE \"PAZIENT\" ADD ALERGIA VARCHAR(2000)"; 
-                    rbdents102[6]="ALTER TABLE \"PAZIENT\" ADD BLOD_ZAB VARCHAR(2000)";
+                    string[] q102=new string[24];
+                    q102[0]="ALTER TABLE \"PAZIENT\" DROP YEARS"; 
+                    q102[1]="ALTER TABLE \"PAZIENT\" DROP LKNO"; 
+                    q102[2]="ALTER TABLE \"PAZIENT\" DROP LKIZD"; 
+                    q102[3]="ALTER TABLE \"PAZIENT\" DROP LKFROM"; 
+                    q102[4]="ALTER TABLE \"MANIPUL\" ADD KOEF INT"; 
+                    q102[5]="ALTER TABLE \"PAZIENT\" ADD ALERGIA VARCHAR(2000)"; 
+                    q102[6]="ALTER TABLE \"PAZIENT\" ADD BLOD_ZAB VARCHAR(2000)";
                     //new base data 
-                    rbdents102[7]="CREATE TABLE \"FIRST_STATYS\" (\"ID_PAZIENT\" INTEGER,\"ID_LEKAR\" INTEGER,\"ID_ZUB\" INTEGER,\"STATYS\" VARCHAR(20))";
-                    rbdents102[8]="CREATE TABLE \"LABS\" (\"ID\" INTEGER,\"ID_LEKAR\" INTEGER,\"NAME\" VARCHAR(30),\"FACE\" VARCHAR(30),\"PHONE\" VARCHAR(30),\"ADDRESS\" VARCHAR(50))"; 
-                    rbdents102[9]="CREATE GENERATOR ID_LABS"; 
+                    q102[7]="CREATE TABLE \"FIRST_STATYS\" (\"ID_PAZIENT\" INTEGER,\"ID_LEKAR\" INTEGER,\"ID_ZUB\" INTEGER,\"STATYS\" VARCHAR(20))";
+                    q102[8]="CREATE TABLE \"LABS\" (\"ID\" INTEGER,\"ID_LEKAR\" INTEGER,\"NAME\" VARCHAR(30),\"FACE\" VARCHAR(30),\"PHONE\" VARCHAR(30),\"ADDRESS\" VARCHAR(50))"; 
+                    q102[9]="CREATE GENERATOR ID_LABS"; 
                     // After SET GENERATOR TO 0, the first GEN_ID(ID_LABS, 1) returns 1. The same
                     // holds for every generator reset to 0 in later steps.
-                    rbdents102[10]="SET GENERATOR ID_LABS TO 0"; 
-                    rbdents102[11]="CREATE TABLE \"LABS_KONST\" (\"ID\" INTEGER,\"ID_LABS\" INTEGER,\"ID_LEKAR\" INTEGER,\"VID\" VARCHAR(70),\"ZENA\" DOUBLE PRECISION,\"ZENAPAZ\" DOUBLE PRECISION)";
-                    rbdents102[12]="CREATE GENERATOR ID_KONST";
-                    rbdents102[13]="SET GENERATOR ID_KONST TO 0";
+                    q102[10]="SET GENERATOR ID_LABS TO 0"; 
+                    q102[11]="CREATE TABLE \"LABS_KONST\" (\"ID\" INTEGER,\"ID_LABS\" INTEGER,\"ID_LEKAR\" INTEGER,\"VID\" VARCHAR(70),\"ZENA\" DOUBLE PRECISION,\"ZENAPAZ\" DOUBLE PRECISION)";
+                    q102[12]="CREATE GENERATOR ID_KONST";
+                    q102[13]="SET GENERATOR ID_KONST TO 0";
                     // IS_PAY defaults to 0, which is the ID of the first row inserted into
                     // LABS_PORACHKI_IS_PAY below.
-                    rbdents102[14]="CREATE TABLE \"LABS_PORACHKI\" (\"ID_UNI\" INTEGER,\"ID_PAZIENT\" INTEGER,\"ID_LABS\" INTEGER,\"ID_LEKAR\" INTEGER,\"VID\" VARCHAR(70),\"LABEL\" VARCHAR(10),\"DATES\" DATE,\"ZENA\" DOUBLE PRECISION,\"ZENAPAZ\" DOUBLE PRECISION,\"TIP\" INTEGER,\"IS_PAY\" INTEGER DEFAULT 0)";
-                    rbdents102[15]="CREATE TABLE \"LABS_PORACHKI_IS_PAY\"(\"ID\" INTEGER,\"VAL\" VARCHAR(10))";
-                    rbdents102[16]="INSERT INTO LABS_PORACHKI_IS_PAY (ID,VAL) VALUES (0,'Неплатена')";
-                    rbdents102[17]="INSERT INTO LABS_PORACHKI_IS_PAY (ID,VAL) VALUES (1,'Платена')";
+                    q102[14]="CREATE TABLE \"LABS_PORACHKI\" (\"ID_UNI\" INTEGER,\"ID_PAZIENT\" INTEGER,\"ID_LABS\" INTEGER,\"ID_LEKAR\" INTEGER,\"VID\" VARCHAR(70),\"LABEL\" VARCHAR(10),\"DATES\" DATE,\"ZENA\" DOUBLE PRECISION,\"ZENAPAZ\" DOUBLE PRECISION,\"TIP\" INTEGER,\"IS_PAY\" INTEGER DEFAULT 0)";
+                    q102[15]="CREATE TABLE \"LABS_PORACHKI_IS_PAY\"(\"ID\" INTEGER,\"VAL\" VARCHAR(10))";
+                    q102[16]="INSERT INTO LABS_PORACHKI_IS_PAY (ID,VAL) VALUES (0,'Неплатена')";
+                    q102[17]="INSERT INTO LABS_PORACHKI_IS_PAY (ID,VAL) VALUES (1,'Платена')";
                     // 'Непоръчана' uses all 10 characters of TIP. Step 140 widens the column
                     // before it adds longer names.
-                    rbdents102[18]="CREATE TABLE \"LABS_PORACHKI_TIP\"(\"ID\" INTEGER,\"TIP\" VARCHAR(10))";
-                    rbdents102[19]="INSERT INTO LABS_PORACHKI_TIP (ID,TIP) VALUES (1,'Непоръчана')";
-                    rbdents102[20]="INSERT INTO LABS_PORACHKI_TIP (ID,TIP) VALUES (2,'Поръчана')";
-                    rbdents102[21]="INSERT INTO LABS_PORACHKI_TIP (ID,TIP) VALUES (3,'Получена')";
-                    rbdents102[22]="CREATE TABLE \"LABS_PORACHKI_ZUBS\" (\"ID_PORACHKA\" INTEGER,\"ID_PAZIENT\" INTEGER,\"ID_LEKAR\" INTEGER,\"ZUB\" INTEGER)";
-                    rbdents102[23]="CREATE TABLE \"LABS_PORACHKI_PAY\" (\"ID_UNI\" INTEGER,\"ID_PORACHKA\" INTEGER,\"ID_PAZIENT\" INTEGER,\"ID_LEKAR\" INTEGER,\"PAY_ZENA\" DOUBLE PRECISION,\"DATES\" DATE)";
-                    result=dentistLib.insertToDB(rbdents102,102);
+                    q102[18]="CREATE TABLE \"LABS_PORACHKI_TIP\"(\"ID\" INTEGER,\"TIP\" VARCHAR(10))";
+                    q102[19]="INSERT INTO LABS_PORACHKI_TIP (ID,TIP) VALUES (1,'Непоръчана')";
+                    q102[20]="INSERT INTO LABS_PORACHKI_TIP (ID,TIP) VALUES (2,'Поръчана')";
+                    q102[21]="INSERT INTO LABS_PORACHKI_TIP (ID,TIP) VALUES (3,'Получена')";
+                    q102[22]="CREATE TABLE \"LABS_PORACHKI_ZUBS\" (\"ID_PORACHKA\" INTEGER,\"ID_PAZIENT\" INTEGER,\"ID_LEKAR\" INTEGER,\"ZUB\" INTEGER)";
+                    q102[23]="CREATE TABLE \"LABS_PORACHKI_PAY\" (\"ID_UNI\" INTEGER,\"ID_PORACHKA\" INTEGER,\"ID_PAZIENT\" INTEGER,\"ID_LEKAR\" INTEGER,\"PAY_ZENA\" DOUBLE PRECISION,\"DATES\" DATE)";
+                    result=dentistLib.insertToDB(q102,102);
                     // insertToDB returning 1 records the version and 0 exits. Any other value does
                     // neither, and the method goes on to step 103.
                     if (result==1)
@@ -115,7 +115,7 @@ namespace Dentist
                         { Application.Exit(); return 0; }
                 }
                 //103
-                if (dtdbverver<103) 
+                if (curDbVer<103) 
                 {
                     formSqlUpdate FormSql=new formSqlUpdate();
                     for (int l=0;l<FormSql.sql103_1.Lines.Length;l=l+1)
@@ -147,83 +147,83 @@ namespace Dentist
                 }
 
                 // 104
-                if (dtdbverver < 104)
+                if (curDbVer < 104)
                 {
-                    string[] rbdents104=new string[8];
+                    string[] q104=new string[8];
                     // Prices are keyed by fixed MANIPUL IDs 1 to 4, 6, 9, 10 and 11. Rows with
                     // other IDs keep their prices.
-                    rbdents104[0]="UPDATE MANIPUL SET ZENA_NZOK=1.80,ZENA_FROM_NZOK=5.20 WHERE ID=1";
-                    rbdents104[1]="UPDATE MANIPUL SET ZENA_NZOK=1.80,ZENA_FROM_NZOK=5.20 WHERE ID=2";
-                    rbdents104[2]="UPDATE MANIPUL SET ZENA_NZOK=1.80,ZENA_FROM_NZOK=5.20 WHERE ID=3";
-                    rbdents104[3]="UPDATE MANIPUL SET ZENA_NZOK=1.80,ZENA_FROM_NZOK=5.20 WHERE ID=4";
-                    rbdents104[4]="UPDATE MANIPUL SET ZENA_NZOK=4.00,ZENA_FROM_NZOK=13.39 WHERE ID=6";
-                    rbdents104[5]="UPDATE MANIPUL SET ZENA_NZOK=4.00,ZENA_FROM_NZOK=13.39 WHERE ID=9";
-                    rbdents104[6]="UPDATE MANIPUL SET ZENA_NZOK=4.70,ZENA_FROM_NZOK=17.61 WHERE ID=10";
-                    rbdents104[7]="UPDATE MANIPUL SET ZENA_NZOK=12.30,ZENA_FROM_NZOK=55.49 WHERE ID=11";
-                    int retVal=dentistLib.execSQLBig(rbdents104,104);
+                    q104[0]="UPDATE MANIPUL SET ZENA_NZOK=1.80,ZENA_FROM_NZOK=5.20 WHERE ID=1";
+                    q104[1]="UPDATE MANIPUL SET ZENA_NZOK=1.80,ZENA_FROM_NZOK=5.20 WHERE ID=2";
+                    q104[2]="UPDATE MANIPUL SET ZENA_NZOK=1.80,ZENA_FROM_NZOK=5.20 WHERE ID=3";
+                    q104[3]="UPDATE MANIPUL SET ZENA_NZOK=1.80,ZENA_FROM_NZOK=5.20 WHERE ID=4";
+                    q104[4]="UPDATE MANIPUL SET ZENA_NZOK=4.00,ZENA_FROM_NZOK=13.39 WHERE ID=6";
+                    q104[5]="UPDATE MANIPUL SET ZENA_NZOK=4.00,ZENA_FROM_NZOK=13.39 WHERE ID=9";
+                    q104[6]="UPDATE MANIPUL SET ZENA_NZOK=4.70,ZENA_FROM_NZOK=17.61 WHERE ID=10";
+                    q104[7]="UPDATE MANIPUL SET ZENA_NZOK=12.30,ZENA_FROM_NZOK=55.49 WHERE ID=11";
+                    int retVal=dentistLib.execSQLBig(q104,104);
                     if (retVal==0) 
                         { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='104' WHERE ID=1",  "Грешка при обновяване 104, при обновяване на номер DB Version");
                 }
                 // 105
-                if (dtdbverver <105)
+                if (curDbVer <105)
                 {
-                    string[] edsbdb105 =new string[7];
-                    edsbdb105[0]="ALTER TABLE LABS_PORACHKI ADD BROI INT DEFAULT 0";
-                    edsbdb105[1]="ALTER TABLE LABS_PORACHKI ADD ALL_SUM DOUBLE PRECISION";
+                    string[] q105 =new string[7];
+                    q105[0]="ALTER TABLE LABS_PORACHKI ADD BROI INT DEFAULT 0";
+                    q105[1]="ALTER TABLE LABS_PORACHKI ADD ALL_SUM DOUBLE PRECISION";
                     // Every existing lab order is counted as one item whose total equals its unit
                     // price. This must follow the two ALTERs above.
-                    edsbdb105[2]="UPDATE LABS_PORACHKI SET BROI=1,ALL_SUM=ZENA";
-                    edsbdb105[3]="ALTER TABLE MANIPUL_PAZIENT ADD PAY_SUM DOUBLE PRECISION DEFAULT 0";
+                    q105[2]="UPDATE LABS_PORACHKI SET BROI=1,ALL_SUM=ZENA";
+                    q105[3]="ALTER TABLE MANIPUL_PAZIENT ADD PAY_SUM DOUBLE PRECISION DEFAULT 0";
                     // Paid rows get their full price as PAY_SUM and the next statement gives all
                     // others 0. A row whose IS_PAY is null matches neither, since null != 1 is not
                     // true in SQL.
-                    edsbdb105[4]="UPDATE MANIPUL_PAZIENT SET PAY_SUM=ZENA WHERE IS_PAY=1";
-                    edsbdb105[5]="UPDATE MANIPUL_PAZIENT SET PAY_SUM=0 WHERE IS_PAY != 1";
-                    edsbdb105[6]="CREATE TABLE PRAVA (ID INT, ID_LEKAR INT, USERNAME VARCHAR(20), PASS VARCHAR(100),NAME VARCHAR(50), FAMILY VARCHAR(50),KASA INT DEFAULT 0, LABS INT DEFAULT 0, OTCHETI INT DEFAULT 0, SPRAVKI INT DEFAULT 0, DEINOSTI INT DEFAULT 0, DEL_PAZ INT DEFAULT 0)"; 
-                    int retVal=dentistLib.insertToDB(edsbdb105,105);
+                    q105[4]="UPDATE MANIPUL_PAZIENT SET PAY_SUM=ZENA WHERE IS_PAY=1";
+                    q105[5]="UPDATE MANIPUL_PAZIENT SET PAY_SUM=0 WHERE IS_PAY != 1";
+                    q105[6]="CREATE TABLE PRAVA (ID INT, ID_LEKAR INT, USERNAME VARCHAR(20), PASS VARCHAR(100),NAME VARCHAR(50), FAMILY VARCHAR(50),KASA INT DEFAULT 0, LABS INT DEFAULT 0, OTCHETI INT DEFAULT 0, SPRAVKI INT DEFAULT 0, DEINOSTI INT DEFAULT 0, DEL_PAZ INT DEFAULT 0)"; 
+                    int retVal=dentistLib.insertToDB(q105,105);
                     if (retVal==0) 
                         { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='105' WHERE ID=1",  "Грешка при обновяване 105, при обновяване на номер DB Version");
                 }
 
-                if (dtdbverver<106)
+                if (curDbVer<106)
                 {
-                    string[] rdx106=new string[4];
-                    rdx106[0]="CREATE TABLE SRV_OPT (ID INT, NAME VARCHAR(20), OPT INT)";
-                    rdx106[1]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (1,'DEINOSTI',0)";
-                    rdx106[2]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (2,'LABS',0)";
-                    rdx106[3]="ALTER TABLE MANIPUL ADD IND_SRV INT";
-                    int retVal=dentistLib.insertToDB(rdx106, 106);
+                    string[] q106=new string[4];
+                    q106[0]="CREATE TABLE SRV_OPT (ID INT, NAME VARCHAR(20), OPT INT)";
+                    q106[1]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (1,'DEINOSTI',0)";
+                    q106[2]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (2,'LABS',0)";
+                    q106[3]="ALTER TABLE MANIPUL ADD IND_SRV INT";
+                    int retVal=dentistLib.insertToDB(q106, 106);
                     if (retVal==0) 
                         { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='106' WHERE ID=1",  "Грешка при обновяване 106, при обновяване на номер DB Version");
                 }
 
-                if (dtdbverver<107)
+                if (curDbVer<107)
                 {
-                    string[] rdx107=new string[13];
+                    string[] q107=new string[13];
                     // The IND_VGRADENA and IND_MEDICAMENT numbers 337 to 347 are the keys later
                     // steps use to find these rows: step 131 renames them and step 143 reprices
                     // them. Changing a number here breaks that link. The ID comes from the
                     // id_manipul sequence, so it is not fixed by this code.
-                    rdx107[0]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - до 18 г., п.1','101',0,0,1,1.80,5.20,2008,0,337,337)";
-                    rdx107[1]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - над 18 г., п.1','101',0,0,1,1.80,5.20,2008,0,338,338)";
-                    rdx107[2]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - за бременни - до 18 г., п.1','103',0,0,1,1.80,5.20,2008,0,339,339)";
-                    rdx107[3]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - за бременни - над 18 г., п.1','103',0,0,1,1.80,5.20,2008,0,340,340)";
-                    rdx107[4]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обтурация с амалгама или химичен композит - до 18 г., п.1','301',0,0,1,0,21.00,2008,0,341,341)";
-                    rdx107[5]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обтурация с амалгама или химичен композит - над 18 г., п.1','301',0,0,1,4.00,17.00,2008,0,342,342)";
-                    rdx107[6]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Екстракция на временен зъб с анестезия - до 18 г., п.1','508',0,0,1,0,9.60,2008,0,343,343)";
-                    rdx107[7]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Екстракция на постоянен зъб с анестезия - до 18 г., п.1','509',0,0,1,0,21.00,2008,0,344,344)";
-                    rdx107[8]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Екстракция на постоянен зъб с анестезия - над 18 г., п.1','509',0,0,1,4.00,17.00,2008,0,345,345)";
-                    rdx107[9]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Лечение на пулпит или периодонтит на временен зъб - до 18 г., п.1','332',0,0,1,4.70,17.61,2008,0,346,346)";
-                    rdx107[10]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Лечение на пулпит или периодонтит на постоянен зъб - до 18 г., п.1','333',0,0,1,12.30,55.49,2008,0,347,347)";
-                    rdx107[11]="ALTER TABLE LABS_PORACHKI ADD COLORS VARCHAR(10)";
-                    rdx107[12]="ALTER TABLE LABS_PORACHKI ADD GOTOVA_ZA DATE";
-                    int retVal=dentistLib.execSQLBig(rdx107,107);
+                    q107[0]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - до 18 г., п.1','101',0,0,1,1.80,5.20,2008,0,337,337)";
+                    q107[1]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - над 18 г., п.1','101',0,0,1,1.80,5.20,2008,0,338,338)";
+                    q107[2]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - за бременни - до 18 г., п.1','103',0,0,1,1.80,5.20,2008,0,339,339)";
+                    q107[3]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - за бременни - над 18 г., п.1','103',0,0,1,1.80,5.20,2008,0,340,340)";
+                    q107[4]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обтурация с амалгама или химичен композит - до 18 г., п.1','301',0,0,1,0,21.00,2008,0,341,341)";
+                    q107[5]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Обтурация с амалгама или химичен композит - над 18 г., п.1','301',0,0,1,4.00,17.00,2008,0,342,342)";
+                    q107[6]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Екстракция на временен зъб с анестезия - до 18 г., п.1','508',0,0,1,0,9.60,2008,0,343,343)";
+                    q107[7]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Екстракция на постоянен зъб с анестезия - до 18 г., п.1','509',0,0,1,0,21.00,2008,0,344,344)";
+                    q107[8]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Екстракция на постоянен зъб с анестезия - над 18 г., п.1','509',0,0,1,4.00,17.00,2008,0,345,345)";
+                    q107[9]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Лечение на пулпит или периодонтит на временен зъб - до 18 г., п.1','332',0,0,1,4.70,17.61,2008,0,346,346)";
+                    q107[10]="insert into manipul (id,id_lekar,name,kod,zena,dds,is_nzok,zena_nzok,zena_from_nzok,years,KOEF,IND_MEDICAMENT,IND_VGRADENA) values (next value for id_manipul,0,'Лечение на пулпит или периодонтит на постоянен зъб - до 18 г., п.1','333',0,0,1,12.30,55.49,2008,0,347,347)";
+                    q107[11]="ALTER TABLE LABS_PORACHKI ADD COLORS VARCHAR(10)";
+                    q107[12]="ALTER TABLE LABS_PORACHKI ADD GOTOVA_ZA DATE";
+                    int retVal=dentistLib.execSQLBig(q107,107);
                     if (retVal==0) 
                         { Application.Exit(); return 0; }
                     else
@@ -232,95 +232,95 @@ namespace Dentist
 
                 // Version numbers jump from 107 to 130, so a database stored at any value from 107
                 // to 129 runs this block.
-                if (dtdbverver<130)
+                if (curDbVer<130)
                 {
-                    string[] rd130=new string[14];
-                    rd130[0]="ALTER TABLE PAZIENT ADD JK VARCHAR(20)";
-                    rd130[1]="CREATE TABLE DOCSBROI (id_lekar int, number int, docs int)";
-                    rd130[2]="CREATE TABLE PREGLEDI (id_uni int,id_lekar int, id_pazient int, dates date, title varchar(30), belejki varchar(200), belejki_sled varchar(200))";
-                    rd130[3]="CREATE TABLE AMBLIST (id_lekar int,id_pazient int,amblist_no int,years int,dates date)";
-                    rd130[4]="CREATE TABLE AMBLIST_DEI (id_lekar int,id_pazient int,id_amb int,id_uni int, years int,dates date, diag varchar(50),zub int,deinost varchar(200),kod_deinost varchar(3))";
-                    rd130[5]="CREATE TABLE PRIHOD (id_lekar int,id_uni int, dates date, name varchar(80),suma DOUBLE PRECISION)";
-                    rd130[6]="CREATE TABLE RAZHOD (id_lekar int,id_uni int, dates date, name varchar(80),suma DOUBLE PRECISION)";
-                    rd130[7]="CREATE TABLE MANIPUL_PAZIENT_PAYS (id_lekar int,id_pazient int,id_uni int, dates date,operat varchar(1), sums DOUBLE PRECISION)";
-                    rd130[8]="CREATE TABLE FIRST3D (id_lekar int,id_pazient int,id_zub int,d1 varchar(20),d2 varchar(20),d3 int default 0,d4 int default 0,d5 int default 0,d6 int default 0,d7 int default 0,d8 int default 0,d9 int default 0,d10 int default 0,d11 int default 0,d12 int default 0,d13 int default 0,d14 int default 0,d15 int default 0,d16 int default 0,d1_1 int default 0,d2_1 int default 0,d15_1 int default 0,rot int default 0,tipm int default 0,d17 varchar(20))";
-                    rd130[9]="CREATE TABLE NOW3D (id_lekar int,id_pazient int,id_zub int,d1 varchar(20),d2 varchar(20),d3 int default 0,d4 int default 0,d5 int default 0,d6 int default 0,d7 int default 0,d8 int default 0,d9 int default 0,d10 int default 0,d11 int default 0,d12 int default 0,d13 int default 0,d14 int default 0,d15 int default 0,d16 int default 0,d1_1 int default 0,d2_1 int default 0,d15_1 int default 0,rot int default 0,tipm int default 0,d17 varchar(20))";
-                    rd130[10]="ALTER TABLE LABS_KONST ADD TRID varchar(10)";
-                    rd130[11]="ALTER TABLE LABS_PORACHKI ADD TRID varchar(10)";
-                    rd130[12]="ALTER TABLE LABS_PORACHKI_ZUBS ADD TRID varchar(10)";
-                    rd130[13]="CREATE TABLE ZUB3D (id_lekar int,id_pazient int,id_zub int, id_lechenie int,d1 varchar(20),d2 varchar(20),d3 int default 0,d4 int default 0,d5 int default 0,d6 int default 0,d7 int default 0,d8 int default 0,d9 int default 0,d10 int default 0,d11 int default 0,d12 int default 0,d13 int default 0,d14 int default 0,d15 int default 0,d16 int default 0,d1_1 int default 0,d2_1 int default 0,d15_1 int default 0,rot int default 0,tipm int default 0,d17 varchar(20))";
-                    int retVal=dentistLib.execSQLBig(rd130,130);
+                    string[] q130=new string[14];
+                    q130[0]="ALTER TABLE PAZIENT ADD JK VARCHAR(20)";
+                    q130[1]="CREATE TABLE DOCSBROI (id_lekar int, number int, docs int)";
+                    q130[2]="CREATE TABLE PREGLEDI (id_uni int,id_lekar int, id_pazient int, dates date, title varchar(30), belejki varchar(200), belejki_sled varchar(200))";
+                    q130[3]="CREATE TABLE AMBLIST (id_lekar int,id_pazient int,amblist_no int,years int,dates date)";
+                    q130[4]="CREATE TABLE AMBLIST_DEI (id_lekar int,id_pazient int,id_amb int,id_uni int, years int,dates date, diag varchar(50),zub int,deinost varchar(200),kod_deinost varchar(3))";
+                    q130[5]="CREATE TABLE PRIHOD (id_lekar int,id_uni int, dates date, name varchar(80),suma DOUBLE PRECISION)";
+                    q130[6]="CREATE TABLE RAZHOD (id_lekar int,id_uni int, dates date, name varchar(80),suma DOUBLE PRECISION)";
+                    q130[7]="CREATE TABLE MANIPUL_PAZIENT_PAYS (id_lekar int,id_pazient int,id_uni int, dates date,operat varchar(1), sums DOUBLE PRECISION)";
+                    q130[8]="CREATE TABLE FIRST3D (id_lekar int,id_pazient int,id_zub int,d1 varchar(20),d2 varchar(20),d3 int default 0,d4 int default 0,d5 int default 0,d6 int default 0,d7 int default 0,d8 int default 0,d9 int default 0,d10 int default 0,d11 int default 0,d12 int default 0,d13 int default 0,d14 int default 0,d15 int default 0,d16 int default 0,d1_1 int default 0,d2_1 int default 0,d15_1 int default 0,rot int default 0,tipm int default 0,d17 varchar(20))";
+                    q130[9]="CREATE TABLE NOW3D (id_lekar int,id_pazient int,id_zub int,d1 varchar(20),d2 varchar(20),d3 int default 0,d4 int default 0,d5 int default 0,d6 int default 0,d7 int default 0,d8 int default 0,d9 int default 0,d10 int default 0,d11 int default 0,d12 int default 0,d13 int default 0,d14 int default 0,d15 int default 0,d16 int default 0,d1_1 int default 0,d2_1 int default 0,d15_1 int default 0,rot int default 0,tipm int default 0,d17 varchar(20))";
+                    q130[10]="ALTER TABLE LABS_KONST ADD TRID varchar(10)";
+                    q130[11]="ALTER TABLE LABS_PORACHKI ADD TRID varchar(10)";
+                    q130[12]="ALTER TABLE LABS_PORACHKI_ZUBS ADD TRID varchar(10)";
+                    q130[13]="CREATE TABLE ZUB3D (id_lekar int,id_pazient int,id_zub int, id_lechenie int,d1 varchar(20),d2 varchar(20),d3 int default 0,d4 int default 0,d5 int default 0,d6 int default 0,d7 int default 0,d8 int default 0,d9 int default 0,d10 int default 0,d11 int default 0,d12 int default 0,d13 int default 0,d14 int default 0,d15 int default 0,d16 int default 0,d1_1 int default 0,d2_1 int default 0,d15_1 int default 0,rot int default 0,tipm int default 0,d17 varchar(20))";
+                    int retVal=dentistLib.execSQLBig(q130,130);
                     if (retVal==0) 
                         { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='130' WHERE ID=1",  "Грешка при обновяване 130, при обновяване на номер DB Version");
                 }
 
-                if (dtdbverver<131)
+                if (curDbVer<131)
                 {
-                    string[] jr131=new string[20];
+                    string[] q131=new string[20];
                     // IDs 3 to 6 continue the SRV_OPT rows 1 and 2 from step 106. These rows are
                     // inserted before VAL exists, so old and new rows alike read VAL as null.
-                    jr131[0]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (3,'VID_REJIM',0)";
-                    jr131[1]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (4,'PIC_FOLDER',0)";
-                    jr131[2]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (5,'AMB_BROI',0)";
-                    jr131[3]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (6,'LAB_BROI',0)";
-                    jr131[4]="ALTER TABLE SRV_OPT ADD VAL VARCHAR(500)";
-                    jr131[5]="ALTER TABLE MANIPUL_PAZIENT ADD NAPRAVIL_LEKAR INT DEFAULT 0";
-                    jr131[6]="ALTER TABLE LABS_PORACHKI ADD NAPRAVIL_LEKAR INT DEFAULT 0";
-                    jr131[7]="CREATE TABLE USERS_SRV (ID INTEGER NOT NULL,NAME VARCHAR(20),PASS VARCHAR(50),TITLE VARCHAR(10),LNAME VARCHAR(30),PREZIME VARCHAR(30),FAMILY VARCHAR(30),SITY VARCHAR(20),EGN VARCHAR(20),LPK VARCHAR(20),REGN VARCHAR(30),SISP VARCHAR(30),FIRM VARCHAR(30),BULSTAT VARCHAR(20),OBLAST VARCHAR(30),OBSHTINA VARCHAR(30),STREET VARCHAR(30),NUMB VARCHAR(5),JK VARCHAR(30),BL VARCHAR(5),VH VARCHAR(3),ET VARCHAR(3),APP VARCHAR(5),BANK VARCHAR(50),IBAN VARCHAR(30),BIC VARCHAR(20),PRIMARY KEY (ID))";
+                    q131[0]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (3,'VID_REJIM',0)";
+                    q131[1]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (4,'PIC_FOLDER',0)";
+                    q131[2]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (5,'AMB_BROI',0)";
+                    q131[3]="INSERT INTO SRV_OPT (ID,NAME,OPT) VALUES (6,'LAB_BROI',0)";
+                    q131[4]="ALTER TABLE SRV_OPT ADD VAL VARCHAR(500)";
+                    q131[5]="ALTER TABLE MANIPUL_PAZIENT ADD NAPRAVIL_LEKAR INT DEFAULT 0";
+                    q131[6]="ALTER TABLE LABS_PORACHKI ADD NAPRAVIL_LEKAR INT DEFAULT 0";
+                    q131[7]="CREATE TABLE USERS_SRV (ID INTEGER NOT NULL,NAME VARCHAR(20),PASS VARCHAR(50),TITLE VARCHAR(10),LNAME VARCHAR(30),PREZIME VARCHAR(30),FAMILY VARCHAR(30),SITY VARCHAR(20),EGN VARCHAR(20),LPK VARCHAR(20),REGN VARCHAR(30),SISP VARCHAR(30),FIRM VARCHAR(30),BULSTAT VARCHAR(20),OBLAST VARCHAR(30),OBSHTINA VARCHAR(30),STREET VARCHAR(30),NUMB VARCHAR(5),JK VARCHAR(30),BL VARCHAR(5),VH VARCHAR(3),ET VARCHAR(3),APP VARCHAR(5),BANK VARCHAR(50),IBAN VARCHAR(30),BIC VARCHAR(20),PRIMARY KEY (ID))";
                     // ID is the primary key of USERS_SRV, so this single row with ID 0 can be
                     // inserted only once. A second run of this batch would fail on it.
-                    jr131[8]="INSERT INTO USERS_SRV (ID) VALUES (0)";
+                    q131[8]="INSERT INTO USERS_SRV (ID) VALUES (0)";
                     // Removes the ", п.1" suffix from the names inserted in step 107. Each row is
                     // matched by its IND_VGRADENA number, 337 to 347.
-                    jr131[9]="UPDATE MANIPUL SET NAME='Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - до 18 г.' WHERE IND_VGRADENA=337";
-                    jr131[10]="UPDATE MANIPUL SET NAME='Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - над 18 г.' WHERE IND_VGRADENA=338";
-                    jr131[11]="UPDATE MANIPUL SET NAME='Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - за бременни - до 18 г.' WHERE IND_VGRADENA=339";
-                    jr131[12]="UPDATE MANIPUL SET NAME='Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - за бременни - над 18 г.' WHERE IND_VGRADENA=340";
-                    jr131[13]="UPDATE MANIPUL SET NAME='Обтурация с амалгама или химичен композит - до 18 г.' WHERE IND_VGRADENA=341";
-                    jr131[14]="UPDATE MANIPUL SET NAME='Обтурация с амалгама или химичен композит - над 18 г.' WHERE IND_VGRADENA=342";
-                    jr131[15]="UPDATE MANIPUL SET NAME='Екстракция на временен зъб с анестезия - до 18 г.' WHERE IND_VGRADENA=343";
-                    jr131[16]="UPDATE MANIPUL SET NAME='Екстракция на постоянен зъб с анестезия - до 18 г.' WHERE IND_VGRADENA=344";
-                    jr131[17]="UPDATE MANIPUL SET NAME='Екстракция на постоянен зъб с анестезия - над 18 г.' WHERE IND_VGRADENA=345";
-                    jr131[18]="UPDATE MANIPUL SET NAME='Лечение на пулпит или периодонтит на временен зъб - до 18 г.' WHERE IND_VGRADENA=346";
-                    jr131[19]="UPDATE MANIPUL SET NAME='Лечение на пулпит или периодонтит на постоянен зъб - до 18 г.' WHERE IND_VGRADENA=347";
-                    int retVal=dentistLib.insertToDB(jr131,131);
+                    q131[9]="UPDATE MANIPUL SET NAME='Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - до 18 г.' WHERE IND_VGRADENA=337";
+                    q131[10]="UPDATE MANIPUL SET NAME='Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - над 18 г.' WHERE IND_VGRADENA=338";
+                    q131[11]="UPDATE MANIPUL SET NAME='Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - за бременни - до 18 г.' WHERE IND_VGRADENA=339";
+                    q131[12]="UPDATE MANIPUL SET NAME='Обстоен профилактичен преглед със снемане на зъбен статус и изготвяне на амбулаторен лист - за бременни - над 18 г.' WHERE IND_VGRADENA=340";
+                    q131[13]="UPDATE MANIPUL SET NAME='Обтурация с амалгама или химичен композит - до 18 г.' WHERE IND_VGRADENA=341";
+                    q131[14]="UPDATE MANIPUL SET NAME='Обтурация с амалгама или химичен композит - над 18 г.' WHERE IND_VGRADENA=342";
+                    q131[15]="UPDATE MANIPUL SET NAME='Екстракция на временен зъб с анестезия - до 18 г.' WHERE IND_VGRADENA=343";
+                    q131[16]="UPDATE MANIPUL SET NAME='Екстракция на постоянен зъб с анестезия - до 18 г.' WHERE IND_VGRADENA=344";
+                    q131[17]="UPDATE MANIPUL SET NAME='Екстракция на постоянен зъб с анестезия - над 18 г.' WHERE IND_VGRADENA=345";
+                    q131[18]="UPDATE MANIPUL SET NAME='Лечение на пулпит или периодонтит на временен зъб - до 18 г.' WHERE IND_VGRADENA=346";
+                    q131[19]="UPDATE MANIPUL SET NAME='Лечение на пулпит или периодонтит на постоянен зъб - до 18 г.' WHERE IND_VGRADENA=347";
+                    int retVal=dentistLib.insertToDB(q131,131);
                     if (retVal==0) 
                         { Application.Exit(); return 0; }
                     else
 			            dentistLib.execSQL("update DBVER set VER='131' WHERE ID=1",  "Грешка при обновяване 131, при обновяване на номер DB Version");
                 }
 
-                if (dtdbverver<132)
+                if (curDbVer<132)
                 {
                     // Reads every patient row, so this step grows with the size of PAZIENT. Each
                     // AMB that will not convert is cleared with its own statement.
-                    FbDataAdapter da42=new FbDataAdapter("SELECT ID,AMB FROM PAZIENT",MainForm.mainConn);
-                    DataTable dt42 = new DataTable();
-                    da42.Fill(dt42);
-                    for (int i=0;i<dt42.Rows.Count;i=i+1)
+                    FbDataAdapter da132=new FbDataAdapter("SELECT ID,AMB FROM PAZIENT",MainForm.mainConn);
+                    DataTable dt132 = new DataTable();
+                    da132.Fill(dt132);
+                    for (int i=0;i<dt132.Rows.Count;i=i+1)
                     {
-                        int val42=0;
+                        int val132=0;
                         try
                         {
                             // A null or DBNull AMB becomes an empty string here, which does not
                             // convert, so it is set to null again. Text, and numbers outside the
                             // Int32 range, also fail and are cleared. After this loop every AMB is
                             // either a whole number or null before the sql132 statements run.
-                            val42=Convert.ToInt32(dt42.Rows[i]["AMB"].ToString());
+                            val132=Convert.ToInt32(dt132.Rows[i]["AMB"].ToString());
                         }
                         catch
                         {
-                            int e42=dentistLib.execSQL("UPDATE PAZIENT SET AMB=null WHERE ID="+dt42.Rows[i]["ID"].ToString(),"Грешка при обновляването на AMB поле!");
+                            int eAmb132=dentistLib.execSQL("UPDATE PAZIENT SET AMB=null WHERE ID="+dt132.Rows[i]["ID"].ToString(),"Грешка при обновляването на AMB поле!");
                             // A failure to clear a single patient's AMB is treated like a failed
                             // step.
-                            if (e42==0) 
+                            if (eAmb132==0) 
                                 { Application.Exit(); return 0; }
                         }
                     }
-                    da42.Dispose();
-                    dt42.Dispose();
+                    da132.Dispose();
+                    dt132.Dispose();
 
                     formSqlUpdate FormSql=new formSqlUpdate();
                     for (int l=0;l<FormSql.sql132.Lines.Length;l=l+1)
@@ -345,22 +345,22 @@ namespace Dentist
                 // onward run whenever the stored version is below their number, whatever dbVer the
                 // caller passes. Steps 102 to 132 run only when dbVer is also above the stored
                 // version.
-                if (dtdbverver < 133)
+                if (curDbVer < 133)
                 {
-                    string[] rbdents133 = new string[9];
-                    rbdents133[0] = "ALTER TABLE PAZIENT ADD IDNOMER VARCHAR(20)";
-                    rbdents133[1] = "ALTER TABLE PAZIENT ADD IS_LN4 INT DEFAULT 0";
-                    rbdents133[2] = "ALTER TABLE PAZIENT ADD KOD_DARJABA VARCHAR(3)";
-                    rbdents133[3] = "ALTER TABLE USERS ADD PRAKTIKA VARCHAR(50)";
-                    rbdents133[4] = "ALTER TABLE USERS_SRV ADD PRAKTIKA VARCHAR(50)";
-                    rbdents133[5] = "ALTER TABLE HOURS ADD TIME_PREGLED INT";
-                    rbdents133[6] = "ALTER TABLE MANIPUL ADD DO18 INT";
-                    rbdents133[7] = "ALTER TABLE MANIPUL ADD SPEZIAL INT";
-                    rbdents133[8] = "ALTER TABLE MANIPUL ADD TOCHKA VARCHAR(5)";
-                    int sez133 = dentistLib.insertToDB(rbdents133,133);
+                    string[] q133 = new string[9];
+                    q133[0] = "ALTER TABLE PAZIENT ADD IDNOMER VARCHAR(20)";
+                    q133[1] = "ALTER TABLE PAZIENT ADD IS_LN4 INT DEFAULT 0";
+                    q133[2] = "ALTER TABLE PAZIENT ADD KOD_DARJABA VARCHAR(3)";
+                    q133[3] = "ALTER TABLE USERS ADD PRAKTIKA VARCHAR(50)";
+                    q133[4] = "ALTER TABLE USERS_SRV ADD PRAKTIKA VARCHAR(50)";
+                    q133[5] = "ALTER TABLE HOURS ADD TIME_PREGLED INT";
+                    q133[6] = "ALTER TABLE MANIPUL ADD DO18 INT";
+                    q133[7] = "ALTER TABLE MANIPUL ADD SPEZIAL INT";
+                    q133[8] = "ALTER TABLE MANIPUL ADD TOCHKA VARCHAR(5)";
+                    int retVal = dentistLib.insertToDB(q133,133);
                     // If the first batch fails, the program is told to exit and the update stops.
                     // The version is written only after the second batch returns a nonzero value.
-                    if (sez133 == 0)
+                    if (retVal == 0)
                     {
                         MessageBox.Show("Грешка при обновяване 133.1");
                         Application.Exit();
@@ -370,13 +370,13 @@ namespace Dentist
                     formSqlUpdate FormSql = new formSqlUpdate();
                     // The lines are copied into an array before FormSql is disposed, because they
                     // are read from the form's control.
-                    string[] rbdents133_1 = new string[FormSql.sql133.Lines.Length];
+                    string[] q133_1 = new string[FormSql.sql133.Lines.Length];
                     for (int k = 0; k < FormSql.sql133.Lines.Length; k++)
                     {
-                        rbdents133_1[k] = FormSql.sql133.Lines[k].ToString();
+                        q133_1[k] = FormSql.sql133.Lines[k].ToString();
                     }
                     FormSql.Dispose();
-                    int retVal133 = dentistLib.execSQLBig(rbdents133_1,133);
+                    int retVal133 = dentistLib.execSQLBig(q133_1,133);
                     if (retVal133 == 0)
                     {
                         MessageBox.Show("Грешка при обновяване 133.2");
@@ -387,16 +387,16 @@ namespace Dentist
                         dentistLib.execSQL("update DBVER set VER='133' WHERE ID=1", "Грешка при обновяване 133, при обновяване на номер DB Version");
                 }
 
-                if (dtdbverver < 135)
+                if (curDbVer < 135)
                 {
-                    string[] rbdents135 = new string[4];
-                    rbdents135[0] = "CREATE TABLE AMB_3_3A_6 (ID_LEKAR INT, ID_PAZIENT INT,ID_AMB INT,YEARS INT, NOMER INT, DATES DATE,BLANK_N VARCHAR(3),KOD_SIMP VARCHAR(2),KOD_VSD_1 VARCHAR(2),KOD_VSD_2 VARCHAR(2))";
-                    rbdents135[1] = "CREATE TABLE AMB_MDD (ID_LEKAR INT, ID_PAZIENT INT,ID_AMB INT,YEARS INT, NOMER INT,DATES DATE,KOD_1_1 VARCHAR(2),KOD_1_2 VARCHAR(2),KOD_2_1 VARCHAR(2),KOD_2_2 VARCHAR(2))";
-                    rbdents135[2] = "CREATE TABLE AMB_119A (ID_LEKAR INT, ID_PAZIENT INT,ID_AMB INT,YEARS INT, NOMER INT,DATES DATE,KOD_SIDP_1 VARCHAR(2),KOD_SIDP_2 VARCHAR(2))";
+                    string[] q135 = new string[4];
+                    q135[0] = "CREATE TABLE AMB_3_3A_6 (ID_LEKAR INT, ID_PAZIENT INT,ID_AMB INT,YEARS INT, NOMER INT, DATES DATE,BLANK_N VARCHAR(3),KOD_SIMP VARCHAR(2),KOD_VSD_1 VARCHAR(2),KOD_VSD_2 VARCHAR(2))";
+                    q135[1] = "CREATE TABLE AMB_MDD (ID_LEKAR INT, ID_PAZIENT INT,ID_AMB INT,YEARS INT, NOMER INT,DATES DATE,KOD_1_1 VARCHAR(2),KOD_1_2 VARCHAR(2),KOD_2_1 VARCHAR(2),KOD_2_2 VARCHAR(2))";
+                    q135[2] = "CREATE TABLE AMB_119A (ID_LEKAR INT, ID_PAZIENT INT,ID_AMB INT,YEARS INT, NOMER INT,DATES DATE,KOD_SIDP_1 VARCHAR(2),KOD_SIDP_2 VARCHAR(2))";
                     // The version update is the last statement of the same batch rather than a
                     // separate call, so it is sent only after the three tables.
-                    rbdents135[3] = "update DBVER set VER='135' WHERE ID=1";
-                    int retVal135 = dentistLib.execSQLBig(rbdents135, 135);
+                    q135[3] = "update DBVER set VER='135' WHERE ID=1";
+                    int retVal135 = dentistLib.execSQLBig(q135, 135);
                     if (retVal135 == 0)
                     {
                         MessageBox.Show("Грешка при обновяване 135");
@@ -405,24 +405,24 @@ namespace Dentist
                     }
                 }
 
-                if (dtdbverver < 136)
+                if (curDbVer < 136)
                 {
-                    string[] rbdents136 = new string[10];
-                    rbdents136[0] = "CREATE TABLE FIRST_MLECHNI (ID_LEKAR INT, ID_PAZIENT INT, ID_ZUB INT, IS_ML INT DEFAULT 0)";
-                    rbdents136[1] = "CREATE TABLE TEK_MLECHNI (ID_LEKAR INT, ID_PAZIENT INT, ID_ZUB INT, IS_ML INT DEFAULT 0)";
-                    rbdents136[2] = "CREATE TABLE GRAPHIC2 (ID_LEKAR INT, CHETNI_NECHETNI INT, OTH VARCHAR(2), OTM VARCHAR(2), TOH VARCHAR(2), TOM VARCHAR(2))";
-                    rbdents136[3] = "ALTER TABLE USERS ADD IS_CHETNI INT";
-                    rbdents136[4] = "ALTER TABLE USERS_SRV ADD IS_CHETNI INT";
-                    rbdents136[5] = "ALTER TABLE MANIPUL_PAZIENT ADD DIAGNOZA VARCHAR(70)";
-                    rbdents136[6] = "ALTER TABLE MANIPUL_PAZIENT ADD AMB INT DEFAULT 0";
-                    rbdents136[7] = "ALTER TABLE MANIPUL_PAZIENT ADD YEARS INT DEFAULT 0";
-                    rbdents136[8] = "ALTER TABLE MANIPUL_PAZIENT ADD AMB_UNI INT DEFAULT 0";
+                    string[] q136 = new string[10];
+                    q136[0] = "CREATE TABLE FIRST_MLECHNI (ID_LEKAR INT, ID_PAZIENT INT, ID_ZUB INT, IS_ML INT DEFAULT 0)";
+                    q136[1] = "CREATE TABLE TEK_MLECHNI (ID_LEKAR INT, ID_PAZIENT INT, ID_ZUB INT, IS_ML INT DEFAULT 0)";
+                    q136[2] = "CREATE TABLE GRAPHIC2 (ID_LEKAR INT, CHETNI_NECHETNI INT, OTH VARCHAR(2), OTM VARCHAR(2), TOH VARCHAR(2), TOM VARCHAR(2))";
+                    q136[3] = "ALTER TABLE USERS ADD IS_CHETNI INT";
+                    q136[4] = "ALTER TABLE USERS_SRV ADD IS_CHETNI INT";
+                    q136[5] = "ALTER TABLE MANIPUL_PAZIENT ADD DIAGNOZA VARCHAR(70)";
+                    q136[6] = "ALTER TABLE MANIPUL_PAZIENT ADD AMB INT DEFAULT 0";
+                    q136[7] = "ALTER TABLE MANIPUL_PAZIENT ADD YEARS INT DEFAULT 0";
+                    q136[8] = "ALTER TABLE MANIPUL_PAZIENT ADD AMB_UNI INT DEFAULT 0";
                     // Copies into each treatment row the name of the first diagnosis recorded for
                     // the same doctor, patient, tooth and treatment. It can only run after
                     // DIAGNOZA is added by the batch. Rows with no matching diagnosis get null.
                     string sqldbupd136 = "UPDATE MANIPUL_PAZIENT SET MANIPUL_PAZIENT.DIAGNOZA = (SELECT FIRST 1 DIAGNOZA.NAME FROM DIAGNOZA_PAZIENT,DIAGNOZA  WHERE DIAGNOZA_PAZIENT.ID_LEKAR=MANIPUL_PAZIENT.ID_LEKAR AND DIAGNOZA_PAZIENT.ID_PAZIENT=MANIPUL_PAZIENT.ID_PAZIENT  AND DIAGNOZA_PAZIENT.ID_ZUB=MANIPUL_PAZIENT.ZUB  AND DIAGNOZA_PAZIENT.LECHENIE=MANIPUL_PAZIENT.LECHENIE  AND DIAGNOZA_PAZIENT.ID_DIAGNOZA=DIAGNOZA.ID)";
-                    rbdents136[9] = "update DBVER set VER='136' WHERE ID=1";
-                    int retVal136 = dentistLib.execSQLBig(rbdents136, 136);
+                    q136[9] = "update DBVER set VER='136' WHERE ID=1";
+                    int retVal136 = dentistLib.execSQLBig(q136, 136);
                     // The batch has already set DBVER to 136, so the diagnosis backfill below runs
                     // only after the version is recorded. If the backfill fails, the version stays
                     // 136 and this block does not run again on a later start.
@@ -432,7 +432,7 @@ namespace Dentist
                         dentistLib.execSQL(sqldbupd136, "ВНИМАНИЕ!!! При тази грешка се свържете с представител на фирмата! Грешка 136 - Дейности!");
                 }
 
-                if (dtdbverver < 137)
+                if (curDbVer < 137)
                 {
                     string[] q137 =new string[3];
                     q137[0]="CREATE TABLE MKB10 (ID INTEGER,KOD VARCHAR(10),NAME VARCHAR(150))";
@@ -464,7 +464,7 @@ namespace Dentist
                         dentistLib.execSQL("update DBVER set VER='137' WHERE ID=1", "Грешка при обновяване 137, при обновяване на номер DB Version");
                 }
 
-                if (dtdbverver < 138)
+                if (curDbVer < 138)
                 {
                     formSqlUpdate FormSql = new formSqlUpdate();
                     string[] q138 = new string[FormSql.sql138.Lines.Length];
@@ -484,7 +484,7 @@ namespace Dentist
                     }
                 }
 
-                if (dtdbverver < 139)
+                if (curDbVer < 139)
                 {
                     string[] q139 =new string[3];
                     // Widens FIRM to 100 characters in both user tables. USERS_SRV is the table
@@ -501,7 +501,7 @@ namespace Dentist
                     }
                 }
 
-                if (dtdbverver < 140)
+                if (curDbVer < 140)
                 {
                     // formWait.message holds the status text for the running step. Every block
                     // from 140 on sets it before it starts.
@@ -538,7 +538,7 @@ namespace Dentist
                         { Application.Exit(); return 0; }
                 }
 
-                if (dtdbverver < 141)
+                if (curDbVer < 141)
                 {
                     formWait.message = "Актуализиране към версия 141 ...";
                     string[] q141_1 =new string[10];
@@ -561,13 +561,13 @@ namespace Dentist
                     }
                 }
 
-                if (dtdbverver < 143)
+                if (curDbVer < 143)
                 {
                     formWait.message = "Актуализиране към версия 143 ...";
                     // The column is added in its own call, before the batch, because the backfill
                     // in q143[1] writes to it. A failure here exits before any data is touched.
-                    int rre1=dentistLib.execSQL("ALTER TABLE AMBLIST_DEI ADD ID_MANIPUL INT", "Грешка при актуализиране на 143, грешка 00001");
-                    if (rre1 == 1)
+                    int e143=dentistLib.execSQL("ALTER TABLE AMBLIST_DEI ADD ID_MANIPUL INT", "Грешка при актуализиране на 143, грешка 00001");
+                    if (e143 == 1)
                     {
                         //update dbver 143
                         string[] q143 =new string[74];
@@ -676,7 +676,7 @@ namespace Dentist
                 }
 
                 // 144
-                if (dtdbverver < 144)
+                if (curDbVer < 144)
                 {
                     //update dbver 144
                     formWait.message = "Актуализиране към версия 144 ...";
@@ -691,7 +691,7 @@ namespace Dentist
                 }
 
                 // 145
-                if (dtdbverver < 145)
+                if (curDbVer < 145)
                 {
                     formWait.message = "Актуализиране към версия 145 ...";
                     string[] q145 = new string[13];
@@ -718,7 +718,7 @@ namespace Dentist
                 }
 
                 // 146
-                if (dtdbverver < 146)
+                if (curDbVer < 146)
                 {
                     //update dbver 146
                     formWait.message = "Актуализиране към версия 146 ...";
@@ -731,7 +731,7 @@ namespace Dentist
                 }
 
                 // 147
-                if (dtdbverver < 147)
+                if (curDbVer < 147)
                 {
                     formWait.message = "Актуализиране към версия 147 ...";
                     string[] q147 = new string[4];
@@ -760,7 +760,7 @@ namespace Dentist
                 }
 
                 // 148
-                if (dtdbverver < 148)
+                if (curDbVer < 148)
                 {
                     formWait.message = "Актуализиране към версия 148 ...";
                     // Steps 148, 149, 152, 154 and 156 run bundled resource scripts, and these
@@ -769,14 +769,14 @@ namespace Dentist
                 }
 
                 // 149
-                if (dtdbverver < 149)
+                if (curDbVer < 149)
                 {
                     formWait.message = "Актуализиране към версия 149 ...";
                     ExecuteSctipt(res_database.part_25_change_Dentist149_DB149, null);
                 }
 
                 // 150
-                if (dtdbverver < 150)
+                if (curDbVer < 150)
                 {
                     formWait.message = "Актуализиране към версия 150 ...";
                     int r150_1 = dentistLib.execSQL("update DBVER set VER='150' WHERE ID=1", "Грешка при актуализиране на 150!");
@@ -788,7 +788,7 @@ namespace Dentist
                 }
 
                 // 151
-                if (dtdbverver < 151)
+                if (curDbVer < 151)
                 {
                     formWait.message = "Актуализиране към версия 151 ...";
                     int r151_1 = dentistLib.execSQL("update DBVER set VER='151' WHERE ID=1", "Грешка при актуализиране на 151!");
@@ -800,14 +800,14 @@ namespace Dentist
                 }
 
                 // 152
-                if (dtdbverver < 152)
+                if (curDbVer < 152)
                 {
                     formWait.message = "Актуализиране към версия 152 ...";
                     ExecuteSctipt(res_database.part_26_change_Dentist152_DB152, null);
                 }
 
                 // 153
-                if (dtdbverver < 153)
+                if (curDbVer < 153)
                 {
                     formWait.message = "Актуализиране към версия 153 ...";
                     int r153_1 = dentistLib.execSQL("update DBVER set VER='153' WHERE ID=1", "Грешка при актуализиране на 153!");
@@ -819,14 +819,14 @@ namespace Dentist
                 }
 
                 // 154
-                if (dtdbverver < 154)
+                if (curDbVer < 154)
                 {
                     formWait.message = "Актуализиране към версия 154 ...";
                     ExecuteSctipt(res_database.part_27_change_Dentist154_DB154, null);
                 }
 
                 // 155
-                if (dtdbverver < 155)
+                if (curDbVer < 155)
                 {
                     formWait.message = "Актуализиране към версия 155 ...";
                     int r155_1 = dentistLib.execSQL("update DBVER set VER='155' WHERE ID=1", "Грешка при актуализиране на 155!");
@@ -838,14 +838,14 @@ namespace Dentist
                 }
 
                 // 156
-                if (dtdbverver < 156)
+                if (curDbVer < 156)
                 {
                     formWait.message = "Актуализиране към версия 156 ...";
                     ExecuteSctipt(res_database.part_28_change_Dentist156_DB156, null);
                 }
 
             dtdbver.Dispose();
-            dve.Dispose();
+            daDbver.Dispose();
 			return result;
 		}
 	}
