@@ -169,7 +169,7 @@ namespace Dentist
             dayView0.StartDate = dateOt.Value;
             // Counts both ends, so 1st to 7th gives 7 days. The time of day is ignored because
             // only the Date parts are subtracted. An end before the start shows the start day.
-            dayView0.DaysToShow = Math.Max(1, dateTo.Value.Date.Subtract((DateTime) dateOt.Value.Date).Days + 1);
+            dayView0.DaysToShow = Math.Max(1, dateTo.Value.Date.Subtract(dateOt.Value.Date).Days + 1);
             
             // The list is emptied first so repeated reloads do not duplicate visits.
             m_Appointments.Clear();

@@ -109,7 +109,7 @@ namespace Dentist
             gridHourPaz.TabIndex = 24;
             panel23.BackColor = Color.Gray;
             panel23.BorderStyle = BorderStyle.FixedSingle;
-            panel23.Controls.Add((Control)button7);
+            panel23.Controls.Add(button7);
             panel23.Location = new Point(432, 270);
             panel23.Name = "panel23";
             panel23.Size = new Size(106, 32);
@@ -138,9 +138,9 @@ namespace Dentist
             AutoScaleMode = AutoScaleMode.Font;
             BackColor = Color.White;
             ClientSize = new Size(550, 308);
-            Controls.Add((Control)label1);
-            Controls.Add((Control)panel23);
-            Controls.Add((Control)gridHourPaz);
+            Controls.Add(label1);
+            Controls.Add(panel23);
+            Controls.Add(gridHourPaz);
             ForeColor = Color.Black;
             FormBorderStyle = FormBorderStyle.FixedSingle;
             MaximizeBox = false;
