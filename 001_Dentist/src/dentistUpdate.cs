@@ -37,7 +37,6 @@ namespace Dentist
             }
             fbe.Execute();
             SQLScript.Dispose();
-            fbe = null;
             MainForm.mainConn.Close();
             MainForm.mainConn.Open();
         }

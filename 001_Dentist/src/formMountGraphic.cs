@@ -206,9 +206,7 @@ namespace Dentist
                 {
                     sTimePregled = 30;
                 }
-                System.DateTime endDate = new DateTime();
-                endDate = startDate.AddMinutes(sTimePregled);
-                app.EndDate = endDate;
+                app.EndDate = startDate.AddMinutes(sTimePregled);
                 app.BorderColor = Color.Silver;
                 app.Color = Color.LightBlue;
                 app.Locked = true;
