@@ -459,13 +459,13 @@ namespace Dentist
 		{
 			if (gridPaz.CurrentRow == null)
 				return;
-			string qQ = splashForm.id_lekar.ToString();
+			string idLekar = splashForm.id_lekar.ToString();
 			if (dentistLib.getSrvOptFromNumber(5) == 1)
-				qQ = "0";
+				idLekar = "0";
 			int no = 0;
 			try
 			{
-				no = int.Parse(dentistLib.getBroiach(qQ, "1", true));
+				no = int.Parse(dentistLib.getBroiach(idLekar, "1", true));
 			}
 			catch
 			{
