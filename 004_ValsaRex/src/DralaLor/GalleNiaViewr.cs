@@ -106,14 +106,14 @@ namespace DralaLor
 			lb2.Text="Копия:";
 			lb2.AutoSize=true;
 
-			NumericUpDown nud11=new NumericUpDown();
-			nud11.Parent=f;
-			nud11.Location= new Point(192,40);
-			nud11.Width=40;
-			nud11.Value=1;
+			NumericUpDown nud=new NumericUpDown();
+			nud.Parent=f;
+			nud.Location= new Point(192,40);
+			nud.Width=40;
+			nud.Value=1;
 			// ReadOnly blocks typing, but the arrows still change the value within 1 to 100.
-			nud11.ReadOnly=true;
-			nud11.Minimum=1;
+			nud.ReadOnly=true;
+			nud.Minimum=1;
 
 			RadioButton rb=new RadioButton();
 			rb.Parent=f;
@@ -149,7 +149,7 @@ namespace DralaLor
 				s.isPrint=true;
 				s.PrinterName=cb.Text;
 				// The count is a whole number up to 100, so parsing it as short always succeeds.
-				s.Copy=short.Parse(nud11.Value.ToString());
+				s.Copy=short.Parse(nud.Value.ToString());
 				s.Preview=ckb.Checked;
 				// Landscape is chosen only through the Horizontal button; portrait is the default.
 				s.Horizontal=rb1.Checked;
