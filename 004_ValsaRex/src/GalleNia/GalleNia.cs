@@ -159,13 +159,13 @@ namespace GalleNia
 				this.Height=60;
 				this.BackColor=SystemColors.Window;
 				BorderStyle=BorderStyle.FixedSingle;
-				this.Paint+=new PaintEventHandler(sumariHedar);
+				this.Paint+=new PaintEventHandler(detailPaint);
 				this.MouseMove+=new MouseEventHandler(BRAVOVIO_Page.mauseMuve);
 				this.MouseDown+=new MouseEventHandler(BRAVOVIO_Page.mauseDown);
 				this.MouseUp+=new MouseEventHandler(BRAVOVIO_Page.mouseUp);
 				this.Resize+=new EventHandler(BRAVOVIO_Page._Resize);
 			}
-			private void sumariHedar(object o,PaintEventArgs p)
+			private void detailPaint(object o,PaintEventArgs p)
 			{
 				p.Graphics.DrawString("Detail",
 					this.Font,
