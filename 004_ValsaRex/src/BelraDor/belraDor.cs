@@ -108,7 +108,7 @@ namespace BelraDor
 			// In auto-size mode the width is measured on strData plus one extra "A" as padding.
 			// Convert.ToInt16 throws OverflowException for a measured size above 32767, and it
 			// rounds rather than truncates.
-			c= (!this._bolAutoSize)?(new Rectangle(this.Location.X+X,this.Location.Y+Y,this.Width,this.Height)):(new Rectangle(this.Location.X+X,this.Location.Y+Y,(int)(Convert.ToInt16(p.Graphics.MeasureString(strData+"A",this.Font).Width)),(int)(Convert.ToInt16(p.Graphics.MeasureString(strData,this.Font).Height))));
+			c= (!this._bolAutoSize)?(new Rectangle(this.Location.X+X,this.Location.Y+Y,this.Width,this.Height)):(new Rectangle(this.Location.X+X,this.Location.Y+Y,Convert.ToInt16(p.Graphics.MeasureString(strData+"A",this.Font).Width),Convert.ToInt16(p.Graphics.MeasureString(strData,this.Font).Height)));
 			SolidBrush s = new SolidBrush(this.BackColor);
 
 			if(this._bolFillRegion){p.Graphics.FillRectangle(s,c);}
@@ -170,7 +170,7 @@ namespace BelraDor
 				// The width is measured on Text plus one extra "A" as padding. The control is then
 				// resized to that measurement on every paint, so manual resizing has no lasting
 				// effect while AutoSizeText is set.
-				rec = new Rectangle(0,0,(int)(Convert.ToInt16(e.Graphics.MeasureString(this.Text+"A",this.Font).Width)),(int)(Convert.ToInt16(e.Graphics.MeasureString(this.Text,this.Font).Height)));
+				rec = new Rectangle(0,0,Convert.ToInt16(e.Graphics.MeasureString(this.Text+"A",this.Font).Width),Convert.ToInt16(e.Graphics.MeasureString(this.Text,this.Font).Height));
 				this.Height=rec.Height;
 				this.Width=rec.Width;
 			}
@@ -439,7 +439,7 @@ namespace BelraDor
 			this.Text = DateTime.Now.ToString(_strFormatDateTime);
 		}
 		public bravovio_DrawDateTime(bravovio_DrawDateTime _s)
-			:base((bravovio_DrawText)_s)
+			:base(_s)
 		{
 			this.FormatDataTime=_s.FormatDataTime;
 			this.TypText=_s.TypText;

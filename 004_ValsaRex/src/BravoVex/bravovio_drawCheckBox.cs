@@ -26,7 +26,7 @@ namespace BravoVex
 		BringToFront();
 		}
 		
-	public bravovio_drawCheckBox (bravovio_drawCheckBox _s):base((bravovio_Shape)_s)
+	public bravovio_drawCheckBox (bravovio_drawCheckBox _s):base(_s)
 		{
 		Checked	 = _s.Checked;
 		FieldName = _s.FieldName;

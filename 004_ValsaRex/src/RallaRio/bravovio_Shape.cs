@@ -19,7 +19,7 @@ public class bravovio_Shape :bravovio_baseDraw
 			Height = 100;
 			Width = 150;
 			}
-		public bravovio_Shape(bravovio_Shape  _s):base((bravovio_baseDraw)_s)			
+		public bravovio_Shape(bravovio_Shape  _s):base(_s)			
 			{
 			LineWidth = _s.LineWidth;
 			LineColor = _s.LineColor;
