@@ -598,11 +598,9 @@ namespace bridaRel
             // Every element read here must exist. A missing one gives a null node, and InnerText
             // then throws out of GetComponentPage, aborting the whole band rather than skipping
             // one component.
-            Point _newPoint = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
-            _newShape.Location = _newPoint;
+            _newShape.Location = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
 
-            Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
-            _newShape.Size = _Size;
+            _newShape.Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newShape.BackColor = GetColor(x["Color"].InnerText);
             _newShape.LineColor = GetColor(x["LineColor"].InnerText);
             _newShape.LineWidth = int.Parse(x["LineWidth"].InnerText);
@@ -617,11 +615,9 @@ namespace bridaRel
         {
             bravovio_DrawText _newText = new bravovio_DrawText(parent);
 
-            Point _newPoint = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
-            _newText.Location = _newPoint;
+            _newText.Location = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
 
-            Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
-            _newText.Size = _Size;
+            _newText.Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newText.BackColor = GetColor(x["Color"].InnerText);
 
             _newText.LineColor = GetColor(x["LineColor"].InnerText);
@@ -666,11 +662,9 @@ namespace bridaRel
         {
             bravovio_DrawDateTime _newText = new bravovio_DrawDateTime(parent);
 
-            Point _newPoint = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
-            _newText.Location = _newPoint;
+            _newText.Location = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
 
-            Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
-            _newText.Size = _Size;
+            _newText.Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newText.BackColor = GetColor(x["Color"].InnerText);
 
             _newText.LineColor = GetColor(x["LineColor"].InnerText);
@@ -712,11 +706,9 @@ namespace bridaRel
         {
             bravovio_drawCheckBox _newCheck = new bravovio_drawCheckBox(parent);
 
-            Point _newPoint = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
-            _newCheck.Location = _newPoint;
+            _newCheck.Location = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
 
-            Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
-            _newCheck.Size = _Size;
+            _newCheck.Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
             _newCheck.BackColor = GetColor(x["Color"].InnerText);
 
             _newCheck.LineColor = GetColor(x["LineColor"].InnerText);
@@ -731,11 +723,9 @@ namespace bridaRel
         {
             bravovio_DrawLine _newLine = new bravovio_DrawLine(parent);
 
-            Point _newPoint = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
-            _newLine.Location = _newPoint;
+            _newLine.Location = new Point(int.Parse(x["X"].InnerText), int.Parse(x["Y"].InnerText));
 
-            Size _Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
-            _newLine.Size = _Size;
+            _newLine.Size = new Size(int.Parse(x["Width"].InnerText), int.Parse(x["Height"].InnerText));
 
             _newLine.LineColor = GetColor(x["LineColor"].InnerText);
             _newLine.Orientation = _newLine.FromString(x["Orientation"].InnerText);
