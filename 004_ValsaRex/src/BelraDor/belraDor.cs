@@ -134,7 +134,7 @@ namespace BelraDor
 				// The height used to centre each character vertically is measured from the
 				// control's Text, not from strData. Bound data of a different length is still
 				// centred by the designer text's height.
-				SizeF str = p.Graphics.MeasureString(Text,this.Font);float strH=str.Height;float strW=p.Graphics.MeasureString(Text,this.Font).Width;
+				SizeF str = p.Graphics.MeasureString(Text,this.Font);float strH=str.Height;
 				// Width / L is integer division done before the float assignment, so each cell is
 				// a whole number of pixels. Example: Width 60 and 7 characters give cells of 8,
 				// not 8.57, so the last cell ends at 56.
@@ -199,7 +199,7 @@ namespace BelraDor
 				// This return avoids dividing by zero when the cell width is computed from an
 				// empty Text. The border lines are drawn before this point.
 				if(this.Text.Length==0){return;}
-				SizeF str = e.Graphics.MeasureString(Text,this.Font);float strH=str.Height;float strW=e.Graphics.MeasureString(Text,this.Font).Width;
+				SizeF str = e.Graphics.MeasureString(Text,this.Font);float strH=str.Height;
 				// Width / L is integer division, so cell widths are truncated. A Width of 60 with
 				// 7 characters gives 8-pixel cells, leaving 4 pixels unused at the right.
 				int L = Text.Length; float SizeSym = this.Width/L;

@@ -19,7 +19,7 @@ namespace DralaLor
 				// The printer name is empty when the dialog list had no selection, for example
 				// with no printers installed.
 				if(!isPrinterExsist(SetPrint.PrinterName))return;
-				BRAVOVIO_PrintReport p=new BRAVOVIO_PrintReport
+				new BRAVOVIO_PrintReport
 					(FilePathReport,SetPrint.Preview,SetPrint.PrinterName,SetPrint.Copy,SetPrint.Horizontal,table);
 			}
 		}
@@ -29,7 +29,7 @@ namespace DralaLor
 		public static void GalleNiaExecute(string FilePathReport,bool Preview,string PrinterName,int Copy,bool Horizontal,DataTable table)
 		{
 			if(!isPrinterExsist(PrinterName))return;
-			BRAVOVIO_PrintReport p=new BRAVOVIO_PrintReport(FilePathReport,Preview,PrinterName,Copy,Horizontal,table);
+			new BRAVOVIO_PrintReport(FilePathReport,Preview,PrinterName,Copy,Horizontal,table);
 		}
 		/// <summary>
 		/// Only an empty name is rejected; a name is not checked against the installed printers.

@@ -63,15 +63,13 @@ namespace RenteTro
 		if (_PAGE_STRUCT.detail.Height !=null) _DETAIL_HEIGHT  =  int.Parse(_PAGE_STRUCT.detail.Height.ToString());
 		if (_PAGE_STRUCT.final.Height !=null) _FINALDETAIL_HEIGHT  =  int.Parse(_PAGE_STRUCT.final.Height.ToString());
 		if (_PAGE_STRUCT.footer.Height!=null) _FOOTR_HEIGHT  =  int.Parse(_PAGE_STRUCT.footer.Height.ToString());
-		_setings = null; 
 		// When no table is given, one empty row is added so that sections reading Rows[0] still
 		// have a row.
 		if (table != null) _table = table;
 		else 
 			{
 			_table = new DataTable();
-			DataRow R = _table.NewRow();
-			_table.Rows.Add(R);
+			_table.Rows.Add(_table.NewRow());
 			}
 		PrintDialog d = new PrintDialog();
 		_doc.DefaultPageSettings = d.PrinterSettings.DefaultPageSettings;
