@@ -108,7 +108,7 @@ namespace BelraDor
 			// In auto-size mode the width is measured on strData plus one extra "A" as padding.
 			// Convert.ToInt16 throws OverflowException for a measured size above 32767, and it
 			// rounds rather than truncates.
-			c= (!this._bolAutoSize)?(new Rectangle(this.Location.X+X,this.Location.Y+Y,this.Width,this.Height)):(new Rectangle(this.Location.X+X,this.Location.Y+Y,(int)(Convert.ToInt16(p.Graphics.MeasureString(strData+"A",this.Font).Width)),(int)(Convert.ToInt16(p.Graphics.MeasureString(strData,this.Font).Height))));
+			c= (!this._bolAutoSize)?(new Rectangle(this.Location.X+X,this.Location.Y+Y,this.Width,this.Height)):(new Rectangle(this.Location.X+X,this.Location.Y+Y,Convert.ToInt16(p.Graphics.MeasureString(strData+"A",this.Font).Width),Convert.ToInt16(p.Graphics.MeasureString(strData,this.Font).Height)));
 			SolidBrush s = new SolidBrush(this.BackColor);
 
 			if(this._bolFillRegion){p.Graphics.FillRectangle(s,c);}
@@ -134,7 +134,7 @@ namespace BelraDor
 				// The height used to centre each character vertically is measured from the
 				// control's Text, not from strData. Bound data of a different length is still
 				// centred by the designer text's height.
-				SizeF str = p.Graphics.MeasureString(Text,this.Font);float strH=str.Height;float strW=p.Graphics.MeasureString(Text,this.Font).Width;
+				SizeF str = p.Graphics.MeasureString(Text,this.Font);float strH=str.Height;
 				// Width / L is integer division done before the float assignment, so each cell is
 				// a whole number of pixels. Example: Width 60 and 7 characters give cells of 8,
 				// not 8.57, so the last cell ends at 56.
@@ -170,7 +170,7 @@ namespace BelraDor
 				// The width is measured on Text plus one extra "A" as padding. The control is then
 				// resized to that measurement on every paint, so manual resizing has no lasting
 				// effect while AutoSizeText is set.
-				rec = new Rectangle(0,0,(int)(Convert.ToInt16(e.Graphics.MeasureString(this.Text+"A",this.Font).Width)),(int)(Convert.ToInt16(e.Graphics.MeasureString(this.Text,this.Font).Height)));
+				rec = new Rectangle(0,0,Convert.ToInt16(e.Graphics.MeasureString(this.Text+"A",this.Font).Width),Convert.ToInt16(e.Graphics.MeasureString(this.Text,this.Font).Height));
 				this.Height=rec.Height;
 				this.Width=rec.Width;
 			}
@@ -199,7 +199,7 @@ namespace BelraDor
 				// This return avoids dividing by zero when the cell width is computed from an
 				// empty Text. The border lines are drawn before this point.
 				if(this.Text.Length==0){return;}
-				SizeF str = e.Graphics.MeasureString(Text,this.Font);float strH=str.Height;float strW=e.Graphics.MeasureString(Text,this.Font).Width;
+				SizeF str = e.Graphics.MeasureString(Text,this.Font);float strH=str.Height;
 				// Width / L is integer division, so cell widths are truncated. A Width of 60 with
 				// 7 characters gives 8-pixel cells, leaving 4 pixels unused at the right.
 				int L = Text.Length; float SizeSym = this.Width/L;
@@ -439,7 +439,7 @@ namespace BelraDor
 			this.Text = DateTime.Now.ToString(_strFormatDateTime);
 		}
 		public bravovio_DrawDateTime(bravovio_DrawDateTime _s)
-			:base((bravovio_DrawText)_s)
+			:base(_s)
 		{
 			this.FormatDataTime=_s.FormatDataTime;
 			this.TypText=_s.TypText;
