@@ -33,7 +33,7 @@ for i in $(seq 1 30); do
   sleep 1
 done
 . /etc/firebird/3.0/SYSDBA.password
-# The program's user (see 001_Dentist/App.config); it may create databases for the tests.
+# The program's user (see Dentist/App.config); it may create databases for the tests.
 rm -f /tmp/fbsetup.fdb
 cat > /tmp/dentist_user.sql <<SQL
 create database 'localhost:/tmp/fbsetup.fdb' user 'SYSDBA' password '$ISC_PASSWORD';
@@ -46,7 +46,7 @@ SQL
 isql-fb -q -i /tmp/dentist_user.sql
 # The program's database, created at version 101; the program brings it up to date at its start.
 db=/var/lib/firebird/3.0/data/dentist.fdb
-schema="$here/001_Dentist/db/dentist101.sql"
+schema="$here/Dentist/db/dentist101.sql"
 if [ ! -f "$db" ] && [ -f "$schema" ]; then
   { echo "create database 'localhost:$db' user 'DENTIST' password 'dentist' default character set UTF8;"; cat "$schema"; } > /tmp/dentist_db.sql
   isql-fb -q -i /tmp/dentist_db.sql

@@ -12,7 +12,7 @@ namespace Tests
 
         public static string New101()
         {
-            return TestEnv.NewDatabase(Path.Combine(TestEnv.Root, "001_Dentist", "db", "dentist101.sql"));
+            return TestEnv.NewDatabase(Path.Combine(TestEnv.Root, "Dentist", "db", "dentist101.sql"));
         }
 
         /// <summary>
