@@ -654,33 +654,33 @@ namespace Dentist
 			// matches, the first type is shown; if no types were loaded, Items[0] throws.
 			if (is_update == "update")
 			{
-				int num = 0;
+				int tipIndex = 0;
 				for (int j = 0; j < hiden_tip.Items.Count; j++)
 				{
 					if (hiden_tip.Items[j].ToString() == txtTip.Text)
 					{
-						num = j;
+						tipIndex = j;
 					}
 				}
 				// Setting Text on a DropDownList selects the item, which raises
 				// comboBox2_SelectedIndexChanged and rewrites txtTip.
-				comboBox2.Text = comboBox2.Items[num].ToString();
+				comboBox2.Text = comboBox2.Items[tipIndex].ToString();
 			}
 			if (is_update == "insert")
 			{
-				string sql2 = "";
-				sql2 = "SELECT NUMBER FROM DOCSBROI WHERE DOCS=5 and ID_LEKAR=@ID_LEKAR";
-				FbDataAdapter fbDataAdapter2 = new FbDataAdapter(sql2, MainForm.mainConn);
-				fbDataAdapter2.SelectCommand.Parameters.AddWithValue("@ID_LEKAR", id_lekar);
-				DataTable dataTable2 = new DataTable();
-				fbDataAdapter2.Fill(dataTable2);
-				if (dataTable2.Rows.Count > 0)
+				string broiachSql = "";
+				broiachSql = "SELECT NUMBER FROM DOCSBROI WHERE DOCS=5 and ID_LEKAR=@ID_LEKAR";
+				FbDataAdapter broiachAdapter = new FbDataAdapter(broiachSql, MainForm.mainConn);
+				broiachAdapter.SelectCommand.Parameters.AddWithValue("@ID_LEKAR", id_lekar);
+				DataTable broiachTable = new DataTable();
+				broiachAdapter.Fill(broiachTable);
+				if (broiachTable.Rows.Count > 0)
 				{
-					int num2 = 0;
+					int broiach = 0;
 					try
 					{
 						// A non-numeric counter aborts the load with blank_n left empty.
-						num2 = Convert.ToInt32(dataTable2.Rows[0]["NUMBER"].ToString());
+						broiach = Convert.ToInt32(broiachTable.Rows[0]["NUMBER"].ToString());
 					}
 					catch
 					{
@@ -689,7 +689,7 @@ namespace Dentist
 					}
 					// checked makes an int.MaxValue counter throw instead of wrapping to a
 					// negative number.
-					blank_n.Text = checked(num2 + 1).ToString();
+					blank_n.Text = checked(broiach + 1).ToString();
 				}
 				else
 				{
@@ -698,8 +698,8 @@ namespace Dentist
 					dentistLib.execSQL("INSERT INTO DOCSBROI (ID_LEKAR,NUMBER,DOCS) VALUES (" + id_lekar + ",0,5)", "Грешка при въвеждането на броячите!");
 					blank_n.Text = "1";
 				}
-				fbDataAdapter2.Dispose();
-				dataTable2.Dispose();
+				broiachAdapter.Dispose();
+				broiachTable.Dispose();
 			}
 		}
 
@@ -804,28 +804,28 @@ namespace Dentist
 			}
 			// Stays 0 when is_update is neither "insert" nor "update", so nothing is written and
 			// the form stays open.
-			int num = 0;
+			int returnValue = 0;
 			if (is_update == "insert")
 			{
-				string text = "INSERT INTO AMB_BL_6 (id_lekar,id_pazient,id_amb,years,nomer,dates,kod_simp1,kod_simp2,kod_simp3,kod_simp4,kod_simp5,mkb1,mkb2,mkb3,mkb4,tip) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15)";
-				num = execParamSQL(text, "Грешка! Опитайте отново!", id_lekar, id_pazient, id_amb, years, blank_n.Text, dateTimePicker1.Text, simp1.Text, simp2.Text, simp3.Text, simp4.Text, simp5.Text, mkb1.Text, mkb2.Text, mkb3.Text, mkb4.Text, txtTip.Text);
+				string sql = "INSERT INTO AMB_BL_6 (id_lekar,id_pazient,id_amb,years,nomer,dates,kod_simp1,kod_simp2,kod_simp3,kod_simp4,kod_simp5,mkb1,mkb2,mkb3,mkb4,tip) VALUES (@p0,@p1,@p2,@p3,@p4,@p5,@p6,@p7,@p8,@p9,@p10,@p11,@p12,@p13,@p14,@p15)";
+				returnValue = execParamSQL(sql, "Грешка! Опитайте отново!", id_lekar, id_pazient, id_amb, years, blank_n.Text, dateTimePicker1.Text, simp1.Text, simp2.Text, simp3.Text, simp4.Text, simp5.Text, mkb1.Text, mkb2.Text, mkb3.Text, mkb4.Text, txtTip.Text);
 			}
 			if (is_update == "update")
 			{
 				// The row is found by doctor, patient, amb, year and number; the number itself
 				// cannot change here.
-				string text = "UPDATE AMB_BL_6 SET DATES=@p0,KOD_SIMP1=@p1,KOD_SIMP2=@p2,KOD_SIMP3=@p3,KOD_SIMP4=@p4,KOD_SIMP5=@p5,MKB1=@p6,MKB2=@p7,MKB3=@p8,MKB4=@p9,TIP=@p10 WHERE ID_LEKAR=@p11 AND ID_PAZIENT=@p12 AND ID_AMB=@p13 AND YEARS=@p14 AND NOMER=@p15";
-				num = execParamSQL(text, "Грешка! Опитайте отново!", dateTimePicker1.Text, simp1.Text, simp2.Text, simp3.Text, simp4.Text, simp5.Text, mkb1.Text, mkb2.Text, mkb3.Text, mkb4.Text, txtTip.Text, id_lekar, id_pazient, id_amb, years, blank_n.Text);
+				string sql = "UPDATE AMB_BL_6 SET DATES=@p0,KOD_SIMP1=@p1,KOD_SIMP2=@p2,KOD_SIMP3=@p3,KOD_SIMP4=@p4,KOD_SIMP5=@p5,MKB1=@p6,MKB2=@p7,MKB3=@p8,MKB4=@p9,TIP=@p10 WHERE ID_LEKAR=@p11 AND ID_PAZIENT=@p12 AND ID_AMB=@p13 AND YEARS=@p14 AND NOMER=@p15";
+				returnValue = execParamSQL(sql, "Грешка! Опитайте отново!", dateTimePicker1.Text, simp1.Text, simp2.Text, simp3.Text, simp4.Text, simp5.Text, mkb1.Text, mkb2.Text, mkb3.Text, mkb4.Text, txtTip.Text, id_lekar, id_pazient, id_amb, years, blank_n.Text);
 			}
 			// The counter is bumped only after exactly one slip row was inserted, so a failed
 			// insert does not use up a number.
-			if (is_update == "insert" && num == 1)
+			if (is_update == "insert" && returnValue == 1)
 			{
 				// The slip number itself becomes the new counter value, so a later load offers
 				// this number plus one.
 				execParamSQL("UPDATE DOCSBROI SET NUMBER=@p0 WHERE ID_LEKAR=@p1 AND DOCS=5", "Грешка при промяната на брояча", blank_n.Text, id_lekar);
 			}
-			if (num == 1)
+			if (returnValue == 1)
 			{
 				Close();
 			}
