@@ -32,7 +32,7 @@ namespace RenteTro
 		private int _MARGIN_BOTTOM;
 		private int _X;
 		private int _Y;
-		private float _MYPage;
+		private float _PAGE_BOTTOM;
 		//--------- Object ---------------
 		private int _iCurrentRow;
 		private int _iNumberPage;
@@ -124,7 +124,7 @@ namespace RenteTro
 			_MARGIN_RIGHT  = System.Convert.ToInt32(_PAGE.margin.Right * e.Graphics.DpiX /25.4F /(e.Graphics.DpiX *0.01F));		
 			// Bottom of the usable area, above the bottom margin; sections and the footer are
 			// placed against it.
-			_MYPage = _PAGE_HEIGHT - _MARGIN_BOTTOM;
+			_PAGE_BOTTOM = _PAGE_HEIGHT - _MARGIN_BOTTOM;
 			_X = _MARGIN_LEFT;  _Y = _MARGIN_TOP;
 			//------------------------------------
 			paintTitle(e);
@@ -150,7 +150,7 @@ namespace RenteTro
 			paintComponent(_PAGE_STRUCT.title, _R, e);
 			_Y = _Y + int.Parse(_PAGE_STRUCT.title.Height.ToString());
 			// If the title leaves no room for the header, the rest moves to the next page.
-			if (_Y >= (_MYPage - _HEDAR_HEIGHT))
+			if (_Y >= (_PAGE_BOTTOM - _HEDAR_HEIGHT))
 				{
 				_Y =_MARGIN_TOP;
 				e.HasMorePages = true;
@@ -181,7 +181,7 @@ namespace RenteTro
 				_Y = _Y + int.Parse(_PAGE_STRUCT.detail.Height.ToString());
 				// Space for one more detail row and the footer is kept free; when it is gone, the
 				// page ends and the next one resumes with the next row.
-				if (_Y >= (_MYPage - _DETAIL_HEIGHT  - _FOOTR_HEIGHT))
+				if (_Y >= (_PAGE_BOTTOM - _DETAIL_HEIGHT  - _FOOTR_HEIGHT))
 					{
 					_Y =_MARGIN_TOP;
 					e.HasMorePages = true;
@@ -200,13 +200,13 @@ namespace RenteTro
 			// The fixed credit text is drawn right-aligned at the bottom of the usable area on
 			// every page.
 			e.Graphics.DrawString(strBRAVOVIO_Logo, f, Brushes.Black,
-			(_PAGE_WIDTH - _MARGIN_RIGHT - e.Graphics.MeasureString(strBRAVOVIO_Logo,f).Width) , _MYPage)
+			(_PAGE_WIDTH - _MARGIN_RIGHT - e.Graphics.MeasureString(strBRAVOVIO_Logo,f).Width) , _PAGE_BOTTOM)
 		   ;
 			f.Dispose();
 			if (_PAGE_STRUCT.footer.Height ==null) return;
 			_R = FirstRow();	
 			// The footer is pinned at the bottom of the usable area, not placed after the content.
-			_Y = System.Convert.ToInt16((_MYPage - _FOOTR_HEIGHT) );
+			_Y = System.Convert.ToInt16((_PAGE_BOTTOM - _FOOTR_HEIGHT) );
 			paintComponent(_PAGE_STRUCT.footer, _R, e);
 			} 		
 		private void paintDetailFinal(PrintPageEventArgs e)
@@ -215,7 +215,7 @@ namespace RenteTro
 			if(bolEndDetail ==false)return;
 			// If the closing section no longer fits above the footer, another page is requested
 			// for it.
-			if (_Y >= (_MYPage -_FINALDETAIL_HEIGHT - _FOOTR_HEIGHT))
+			if (_Y >= (_PAGE_BOTTOM -_FINALDETAIL_HEIGHT - _FOOTR_HEIGHT))
 				{
 				_Y =_MARGIN_TOP;
 				e.HasMorePages = true;

@@ -165,42 +165,42 @@ namespace bridaRel
             // Band element names are the full type names of the page's child controls as saved. A
             // band is found only if its saved type name matches the string here exactly, including
             // the "Hedar" spelling below.
-            XmlNode _nodF = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageFooter").Item(0);
-            if (_nodF != null)
+            XmlNode _nodSection = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageFooter").Item(0);
+            if (_nodSection != null)
             {
                 // Height is kept as the raw text. It is not parsed here.
-                Dp.footer.Height = _nodF["Height"].InnerText;
+                Dp.footer.Height = _nodSection["Height"].InnerText;
                 // A null parent is passed to each control constructor. Each band uses only the
                 // first matching element if duplicates exist.
-                Dp.footer._component = GetComponentPage(_nodF, null);
+                Dp.footer._component = GetComponentPage(_nodSection, null);
             }
 
-            _nodF = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageDetailFinal").Item(0);
-            if (_nodF != null)
+            _nodSection = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageDetailFinal").Item(0);
+            if (_nodSection != null)
             {
-                Dp.final.Height = _nodF["Height"].InnerText;
-                Dp.final._component = GetComponentPage(_nodF, null);
+                Dp.final.Height = _nodSection["Height"].InnerText;
+                Dp.final._component = GetComponentPage(_nodSection, null);
             }
 
-            _nodF = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageDetail").Item(0);
-            if (_nodF != null)
+            _nodSection = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageDetail").Item(0);
+            if (_nodSection != null)
             {
-                Dp.detail.Height = _nodF["Height"].InnerText;
-                Dp.detail._component = GetComponentPage(_nodF, null);
+                Dp.detail.Height = _nodSection["Height"].InnerText;
+                Dp.detail._component = GetComponentPage(_nodSection, null);
             }
 
-            _nodF = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageHedar").Item(0);
-            if (_nodF != null)
+            _nodSection = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageHedar").Item(0);
+            if (_nodSection != null)
             {
-                Dp.hedar.Height = _nodF["Height"].InnerText;
-                Dp.hedar._component = GetComponentPage(_nodF, null);
+                Dp.hedar.Height = _nodSection["Height"].InnerText;
+                Dp.hedar._component = GetComponentPage(_nodSection, null);
             }
 
-            _nodF = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageTitle").Item(0);
-            if (_nodF != null)
+            _nodSection = _xml.SelectNodes("GalleNia.BRAVOVIO_Page/GalleNia.BRAVOVIO_PageTitle").Item(0);
+            if (_nodSection != null)
             {
-                Dp.title.Height = _nodF["Height"].InnerText;
-                Dp.title._component = GetComponentPage(_nodF, null);
+                Dp.title.Height = _nodSection["Height"].InnerText;
+                Dp.title._component = GetComponentPage(_nodSection, null);
             }
 
             return Dp;
